@@ -63,9 +63,7 @@ namespace BusinessData
         internal static async Task<object> ReadColumnInfoValue(GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool,
             ITokenDataReader tokenStreamHandler, ColumnDataInfo column, TdsVersion tdsVersion)
         {
-            var result = await ReadColumnValueAsync(owner, executionOptions, pool, tokenStreamHandler, column.TypeInfo, tdsVersion, column).ConfigureAwait(false);
-
-            return result;
+            return await ReadColumnValueAsync(owner, executionOptions, pool, tokenStreamHandler, column.TypeInfo, tdsVersion, column).ConfigureAwait(false);
         }
     }
 }

@@ -48,9 +48,7 @@ namespace BusinessData
                 var ticks = await tokenStreamHandler.ReadUInt32LE(owner, executionOptions, pool, "itgenogn539").DisabledConfigureAwait(false);
                 var seconds = ticks / 300.0;
 
-                DateTime parsed = TdsConstants.Sql1900DateTimeValue.AddDays(days).AddSeconds(seconds);
-
-                return parsed;
+                return TdsConstants.Sql1900DateTimeValue.AddDays(days).AddSeconds(seconds);
             }
             else
             {
@@ -89,9 +87,7 @@ namespace BusinessData
                 var days = await tokenStreamHandler.ReadUInt16LE(owner, executionOptions, pool, "itgenogn532").DisabledConfigureAwait(false);
                 var minutes = await tokenStreamHandler.ReadInt16LE(owner, executionOptions, pool, "itgenogn533").DisabledConfigureAwait(false);
 
-                DateTime parsed = TdsConstants.Sql1900DateTimeValue.AddDays(days).AddMinutes(minutes);
-
-                return parsed;
+                return TdsConstants.Sql1900DateTimeValue.AddDays(days).AddMinutes(minutes);
             }
             else if (length == 8)
             {
@@ -104,9 +100,7 @@ namespace BusinessData
                 // s.
                 var seconds = ticks / 300.0;
 
-                DateTime parsed = TdsConstants.Sql1900DateTimeValue.AddDays(days).AddSeconds(seconds);
-
-                return parsed;
+                return TdsConstants.Sql1900DateTimeValue.AddDays(days).AddSeconds(seconds);
             }
             else
             {

@@ -106,7 +106,7 @@ namespace BusinessData
                 columnValues[i] = nullColumns.Contains(i)
                     ? null
                     : await ReadColumnInfoValue(owner, executionOptions, pool,
-                        (ITokenDataReader)tokenStreamHandler,
+                        tokenStreamHandler,
                         colMeta.ColumnMetaData[i],
                         tdsVersion).ConfigureAwait(false);
             }
@@ -145,7 +145,7 @@ namespace BusinessData
             for (var i = 0; i < colMeta.ColumnMetaData.Count; i++)
             {
                 var currentColumn = colMeta.ColumnMetaData[i];
-                values[i] = await ReadColumnInfoValue(owner, executionOptions, pool, (ITokenDataReader)tokenStreamHandler, currentColumn, tdsVersion).ConfigureAwait(false);
+                values[i] = await ReadColumnInfoValue(owner, executionOptions, pool, tokenStreamHandler, currentColumn, tdsVersion).ConfigureAwait(false);
             }
 
             return new RowToken(

@@ -114,7 +114,7 @@ internal static class AllowedTransitions
     {
         var valuesString = DataBasicUtility.ConvertToString(context.Owner,
                                                             context.ExecutionOptions,
-                                                            (object)parameters?.GetValueOrDefault(context.Owner, context.ExecutionOptions, "1")) ?? string.Empty;
+                                                            parameters?.GetValueOrDefault(context.Owner, context.ExecutionOptions, "1")) ?? string.Empty;
 
         // The first parameter is read as ids separated by commas or spaces, and duplicates
         // collapse in the set. decimal.Parse throws FormatException on any non-numeric token, so

@@ -22,7 +22,7 @@ namespace Discretion2
         // The key comes from the identity hash of the query object, so every reference to the same
         // CTE definition shares one entry. The "cte#" prefix keeps these keys apart from the
         // table-name keys stored in the same dictionary.
-        string key = "cte#" + System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode ((object) query).ToString ((System.IFormatProvider) System.Globalization.CultureInfo.InvariantCulture);
+        string key = "cte#" + System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode (query).ToString (System.Globalization.CultureInfo.InvariantCulture);
         ExpressionEvaluator.ColumnDefinition cached;
         // Inline scopes are never cached. WithTable rebinds the shared rows to this reference.
         if (table.Scope == null && state.Tables.TryGetValue (key, out cached))
@@ -40,10 +40,10 @@ namespace Discretion2
       {
         string[] functionColumns;
         System.Collections.Generic.List<System.Collections.Generic.Dictionary<string,object>> functionRows;
-        if (!EmulatedCatalog.TryInvokeTable (table.Name, context, System.Linq.Enumerable.ToArray<object> (System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, object> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.Expression2>) table.Expressions, (System.Func<ExpressionEvaluator.Expression2, object>) (ag => ag.EvaluateChecked (env)))), out functionColumns, out functionRows))
+        if (!EmulatedCatalog.TryInvokeTable (table.Name, context, System.Linq.Enumerable.ToArray<object> (System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, object> (table.Expressions, (System.Func<ExpressionEvaluator.Expression2, object>) (ag => ag.EvaluateChecked (env)))), out functionColumns, out functionRows))
           throw new ExpressionEvaluator.EvaluationException ("Table function '" + table.Name + "'.");
         source.Columns = functionColumns;
-        source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<System.Collections.Generic.Dictionary<string,object>>) functionRows, (System.Func<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource>) (at => new ExpressionEvaluator.RowSource () { Values = at })));
+        source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource> (functionRows, (System.Func<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource>) (at => new ExpressionEvaluator.RowSource () { Values = at })));
         return source;
       }
       source1 = table.Alias ?? throw new Draritix.Basics.DraritixSystemException (context.Replica.Owner, context.Replica.ExecutionOptions, "itgendmy050", "Missing table of the source.", null, null, null, null, false, new System.Guid?(), false, null, null, null, null, null, null, null, null, null);
@@ -76,29 +76,29 @@ namespace Discretion2
           // gives "ABC". It is empty when the table has no primary key.
           source.ColumnPrefix = str3?.Split ('_')[0] ?? string.Empty;
           string valUnterminated = match.Groups[1].Value;
-          string[] array = System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Concat<string> ((System.Collections.Generic.IEnumerable<string>) new string[3]
+          string[] array = System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Concat<string> (new string[3]
           {
             "H_ID",
             "H_DATUM_START",
             "H_DATUM_EINDE"
-          }, (System.Collections.Generic.IEnumerable<string>) ReplicaTracking.GetTrackingKeys (valUnterminated, source.ColumnPrefix)));
+          }, ReplicaTracking.GetTrackingKeys (valUnterminated, source.ColumnPrefix)));
           source.ColumnCount = context.Replica.Columns (present).Count;
           // Base columns keep their positions, and BaseColumnCount marks where the extra columns
           // start. History and tracking columns already present in the base table are not added
           // again (compared case-insensitively).
-          source.Columns = System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Concat<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.Columns (present), System.Linq.Enumerable.Where<string> ((System.Collections.Generic.IEnumerable<string>) array, (System.Func<string, bool>) (ay => !System.Linq.Enumerable.Contains<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.Columns (present), ay, (System.Collections.Generic.IEqualityComparer<string>) System.StringComparer.OrdinalIgnoreCase)))));
+          source.Columns = System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Concat<string> (context.Replica.Columns (present), System.Linq.Enumerable.Where<string> (array, (System.Func<string, bool>) (ay => !System.Linq.Enumerable.Contains<string> (context.Replica.Columns (present), ay, System.StringComparer.OrdinalIgnoreCase)))));
           System.Collections.Generic.IReadOnlyList<Draritix.Data.Providers.Dummy.DummyReplicaRow> dummyReplicaRowList = context.Rows (present);
           System.Collections.Generic.List<ExpressionEvaluator.RowSource> cas1 = new System.Collections.Generic.List<ExpressionEvaluator.RowSource> ();
-          foreach (Draritix.Data.Providers.Dummy.DummyReplicaRow dummyReplicaRow in (System.Collections.Generic.IEnumerable<Draritix.Data.Providers.Dummy.DummyReplicaRow>) dummyReplicaRowList)
+          foreach (Draritix.Data.Providers.Dummy.DummyReplicaRow dummyReplicaRow in dummyReplicaRowList)
           {
             // This dictionary is case-insensitive, so overrides match column names regardless of
             // casing.
-            System.Collections.Generic.Dictionary<string,object> dictionary1 = new System.Collections.Generic.Dictionary<string,object> ((System.Collections.Generic.IEqualityComparer<string>) System.StringComparer.OrdinalIgnoreCase);
+            System.Collections.Generic.Dictionary<string,object> dictionary1 = new System.Collections.Generic.Dictionary<string,object> (System.StringComparer.OrdinalIgnoreCase);
             // H_ID copies the primary key value, or null when the table has no primary key.
             dictionary1["H_ID"] = str3 == null ? null : dummyReplicaRow[str3];
             // Every current row gets the same fixed validity start and end.
-            dictionary1["H_DATUM_START"] = (object) new System.DateTime (1900, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-            dictionary1["H_DATUM_EINDE"] = (object) new System.DateTime (4712, 12, 31, 0, 0, 0, System.DateTimeKind.Utc);
+            dictionary1["H_DATUM_START"] = new System.DateTime (1900, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+            dictionary1["H_DATUM_EINDE"] = new System.DateTime (4712, 12, 31, 0, 0, 0, System.DateTimeKind.Utc);
             System.Collections.Generic.Dictionary<string,object> dictionary2 = dictionary1;
             ReplicaTracking.AddTrackingValues (context, valUnterminated, source.ColumnPrefix, dummyReplicaRow, dictionary2);
             cas1.Add (new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(dummyReplicaRow), Overrides = dictionary2 });
@@ -122,7 +122,7 @@ namespace Discretion2
           if (visitor != null)
           {
             source.HasColumnNames = true;
-            source.Columns = System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.Columns (str2));
+            source.Columns = System.Linq.Enumerable.ToArray<string> (context.Replica.Columns (str2));
             // Names ending in "_v" or "_r" are not treated as base tables.
             source.PrefixFirst = !str2.EndsWith ("_v", System.StringComparison.OrdinalIgnoreCase) && !str2.EndsWith ("_r", System.StringComparison.OrdinalIgnoreCase);
             source.ColumnPrefix = context.Replica.PrimaryKey (str2)?.Split ('_')[0] ?? string.Empty;
@@ -138,15 +138,15 @@ namespace Discretion2
             // This adds to the shared counter read by TotalRowCount. Interlocked is needed because
             // the field is static and may be updated from several threads.
             System.Threading.Interlocked.Add (ref ExpressionEvaluator.lastExecutionTicks, (long) customInstanceDefinitionModels1.Count);
-            source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string, object>, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<System.Collections.Generic.Dictionary<string, object>>) customInstanceDefinitionModels1, (System.Func<System.Collections.Generic.Dictionary<string, object>, ExpressionEvaluator.RowSource>) (bn => new ExpressionEvaluator.RowSource () { Values = bn })));
+            source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string, object>, ExpressionEvaluator.RowSource> (customInstanceDefinitionModels1, (System.Func<System.Collections.Generic.Dictionary<string, object>, ExpressionEvaluator.RowSource>) (bn => new ExpressionEvaluator.RowSource () { Values = bn })));
             return source;
           }
         }
         source.HasColumnNames = true;
-        source.Columns = System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.Columns (str2));
+        source.Columns = System.Linq.Enumerable.ToArray<string> (context.Replica.Columns (str2));
         source.PrefixFirst = !str2.EndsWith ("_v", System.StringComparison.OrdinalIgnoreCase) && !str2.EndsWith ("_r", System.StringComparison.OrdinalIgnoreCase);
         source.ColumnPrefix = context.Replica.PrimaryKey (str2)?.Split ('_')[0] ?? string.Empty;
-        source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<Draritix.Data.Providers.Dummy.DummyReplicaRow>) context.Rows (str2), (System.Func<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource>) (bq => new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(bq) })));
+        source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource> (context.Rows (str2), (System.Func<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource>) (bq => new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(bq) })));
         // The whole table is cached even under a request, because these rows are never narrowed by
         // it.
         state.Tables[source2] = source;
@@ -162,9 +162,9 @@ namespace Discretion2
         if (str4 != null)
         {
           source.HasColumnNames = true;
-          source.Columns = System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.Columns (str4));
+          source.Columns = System.Linq.Enumerable.ToArray<string> (context.Replica.Columns (str4));
           source.ColumnPrefix = match1.Groups[1].Value.ToUpperInvariant ();
-          source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<Draritix.Data.Providers.Dummy.DummyReplicaRow>) context.Rows (str4), (System.Func<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource>) (br => new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(br) })));
+          source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource> (context.Rows (str4), (System.Func<Draritix.Data.Providers.Dummy.DummyReplicaRow, ExpressionEvaluator.RowSource>) (br => new ExpressionEvaluator.RowSource () { Row = new Draritix.Data.Providers.Dummy.DummyReplicaRow?(br) })));
           state.Tables[source2] = source;
           return source;
         }
@@ -174,7 +174,7 @@ namespace Discretion2
       if (EmulatedCatalog.TryInvokeTable (source2, context, System.Array.Empty<object> (), out columns, out customInstanceDefinitionModels2))
       {
         source.Columns = columns;
-        source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<System.Collections.Generic.Dictionary<string,object>>) customInstanceDefinitionModels2, (System.Func<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource>) (bs => new ExpressionEvaluator.RowSource () { Values = bs })));
+        source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource> (customInstanceDefinitionModels2, (System.Func<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource>) (bs => new ExpressionEvaluator.RowSource () { Values = bs })));
         state.Tables[source2] = source;
         return source;
       }
@@ -216,7 +216,7 @@ namespace Discretion2
       string str;
       if (ExpressionEvaluator.identifierCache.TryGetValue (prefix, out str) && str != null && context.Replica.HasTable (str))
         return str;
-      string name = System.Linq.Enumerable.FirstOrDefault<string> ((System.Collections.Generic.IEnumerable<string>) context.Replica.TableNames(), (System.Func<string, bool>) (tableName => tableName.EndsWith ("_v", System.StringComparison.OrdinalIgnoreCase) && (context.Replica.PrimaryKey (tableName)?.StartsWith (prefix + "_", System.StringComparison.OrdinalIgnoreCase) ?? false)));
+      string name = System.Linq.Enumerable.FirstOrDefault<string> (context.Replica.TableNames(), (System.Func<string, bool>) (tableName => tableName.EndsWith ("_v", System.StringComparison.OrdinalIgnoreCase) && (context.Replica.PrimaryKey (tableName)?.StartsWith (prefix + "_", System.StringComparison.OrdinalIgnoreCase) ?? false)));
       if (name != null)
         ExpressionEvaluator.identifierCache[prefix] = name;
       return name;
@@ -231,8 +231,8 @@ namespace Discretion2
       // Column names come from the first row's keys, so all rows are expected to share that shape.
       // With no rows, the visible output names of the first block are used, so an empty result
       // still exposes its columns.
-      source.Columns = rows.Count > 0 ? System.Linq.Enumerable.ToArray<string> ((System.Collections.Generic.IEnumerable<string>) rows[0].Keys) : System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Select<ExpressionEvaluator.SelectColumn, string> (System.Linq.Enumerable.Where<ExpressionEvaluator.SelectColumn> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.SelectColumn>) visitor.Blocks[0].Columns, (System.Func<ExpressionEvaluator.SelectColumn, bool>) (column => !column.IsWildcard)), (System.Func<ExpressionEvaluator.SelectColumn, string>) (column => column.Label)));
-      source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource> ((System.Collections.Generic.IEnumerable<System.Collections.Generic.Dictionary<string,object>>) rows, (System.Func<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource>) (row => new ExpressionEvaluator.RowSource () { Values = row })));
+      source.Columns = rows.Count > 0 ? System.Linq.Enumerable.ToArray<string> (rows[0].Keys) : System.Linq.Enumerable.ToArray<string> (System.Linq.Enumerable.Select<ExpressionEvaluator.SelectColumn, string> (System.Linq.Enumerable.Where<ExpressionEvaluator.SelectColumn> (visitor.Blocks[0].Columns, (System.Func<ExpressionEvaluator.SelectColumn, bool>) (column => !column.IsWildcard)), (System.Func<ExpressionEvaluator.SelectColumn, string>) (column => column.Label)));
+      source.Rows = System.Linq.Enumerable.ToList<ExpressionEvaluator.RowSource> (System.Linq.Enumerable.Select<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource> (rows, (System.Func<System.Collections.Generic.Dictionary<string,object>, ExpressionEvaluator.RowSource>) (row => new ExpressionEvaluator.RowSource () { Values = row })));
     }
 
     /// <summary>
@@ -243,7 +243,7 @@ namespace Discretion2
     private static int GetMaxStage (ExpressionEvaluator.Expression2 expression, ExpressionEvaluator.Environment2 env)
     {
       System.Collections.Generic.HashSet<int> levels = new System.Collections.Generic.HashSet<int>();
-      return !ExpressionEvaluator.CollectStages (expression, env, levels) ? -1 : (levels.Count != 0 ? System.Linq.Enumerable.Max ((System.Collections.Generic.IEnumerable<int>) levels) : 0);
+      return !ExpressionEvaluator.CollectStages (expression, env, levels) ? -1 : (levels.Count != 0 ? System.Linq.Enumerable.Max (levels) : 0);
     }
 
     private static bool CollectStages (ExpressionEvaluator.Expression2 expression, ExpressionEvaluator.Environment2 env, System.Collections.Generic.HashSet<int> stages)
@@ -292,9 +292,9 @@ namespace Discretion2
           System.Collections.Generic.HashSet<int> levels2 = new System.Collections.Generic.HashSet<int> ();
           if (ExpressionEvaluator.CollectStages (cbf.Left, env, levels1) && ExpressionEvaluator.CollectStages (cbf.Right, env, levels2))
           {
-            if (levels1.Count == 1 && levels1.Contains (source) && System.Linq.Enumerable.All<int> ((System.Collections.Generic.IEnumerable<int>) levels2, (System.Func<int, bool>) (ad => ad < source)))
+            if (levels1.Count == 1 && levels1.Contains (source) && System.Linq.Enumerable.All<int> (levels2, (System.Func<int, bool>) (ad => ad < source)))
               valuesUnterminated.Add ((cbf.Left, cbf.Right));
-            else if (levels2.Count == 1 && levels2.Contains (source) && System.Linq.Enumerable.All<int> ((System.Collections.Generic.IEnumerable<int>) levels1, (System.Func<int, bool>) (aj => aj < source)))
+            else if (levels2.Count == 1 && levels2.Contains (source) && System.Linq.Enumerable.All<int> (levels1, (System.Func<int, bool>) (aj => aj < source)))
               valuesUnterminated.Add ((cbf.Right, cbf.Left));
           }
         }
@@ -334,15 +334,15 @@ namespace Discretion2
       execution.hierarchical = specification.RightSide != null || specification.LeftSide != null;
       // Per-stage placement is used only without hierarchy and without right or full joins.
       // Otherwise every condition waits until the whole join is built.
-      bool flag2 = !execution.hierarchical && !System.Linq.Enumerable.Any<ExpressionEvaluator.ColumnSource> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.ColumnSource>) specification.Sources, (System.Func<ExpressionEvaluator.ColumnSource, bool>) (bc => bc.JoinType == ExpressionEvaluator.JoinKind.Right || bc.JoinType == ExpressionEvaluator.JoinKind.Full));
+      bool flag2 = !execution.hierarchical && !System.Linq.Enumerable.Any<ExpressionEvaluator.ColumnSource> (specification.Sources, (System.Func<ExpressionEvaluator.ColumnSource, bool>) (bc => bc.JoinType == ExpressionEvaluator.JoinKind.Right || bc.JoinType == ExpressionEvaluator.JoinKind.Full));
       System.Collections.Generic.List<ExpressionEvaluator.Expression2> cayList = new System.Collections.Generic.List<ExpressionEvaluator.Expression2> ();
       if (specification.Where != null)
         ExpressionEvaluator.CollectColumnReferences (specification.Where, cayList);
       if (request != null)
-        cayList.AddRange ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.Expression2>) request.Expressions);
+        cayList.AddRange (request.Expressions);
       // Without planning, this is an array of nulls with one entry per source.
       execution.requests = flag2 ? this.BuildSourceRequests (specification, cayList, order, execution.env) : new ExpressionEvaluator.PartRequest[specification.Sources.Count];
-      execution.sources = System.Linq.Enumerable.ToArray<ExpressionEvaluator.ColumnDefinition> (System.Linq.Enumerable.Select<ExpressionEvaluator.ColumnSource, ExpressionEvaluator.ColumnDefinition> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.ColumnSource>) specification.Sources, new System.Func<ExpressionEvaluator.ColumnSource, int, ExpressionEvaluator.ColumnDefinition> (execution.CreateSource)));
+      execution.sources = System.Linq.Enumerable.ToArray<ExpressionEvaluator.ColumnDefinition> (System.Linq.Enumerable.Select<ExpressionEvaluator.ColumnSource, ExpressionEvaluator.ColumnDefinition> (specification.Sources, new System.Func<ExpressionEvaluator.ColumnSource, int, ExpressionEvaluator.ColumnDefinition> (execution.CreateSource)));
       execution.env.Resolvers = execution.sources;
       execution.env.CurrentRow = new ExpressionEvaluator.RowSource[execution.sources.Length];
       execution.atStage = new System.Collections.Generic.List<ExpressionEvaluator.Expression2>[execution.sources.Length];
@@ -419,17 +419,17 @@ namespace Discretion2
           // For grouping sets, this holds the keys of GROUP BY expressions absent from the current
           // set. Example: GROUP BY a, b with set (a) gives {b}. It is null when there are no
           // grouping sets.
-          System.Collections.Generic.HashSet<string> unterminatedTableLocals = specification.GroupingSets == null ? (System.Collections.Generic.HashSet<string>) null : new System.Collections.Generic.HashSet<string>(System.Linq.Enumerable.Where<string>(System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, string> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.Expression2>) specification.GroupBy, (System.Func<ExpressionEvaluator.Expression2, string>) (bz => bz.Key)), (System.Func<string, bool>) (ca =>
+          System.Collections.Generic.HashSet<string> unterminatedTableLocals = specification.GroupingSets == null ? (System.Collections.Generic.HashSet<string>) null : new System.Collections.Generic.HashSet<string>(System.Linq.Enumerable.Where<string>(System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, string> (specification.GroupBy, (System.Func<ExpressionEvaluator.Expression2, string>) (bz => bz.Key)), (System.Func<string, bool>) (ca =>
           {
             string sig = ca;
-            return !System.Linq.Enumerable.Any<ExpressionEvaluator.Expression2> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.Expression2>) groupBy, (System.Func<ExpressionEvaluator.Expression2, bool>) (cb => cb.Key == sig));
-          })), (System.Collections.Generic.IEqualityComparer<string>) System.StringComparer.Ordinal);
-          System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<ExpressionEvaluator.RowSource[]>> dictionary = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<ExpressionEvaluator.RowSource[]>> ((System.Collections.Generic.IEqualityComparer<string>) System.StringComparer.Ordinal);
+            return !System.Linq.Enumerable.Any<ExpressionEvaluator.Expression2> (groupBy, (System.Func<ExpressionEvaluator.Expression2, bool>) (cb => cb.Key == sig));
+          })), System.StringComparer.Ordinal);
+          System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<ExpressionEvaluator.RowSource[]>> dictionary = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<ExpressionEvaluator.RowSource[]>> (System.StringComparer.Ordinal);
           System.Collections.Generic.List<string> stringList = new System.Collections.Generic.List<string>();
           foreach (ExpressionEvaluator.RowSource[] current in tupleList)
           {
             execution.env.SetTuple (current);
-            string key = string.Join ("\u0001", System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, string> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.Expression2>) groupBy, execution.NameOf ?? (execution.NameOf = new System.Func<ExpressionEvaluator.Expression2, string> (execution.ToKeyString))));
+            string key = string.Join ("\u0001", System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, string> (groupBy, execution.NameOf ?? (execution.NameOf = new System.Func<ExpressionEvaluator.Expression2, string> (execution.ToKeyString))));
             System.Collections.Generic.List<ExpressionEvaluator.RowSource[]> groupRows;
             if (!dictionary.TryGetValue (key, out groupRows))
             {
@@ -461,7 +461,7 @@ namespace Discretion2
       }
       else
       {
-        rows1.AddRange (System.Linq.Enumerable.Select<ExpressionEvaluator.RowSource[], ExpressionEvaluator.HierarchyState> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.RowSource[]>) tupleList, (System.Func<ExpressionEvaluator.RowSource[], ExpressionEvaluator.HierarchyState>) (cc => new ExpressionEvaluator.HierarchyState () { CurrentRow = cc })));
+        rows1.AddRange (System.Linq.Enumerable.Select<ExpressionEvaluator.RowSource[], ExpressionEvaluator.HierarchyState> (tupleList, (System.Func<ExpressionEvaluator.RowSource[], ExpressionEvaluator.HierarchyState>) (cc => new ExpressionEvaluator.HierarchyState () { CurrentRow = cc })));
       }
       // Offset is applied here as a per-row filter after grouping. Only a boolean true keeps a
       // row; null and false drop it.
@@ -486,7 +486,7 @@ namespace Discretion2
           execution.env.CachedValues[cbs] = cbs.EvaluateWindow (execution.env, rows1);
       }
       System.Collections.Generic.List<(System.Collections.Generic.Dictionary<string, object>, object[])> valuesUnterminated1 = new System.Collections.Generic.List<(System.Collections.Generic.Dictionary<string, object>, object[])>();
-      System.Collections.Generic.HashSet<string> stringSet = new System.Collections.Generic.HashSet<string>((System.Collections.Generic.IEqualityComparer<string>) System.StringComparer.Ordinal);
+      System.Collections.Generic.HashSet<string> stringSet = new System.Collections.Generic.HashSet<string>(System.StringComparer.Ordinal);
       for (int index1 = 0; index1 < rows1.Count; ++index1)
       {
         ExpressionEvaluator.RowValueResolver resolver = new ExpressionEvaluator.RowValueResolver ();
@@ -497,9 +497,9 @@ namespace Discretion2
         resolver.row = execution.BuildRow (row1);
         // DISTINCT compares the display strings of all output values and keeps the first
         // occurrence. Ordering values are evaluated only for kept rows.
-        if (specification.Distinct && !stringSet.Add (string.Join ("\u0001", System.Linq.Enumerable.Select<object, string> ((System.Collections.Generic.IEnumerable<object>) resolver.row.Values, (System.Func<object, string>) ExpressionEvaluator.ToDisplayString))))
+        if (specification.Distinct && !stringSet.Add (string.Join ("\u0001", System.Linq.Enumerable.Select<object, string> (resolver.row.Values, (System.Func<object, string>) ExpressionEvaluator.ToDisplayString))))
           continue;
-        object[] objArray = order == null ? System.Array.Empty<object> () : System.Linq.Enumerable.ToArray<object> (System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, object> ((System.Collections.Generic.IEnumerable<ExpressionEvaluator.Expression2>) order, new System.Func<ExpressionEvaluator.Expression2, object> (resolver.ResolveValue)));
+        object[] objArray = order == null ? System.Array.Empty<object> () : System.Linq.Enumerable.ToArray<object> (System.Linq.Enumerable.Select<ExpressionEvaluator.Expression2, object> (order, new System.Func<ExpressionEvaluator.Expression2, object> (resolver.ResolveValue)));
         valuesUnterminated1.Add ((resolver.row, objArray));
       }
       return valuesUnterminated1;

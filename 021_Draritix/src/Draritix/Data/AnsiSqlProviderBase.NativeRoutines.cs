@@ -34,9 +34,7 @@ namespace Draritix.Data
                null,
                pooledConnection =>
                {
-                  var rs = RetrieveSimpleResultSet(owner, executionOptions, sqlExecutionStep, pooledConnection, queryMetadata, null, "native routines");
-
-                  return rs;
+                  return RetrieveSimpleResultSet(owner, executionOptions, sqlExecutionStep, pooledConnection, queryMetadata, null, "native routines");
                }
             );
 
@@ -178,9 +176,7 @@ namespace Draritix.Data
                null,
                pooledConnection =>
                {
-                  var rs = RetrieveSimpleResultSet(owner, executionOptions, sqlExecutionStep, pooledConnection, queryMetadata, parameterList, "native routine parameters");
-
-                  return rs;
+                  return RetrieveSimpleResultSet(owner, executionOptions, sqlExecutionStep, pooledConnection, queryMetadata, parameterList, "native routine parameters");
                }
             );
 

@@ -742,8 +742,7 @@ public abstract partial class XmlProviderBase : GenericConnectionDataProvider
                 clones.Add((DatabaseColumn) item.Clone(owner, executionOptions, pos++));
             }
 
-            var ret = new DatabaseColumnDefinitionCollection(owner, executionOptions, clones);
-            return ret;
+            return new DatabaseColumnDefinitionCollection(owner, executionOptions, clones);
         }
     }
 }

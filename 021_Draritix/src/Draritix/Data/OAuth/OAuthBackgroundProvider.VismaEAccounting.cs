@@ -113,7 +113,7 @@ public partial class OAuthBackgroundProvider
 
             if (modelJsonMatchLogon.Success)
             {
-                modelTextLogon = (string)modelJsonMatchLogon.Groups[1].Captures[0].Value;
+                modelTextLogon = modelJsonMatchLogon.Groups[1].Captures[0].Value;
             }
             else
             {
@@ -236,7 +236,7 @@ public partial class OAuthBackgroundProvider
 
             if (modelJsonMatch.Success)
             {
-                modelText = (string)modelJsonMatch.Groups[1].Captures[0].Value;
+                modelText = modelJsonMatch.Groups[1].Captures[0].Value;
             }
             else
             {

@@ -281,9 +281,7 @@ public partial class NextcloudProvider:
       }
     }
 
-    var serialized = JsonConvert.SerializeObject(result);
-
-    return serialized;
+    return JsonConvert.SerializeObject(result);
   }
 
   /// <summary>

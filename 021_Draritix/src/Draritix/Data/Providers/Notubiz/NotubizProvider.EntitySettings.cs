@@ -198,7 +198,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
                     {
                         // Repeated texts within one group become a single row, compared ordinally.
                         // For example, ["x", "x", "X"] gives two rows, "x" and "X".
-                        foreach (string body in NotubizJson.ValueTexts(permissionGroup.Value).Distinct<string>((IEqualityComparer<string>) StringComparer.Ordinal))
+                        foreach (string body in NotubizJson.ValueTexts(permissionGroup.Value).Distinct<string>(StringComparer.Ordinal))
                         {
                             JsonObject jsonObject = new JsonObject();
                             jsonObject["gremium_id"] = (JsonNode) gremiumId;

@@ -428,9 +428,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
             }
         }
 
-        string result = base.GetResultCacheId(owner, executionOptions, sqlExecutionStep, cacheSettings, absoluteUrl, objectDefinition, partitionCode, dataContainerId, prefix, postfix, callSafeNameOverrule, originalAbsoluteUrl, eatIdenticalPrefixes);
-
-        return result;
+        return base.GetResultCacheId(owner, executionOptions, sqlExecutionStep, cacheSettings, absoluteUrl, objectDefinition, partitionCode, dataContainerId, prefix, postfix, callSafeNameOverrule, originalAbsoluteUrl, eatIdenticalPrefixes);
     }
 
     protected virtual string? GetUrlParameterRowCap(long maximumNumberOfRows)

@@ -238,9 +238,7 @@ namespace Draritix.Data.Providers.OData
 
             var parametersTree = ParameterTreeBuilder.ParametersToTree (owner, executionOptions, sqlExecutionStep, this, fullQualifiedName, parameterList, allFields, allFieldTypes);
 
-            var json = JsonConvert.SerializeObject (parametersTree, new TreeToJsonConverter (owner, executionOptions));
-
-            return json;
+            return JsonConvert.SerializeObject (parametersTree, new TreeToJsonConverter (owner, executionOptions));
         }
 
         /// <summary>

@@ -556,7 +556,7 @@ public abstract partial class JsonProviderFromHttpBase
                                 ? String.Empty
                                 : " " + StringifyFormat.FormatSafe(
                                     ((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_unknown_column_tip_par1"),
-                                    (object)hintsFilterColumns)));
+                                    hintsFilterColumns)));
                 }
 
                 DraritixTrace.WriteLine(owner, executionOptions,

@@ -818,9 +818,9 @@ namespace Draritix.Data.Providers.OData
             }
             catch (Exception x)
             {
-                x.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-construct-url-filters-url-before", (object?)urlBeforeFilters);
+                x.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-construct-url-filters-url-before", urlBeforeFilters);
 
-                x.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-construct-url-filters-needs-question-mark", (object)needsQuestionMark);
+                x.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-odata-construct-url-filters-needs-question-mark", needsQuestionMark);
 
                 throw;
             }

@@ -552,9 +552,7 @@ public abstract partial class JsonProviderFromHttpBase : HttpBasedProvider, IJso
             return JsonValueRef.Of(owner, executionOptions, DeserializeJson<JsonNode>(owner, executionOptions, sqlExecutionStep, httpMemoryCacheKey, json, url, objectDefinition, queryObject, partitionCode, parameters));
         }
 
-        var result = JsonValueRef.Of(owner, executionOptions, DeserializeJson<JToken>(owner, executionOptions, sqlExecutionStep, httpMemoryCacheKey, json, url, objectDefinition, queryObject, partitionCode, parameters));
-
-        return result;
+        return JsonValueRef.Of(owner, executionOptions, DeserializeJson<JToken>(owner, executionOptions, sqlExecutionStep, httpMemoryCacheKey, json, url, objectDefinition, queryObject, partitionCode, parameters));
     }
 
     /// <summary>

@@ -309,7 +309,7 @@ namespace Draritix.Data.Providers.OData
                 executionOptions,
                 credentials.ProviderAttributeSettings);
 
-            var token = GetOAuthToken(
+            return GetOAuthToken(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -317,8 +317,6 @@ namespace Draritix.Data.Providers.OData
                 container,
                 credentials,
                 connectionAttributes);
-
-            return token;
         }
 #endregion
 

@@ -347,9 +347,8 @@ public partial class PipedriveProvider : JsonProviderFromHttpWithOAuthBase,
             // The kind is found from the id column stored as Id on the kind-of-record folder at
             // the root listing.
             var ownerKind = folder.Ancestor(KindOwner)?.Id;
-            var fileOwner = OwnerKinds.FirstOrDefault(o => string.Equals(o.IdColumn, ownerKind, StringComparison.Ordinal))
+            return OwnerKinds.FirstOrDefault(o => string.Equals(o.IdColumn, ownerKind, StringComparison.Ordinal))
                 ?? throw new DraritixSystemException(owner, executionOptions, "itgenppd061", $"The folder '{folder.Path}' does not belong to a kind of record of Pipedrive holding files.");
-            return fileOwner;
         }
 
         /// <summary>

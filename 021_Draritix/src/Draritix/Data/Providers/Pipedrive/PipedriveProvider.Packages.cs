@@ -360,7 +360,7 @@ public partial class PipedriveProvider
             parts,
             out string contentType);
 
-        JsonNode? result = JsonHelper.ParseJson(
+        return JsonHelper.ParseJson(
             ExecuteHttpRequest(
                 globalState,
                 executionOptions,
@@ -377,8 +377,6 @@ public partial class PipedriveProvider
                 null,
                 out _,
                 "pipedrive." + operation));
-
-        return result;
     }
 
     private static string GetMimeType(string fileName)
@@ -923,7 +921,7 @@ public partial class PipedriveProvider
         Basics.SqlExecutionStep? sqlExecutionStep,
         string           id)
     {
-        byte[]? result = HttpWorker.GetBytesInternal(
+        return HttpWorker.GetBytesInternal(
             globalState,
             executionOptions,
             sqlExecutionStep,
@@ -943,8 +941,6 @@ public partial class PipedriveProvider
             null,
             out _,
             null);
-
-        return result;
     }
 
     private static object? UploadProductImage(

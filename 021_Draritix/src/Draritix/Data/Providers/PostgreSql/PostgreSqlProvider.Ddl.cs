@@ -860,8 +860,6 @@ public partial class PostgreSqlProvider
     sb.AppendLine("end");
     sb.AppendLine("$$;");
 
-    var resultSilent = sb.ToString();
-
-    return resultSilent;
+    return sb.ToString();
   }
 }

@@ -370,7 +370,7 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
         // GET is sent as a read; every other verb as a post with the given method.
         if (string.Equals(method, "GET", StringComparison.Ordinal) )
         {
-            var result = HttpWorker.GetInternal(
+            return HttpWorker.GetInternal(
                 owner,
                 executionOptions,
                 sqlExecutionStep,
@@ -393,8 +393,6 @@ public partial class StripoProvider : JsonProviderFromHttpBase, IFileManagementP
                 out _,
                 null,
                 true);
-
-            return result;
         }
 
         // Every verb other than GET goes through Post with the verb passed as method.

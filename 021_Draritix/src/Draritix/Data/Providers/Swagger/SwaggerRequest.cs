@@ -270,8 +270,7 @@ namespace Draritix.Data.Providers.Swagger
 
             var content = sb.ToString();
 
-            var result = Encryption.DetermineChecksum(owner, executionOptions, content);
-            return result;
+            return Encryption.DetermineChecksum(owner, executionOptions, content);
         }
     }
 }

@@ -2206,9 +2206,7 @@ public class TweedeKamerV2Provider : ODataV4ProviderBase, IFileManagementProvide
                 FilterText = $"{COLUMN_DELETED} eq false",
             };
 
-        var result = AddAlwaysAppliedODataFilter(owner, executionOptions, currentODataFilters, addedFilter);
-
-        return result;
+        return AddAlwaysAppliedODataFilter(owner, executionOptions, currentODataFilters, addedFilter);
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ namespace Draritix.Data.Providers.Twinfield
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr311", "Missing object definition.", (string)null, (string)null, (string)null, (Exception)null, false, new Guid?(), false, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null);
             string fullQualifiedName = objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
             if (string.IsNullOrEmpty(objectDefinition.Topic))
-                throw new DraritixSystemException(owner, executionOptions, "itgentfr311", StringifyFormat.FormatSafe("The entity '{0}' does not state which read type it is.", (object)fullQualifiedName), (string)null, (string)null, (string)null, (Exception)null, false, new Guid?(), false, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null);
+                throw new DraritixSystemException(owner, executionOptions, "itgentfr311", StringifyFormat.FormatSafe("The entity '{0}' does not state which read type it is.", fullQualifiedName), (string)null, (string)null, (string)null, (Exception)null, false, new Guid?(), false, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null);
             string topic = objectDefinition.Topic;
             StringBuilder stringBuilder1 = new StringBuilder(256);
             stringBuilder1.AppendLine($"<read {readAttributes}>");
@@ -68,7 +68,7 @@ namespace Draritix.Data.Providers.Twinfield
             stringBuilder3.Append(stringBuilder1);
             stringBuilder3.AppendLine("  </xmlRequest>");
             stringBuilder3.AppendLine("</ProcessXmlDocument>");
-            string xmlString = PostSoapProcessXml(owner, executionOptions, sqlExecutionStep, "READ", serviceRequest.ServiceUrl, topic, stringBuilder3.ToString(), (ObjectDefinition)objectDefinition, queryObject, cacheSettings, out ExecutionStatistics executionStatistics, "application/soap+xml, text/xml;q=0.9", (string)null, true, false, serviceRequest.PartitionCode, (string)null, parameterList, stringBuilder2.ToString(), "read");
+            string xmlString = PostSoapProcessXml(owner, executionOptions, sqlExecutionStep, "READ", serviceRequest.ServiceUrl, topic, stringBuilder3.ToString(), objectDefinition, queryObject, cacheSettings, out ExecutionStatistics executionStatistics, "application/soap+xml, text/xml;q=0.9", (string)null, true, false, serviceRequest.PartitionCode, (string)null, parameterList, stringBuilder2.ToString(), "read");
             if (string.IsNullOrEmpty(xmlString))
                 throw new DraritixSystemException(owner, executionOptions, "itgentfr312", "Could not retrieve XML response.", (string)null, (string)null, (string)null, (Exception)null, false, new Guid?(), false, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null);
             ValidateXmlResponse(owner, executionOptions, xmlString, true);
@@ -91,7 +91,7 @@ namespace Draritix.Data.Providers.Twinfield
             XmlSchema xmlSchema = GetXmlSchema(owner, executionOptions, sqlExecutionStep, objectDefinition);
             int objectRootLevelOverall = 0;
             GetFieldsForXmlTablesV2(owner, executionOptions, sqlExecutionStep, xmlSchema, objectDefinition, objectDefinition.DefaultNamespacePrefix, objectDefinition.TableName, objectDefinition.TableName, ref objectRootLevelOverall, out XmlDatabaseColumnDefinitionCollection columnDefinitions);
-            IEnumerable<ISparseArray> rows = XmlUtility.ProcessData(owner, executionOptions, sqlExecutionStep, Manager, sparseArrayPool, xmlDoc, objectDefinition.TableName, (ObjectDefinition)objectDefinition, columnDefinitions, serviceRequest.AdditionalInfo, objectDefinition.DefaultNamespacePrefix, false, nameSpaceMgr, true);
+            IEnumerable<ISparseArray> rows = XmlUtility.ProcessData(owner, executionOptions, sqlExecutionStep, Manager, sparseArrayPool, xmlDoc, objectDefinition.TableName, objectDefinition, columnDefinitions, serviceRequest.AdditionalInfo, objectDefinition.DefaultNamespacePrefix, false, nameSpaceMgr, true);
             foreach (ISparseArray sparseArray in rows)
             {
                 // Each row is counted just before it is handed over, so rows the caller never

@@ -1010,7 +1010,7 @@ namespace Draritix.Data.Providers.Swagger.File
         {
             try
             {
-                var matchFound = GetFilesMatchingSearchPattern(
+                return GetFilesMatchingSearchPattern(
                         owner,
                         executionOptions,
                         tableFolder,
@@ -1019,8 +1019,6 @@ namespace Draritix.Data.Providers.Swagger.File
                         fileName => !IsIgnoredFile(
                             fileName,
                             excludedPrefixes));
-
-                return matchFound;
             }
             catch (Exception exception) when (exception is System.UnauthorizedAccessException or System.IO.IOException)
             {

@@ -333,9 +333,7 @@ public abstract partial class SwaggerHttpProvider
             parameters is not null &&
             !String.IsNullOrEmpty(PartitionCodeColumnName))
         {
-            var partitionFromParameters = parameters.GetValueOrDefault<string>(owner, executionOptions, PartitionCodeColumnName);
-
-            return partitionFromParameters;
+            return parameters.GetValueOrDefault<string>(owner, executionOptions, PartitionCodeColumnName);
         }
 
         return null;

@@ -815,11 +815,9 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
 
             if (lookup.TryGetValue("~", out rulesSet))
             {
-                var result = rulesSet.Any(i =>
+                return rulesSet.Any(i =>
                     string.IsNullOrEmpty(i.Path) ||
                     fieldPath.StartsWith(i.Path)) == false;
-
-                return result;
             }
 
             return true;
