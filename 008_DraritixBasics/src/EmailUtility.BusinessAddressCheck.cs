@@ -501,8 +501,7 @@ namespace Draritix.Basics
                 return null;
             }
 
-            var hostName = emailAddress.Split('@').LastOrDefault();
-            return hostName;
+            return emailAddress.Split('@').LastOrDefault();
         }
 
         /// <summary>

@@ -10,8 +10,7 @@ namespace Draritix.Cloud.Shared
     {
         public static string fenladex_cloud_prg_collect(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
         {
-            string result = GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_prg_collect");
-            return result;
+            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_prg_collect");
         }
         /// <summary>
         /// This is a separate key from fenladex_cloud_prg_collect. The two texts are looked up
@@ -19,13 +18,11 @@ namespace Draritix.Cloud.Shared
         /// </summary>
         public static string fenladex_cloud_prg_collect_off(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
         {
-            string result = GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_prg_collect_off");
-            return result;
+            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_prg_collect_off");
         }
         public static string fenladex_cloud_prg_collect_tip(Basics.GlobalState owner, Basics.ExecutionOptions executionOptions)
         {
-            string result = GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_prg_collect_tip");
-            return result;
+            return GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_prg_collect_tip");
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_tip"
+                , "fenladex_cloud_appstore_asset_tip"
                 );
         }
 
@@ -39,7 +39,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_remove"
+                , "fenladex_cloud_appstore_asset_remove"
                 );
         }
 
@@ -53,7 +53,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_external"
+                , "fenladex_cloud_appstore_asset_external"
                 );
         }
 
@@ -67,7 +67,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_file_required"
+                , "fenladex_cloud_appstore_asset_file_required"
                 );
         }
 
@@ -81,7 +81,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_zip_json"
+                , "fenladex_cloud_appstore_package_zip_json"
                 );
         }
 
@@ -95,7 +95,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_both_par1"
+                , "fenladex_cloud_appstore_package_both_par1"
                 );
         }
 
@@ -109,7 +109,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_base64_par1"
+                , "fenladex_cloud_appstore_package_base64_par1"
                 );
         }
 
@@ -123,7 +123,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_file_in_json_par2"
+                , "fenladex_cloud_appstore_package_file_in_json_par2"
                 );
         }
 
@@ -137,7 +137,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_file_missing_par2"
+                , "fenladex_cloud_appstore_package_file_missing_par2"
                 );
         }
 
@@ -151,7 +151,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_zip_invalid_par1"
+                , "fenladex_cloud_appstore_package_zip_invalid_par1"
                 );
         }
 
@@ -165,7 +165,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_medium_asset_par1"
+                , "fenladex_cloud_appstore_package_medium_asset_par1"
                 );
         }
 
@@ -179,7 +179,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_url_par2"
+                , "fenladex_cloud_appstore_package_url_par2"
                 );
         }
 
@@ -193,7 +193,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_assets_par1"
+                , "fenladex_cloud_appstore_import_assets_par1"
                 );
         }
 
@@ -207,7 +207,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_unused_par1"
+                , "fenladex_cloud_appstore_import_unused_par1"
                 );
         }
 
@@ -221,7 +221,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_reference_required_par1"
+                , "fenladex_cloud_appstore_asset_reference_required_par1"
                 );
         }
 
@@ -235,7 +235,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_type_par1"
+                , "fenladex_cloud_appstore_asset_type_par1"
                 );
         }
 
@@ -249,7 +249,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_too_large_par3"
+                , "fenladex_cloud_appstore_asset_too_large_par3"
                 );
         }
 
@@ -263,7 +263,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_unsafe_svg_par1"
+                , "fenladex_cloud_appstore_asset_unsafe_svg_par1"
                 );
         }
 
@@ -277,7 +277,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_empty_par1"
+                , "fenladex_cloud_appstore_asset_empty_par1"
                 );
         }
 
@@ -291,7 +291,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_in_use"
+                , "fenladex_cloud_appstore_asset_in_use"
                 );
         }
 
@@ -305,7 +305,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_not_found"
+                , "fenladex_cloud_appstore_asset_not_found"
                 );
         }
 
@@ -319,7 +319,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_asset_not_own_par1"
+                , "fenladex_cloud_appstore_asset_not_own_par1"
                 );
         }
 
@@ -333,7 +333,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_invalid"
+                , "fenladex_cloud_appstore_package_invalid"
                 );
         }
 
@@ -347,7 +347,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_not_json_par1"
+                , "fenladex_cloud_appstore_package_not_json_par1"
                 );
         }
 
@@ -361,7 +361,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_code_required"
+                , "fenladex_cloud_appstore_package_code_required"
                 );
         }
 
@@ -375,7 +375,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_language_par2"
+                , "fenladex_cloud_appstore_package_language_par2"
                 );
         }
 
@@ -389,7 +389,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_module_code_required"
+                , "fenladex_cloud_appstore_package_module_code_required"
                 );
         }
 
@@ -403,7 +403,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_module_duplicate_par1"
+                , "fenladex_cloud_appstore_package_module_duplicate_par1"
                 );
         }
 
@@ -417,7 +417,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_database_segment_missing_par1"
+                , "fenladex_cloud_appstore_package_database_segment_missing_par1"
                 );
         }
 
@@ -431,7 +431,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_module_missing_par2"
+                , "fenladex_cloud_appstore_package_module_missing_par2"
                 );
         }
 
@@ -445,7 +445,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_category_par1"
+                , "fenladex_cloud_appstore_package_category_par1"
                 );
         }
 
@@ -459,7 +459,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_other_code_par2"
+                , "fenladex_cloud_appstore_import_other_code_par2"
                 );
         }
 
@@ -473,7 +473,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_into_par1"
+                , "fenladex_cloud_appstore_import_into_par1"
                 );
         }
 
@@ -487,7 +487,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_into_intro"
+                , "fenladex_cloud_appstore_import_into_intro"
                 );
         }
 
@@ -501,7 +501,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_package_text_par1"
+                , "fenladex_cloud_appstore_package_text_par1"
                 );
         }
 
@@ -515,7 +515,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_export"
+                , "fenladex_cloud_appstore_export"
                 );
         }
 
@@ -529,7 +529,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_export_other_organisation"
+                , "fenladex_cloud_appstore_export_other_organisation"
                 );
         }
 
@@ -543,7 +543,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import"
+                , "fenladex_cloud_appstore_import"
                 );
         }
 
@@ -557,7 +557,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_application"
+                , "fenladex_cloud_appstore_import_application"
                 );
         }
 
@@ -571,7 +571,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_intro_segment"
+                , "fenladex_cloud_appstore_import_intro_segment"
                 );
         }
 
@@ -585,7 +585,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_file"
+                , "fenladex_cloud_appstore_import_file"
                 );
         }
 
@@ -599,7 +599,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_release"
+                , "fenladex_cloud_appstore_import_release"
                 );
         }
 
@@ -613,7 +613,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_make_current"
+                , "fenladex_cloud_appstore_import_make_current"
                 );
         }
 
@@ -627,7 +627,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_file_required"
+                , "fenladex_cloud_appstore_import_file_required"
                 );
         }
 
@@ -641,7 +641,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_done_par4"
+                , "fenladex_cloud_appstore_import_done_par4"
                 );
         }
 
@@ -655,7 +655,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_created"
+                , "fenladex_cloud_appstore_import_created"
                 );
         }
 
@@ -669,7 +669,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_import_release_par1"
+                , "fenladex_cloud_appstore_import_release_par1"
                 );
         }
         /// <summary>
@@ -682,7 +682,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_edit"
+                , "fenladex_cloud_appstore_edit"
                 );
         }
 
@@ -696,7 +696,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_add_requirement"
+                , "fenladex_cloud_appstore_add_requirement"
                 );
         }
 
@@ -710,7 +710,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_add_translation"
+                , "fenladex_cloud_appstore_add_translation"
                 );
         }
 
@@ -724,7 +724,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_add_medium"
+                , "fenladex_cloud_appstore_add_medium"
                 );
         }
 
@@ -738,7 +738,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_change_categories"
+                , "fenladex_cloud_appstore_change_categories"
                 );
         }
 
@@ -752,7 +752,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_change_modules"
+                , "fenladex_cloud_appstore_change_modules"
                 );
         }
 
@@ -766,7 +766,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_why_needed"
+                , "fenladex_cloud_appstore_why_needed"
                 );
         }
 
@@ -780,7 +780,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_no_requirements"
+                , "fenladex_cloud_appstore_no_requirements"
                 );
         }
 
@@ -794,7 +794,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_no_translations"
+                , "fenladex_cloud_appstore_no_translations"
                 );
         }
 
@@ -808,7 +808,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_no_media"
+                , "fenladex_cloud_appstore_no_media"
                 );
         }
 
@@ -822,7 +822,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_no_categories_selected"
+                , "fenladex_cloud_appstore_no_categories_selected"
                 );
         }
 
@@ -836,7 +836,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_module_not_visible"
+                , "fenladex_cloud_appstore_module_not_visible"
                 );
         }
 
@@ -850,7 +850,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_title"
+                , "fenladex_cloud_appstore_ready_title"
                 );
         }
 
@@ -864,7 +864,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_store_code"
+                , "fenladex_cloud_appstore_ready_store_code"
                 );
         }
 
@@ -878,7 +878,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_tagline"
+                , "fenladex_cloud_appstore_ready_tagline"
                 );
         }
 
@@ -892,7 +892,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_price"
+                , "fenladex_cloud_appstore_ready_price"
                 );
         }
 
@@ -905,7 +905,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_data"
+                , "fenladex_cloud_appstore_ready_data"
                 );
         }
 
@@ -919,7 +919,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_category"
+                , "fenladex_cloud_appstore_ready_category"
                 );
         }
 
@@ -933,7 +933,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_media"
+                , "fenladex_cloud_appstore_ready_media"
                 );
         }
 
@@ -947,7 +947,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_release"
+                , "fenladex_cloud_appstore_ready_release"
                 );
         }
 
@@ -961,7 +961,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_translation_missing_par1"
+                , "fenladex_cloud_appstore_ready_translation_missing_par1"
                 );
         }
 
@@ -975,7 +975,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_ready_hint"
+                , "fenladex_cloud_appstore_ready_hint"
                 );
         }
 
@@ -989,7 +989,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_public_page"
+                , "fenladex_cloud_appstore_public_page"
                 );
         }
 
@@ -1003,7 +1003,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_requirement_title_new"
+                , "fenladex_cloud_appstore_requirement_title_new"
                 );
         }
 
@@ -1017,7 +1017,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_requirement_title_par1"
+                , "fenladex_cloud_appstore_requirement_title_par1"
                 );
         }
 
@@ -1031,7 +1031,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_alias_hint"
+                , "fenladex_cloud_appstore_alias_hint"
                 );
         }
 
@@ -1045,7 +1045,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_platform_hint"
+                , "fenladex_cloud_appstore_platform_hint"
                 );
         }
 
@@ -1059,7 +1059,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_mandatory_hint"
+                , "fenladex_cloud_appstore_mandatory_hint"
                 );
         }
 
@@ -1073,7 +1073,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_why_hint"
+                , "fenladex_cloud_appstore_why_hint"
                 );
         }
 
@@ -1087,7 +1087,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_order_hint"
+                , "fenladex_cloud_appstore_order_hint"
                 );
         }
 
@@ -1101,7 +1101,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_delete_confirm_par1"
+                , "fenladex_cloud_appstore_delete_confirm_par1"
                 );
         }
 
@@ -1115,7 +1115,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_delete_confirm_body"
+                , "fenladex_cloud_appstore_delete_confirm_body"
                 );
         }
 
@@ -1129,7 +1129,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_translation_title_new"
+                , "fenladex_cloud_appstore_translation_title_new"
                 );
         }
 
@@ -1143,7 +1143,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_translation_title_par1"
+                , "fenladex_cloud_appstore_translation_title_par1"
                 );
         }
 
@@ -1157,7 +1157,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_choose_language"
+                , "fenladex_cloud_appstore_choose_language"
                 );
         }
 
@@ -1171,7 +1171,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_tagline_hint"
+                , "fenladex_cloud_appstore_tagline_hint"
                 );
         }
 
@@ -1185,7 +1185,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_medium_title_new"
+                , "fenladex_cloud_appstore_medium_title_new"
                 );
         }
 
@@ -1199,7 +1199,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_medium_title"
+                , "fenladex_cloud_appstore_medium_title"
                 );
         }
 
@@ -1213,7 +1213,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_module_on_install_hint"
+                , "fenladex_cloud_appstore_module_on_install_hint"
                 );
         }
 
@@ -1227,7 +1227,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_module_on_startup_hint"
+                , "fenladex_cloud_appstore_module_on_startup_hint"
                 );
         }
 
@@ -1241,7 +1241,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_module_on_removal_hint"
+                , "fenladex_cloud_appstore_module_on_removal_hint"
                 );
         }
 
@@ -1255,7 +1255,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_release_state"
+                , "fenladex_cloud_appstore_release_state"
                 );
         }
 
@@ -1269,7 +1269,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_released"
+                , "fenladex_cloud_appstore_released"
                 );
         }
 
@@ -1283,7 +1283,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_release_state_draft"
+                , "fenladex_cloud_appstore_release_state_draft"
                 );
         }
 
@@ -1297,7 +1297,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_release_state_released"
+                , "fenladex_cloud_appstore_release_state_released"
                 );
         }
 
@@ -1311,7 +1311,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_release_state_withdrawn"
+                , "fenladex_cloud_appstore_release_state_withdrawn"
                 );
         }
 
@@ -1325,7 +1325,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_no_releases"
+                , "fenladex_cloud_appstore_no_releases"
                 );
         }
 
@@ -1339,7 +1339,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_release_freeze"
+                , "fenladex_cloud_appstore_release_freeze"
                 );
         }
 
@@ -1353,7 +1353,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_settings_staff"
+                , "fenladex_cloud_appstore_settings_staff"
                 );
         }
 
@@ -1367,7 +1367,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_support_email"
+                , "fenladex_cloud_appstore_support_email"
                 );
         }
 
@@ -1381,7 +1381,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_storefront_hero"
+                , "fenladex_cloud_appstore_storefront_hero"
                 );
         }
 
@@ -1395,7 +1395,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_storefront_responsibility"
+                , "fenladex_cloud_appstore_storefront_responsibility"
                 );
         }
 
@@ -1409,7 +1409,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_screenshots"
+                , "fenladex_cloud_appstore_screenshots"
                 );
         }
 
@@ -1423,7 +1423,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_all"
+                , "fenladex_cloud_appstore_all"
                 );
         }
 
@@ -1437,7 +1437,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_installed_count_par1"
+                , "fenladex_cloud_appstore_installed_count_par1"
                 );
         }
 
@@ -1451,7 +1451,7 @@ namespace Draritix.Cloud.Shared
             return GetTranslationOfKey(
                 owner
                 , executionOptions
-                , (string)"fenladex_cloud_appstore_search"
+                , "fenladex_cloud_appstore_search"
                 );
         }
     }

@@ -27,7 +27,7 @@ namespace Draritix.Business.Data
             // Static constructors take no caller state, so an owner and null execution options are
             // made up here just to satisfy the DatabaseColumn and Add signatures.
             GlobalState owner               = GlobalState.ForAuto("", ".cctor");
-            ExecutionOptions executionOptions = (ExecutionOptions) null;
+            ExecutionOptions executionOptions = null;
 
             // An empty list means "select every column"; listing names here limits default
             // selection to those names. Names are split on spaces and commas, so "CODE, ID" gives

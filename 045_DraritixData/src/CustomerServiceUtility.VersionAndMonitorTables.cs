@@ -42,7 +42,7 @@ static public partial class CustomerServiceUtility
         );
 
 		// This text is stored as the table's description, so it should match the summary above.
-		tableSpecification.Documentation = ((string)("Version of the data model installed in the Customer Service database."))
+		tableSpecification.Documentation = "Version of the data model installed in the Customer Service database."
 
     ;
 
@@ -123,7 +123,7 @@ static public partial class CustomerServiceUtility
 		      , CsTopicsSentTableCode
         );
 
-		tableSpecification.Documentation = ((string)("Topics which were added to the newsletter of a person in Draritix Estate, so that they are not repeated.")) + ((string)(""))
+		tableSpecification.Documentation = "Topics which were added to the newsletter of a person in Draritix Estate, so that they are not repeated."
 
     ;
 
@@ -208,7 +208,7 @@ static public partial class CustomerServiceUtility
 		                                          , CsMonthlyAggrSessionGalvodorRptTableCode
                                             );
 
-		tableSpecification.Documentation = ((string)("Use per month, aggregated from cs_aggr_session_galvodor each night by xxive/ops/universalsql/cs-etl-daily-utc-0000.sql, for reporting and invoicing.")) + ((string)(""))
+		tableSpecification.Documentation = "Use per month, aggregated from cs_aggr_session_galvodor each night by xxive/ops/universalsql/cs-etl-daily-utc-0000.sql, for reporting and invoicing."
 
     ;
 
@@ -510,7 +510,7 @@ static public partial class CustomerServiceUtility
 		      , CsMonitorEventsTableCode
         );
 
-		tableSpecification.Documentation = ((string)("Measurements of Draritix services which are waiting to be sent to a monitoring platform.")) + ((string)(""))
+		tableSpecification.Documentation = "Measurements of Draritix services which are waiting to be sent to a monitoring platform."
 
     ;
 

@@ -202,7 +202,6 @@ public class FileSignature
             uniqueRepresentationBuilder.Append(((DateTime)LastModifiedDateTimeUtc).ToString("dd'-'MM'-'yyyy' 'HH':'mm':'ss"));
         }
 
-        string uniqueRepresentation = uniqueRepresentationBuilder.ToString();
-        return uniqueRepresentation;
+        return uniqueRepresentationBuilder.ToString();
     }
 }

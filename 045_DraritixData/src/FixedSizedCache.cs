@@ -101,8 +101,7 @@ public class FixedSizedCache<T, U>
       // adding A, B and C removes A. With capacity 0, every new entry is removed right away.
       while (_queue.Count > Capacity)
       {
-        T obj = _queue.Dequeue();
-        _dictionary.Remove(obj);
+        _dictionary.Remove(_queue.Dequeue());
       }
     }
   }

@@ -349,8 +349,7 @@ public class OAuthError
 			parameters,
 			url);
 
-		var result = parameters2.Item4;
-		return result;
+		return parameters2.Item4;
 	}
 
 	/// <summary>

@@ -63,8 +63,7 @@ public class XmlDatabaseColumnDefinition
       return xmlNameTarget;
     }
 
-    var newPath = (xmlNameTarget[0] == '@' ? "@" : "") + xmlNameTarget[(pos + 1)..];
-    return newPath;
+    return (xmlNameTarget[0] == '@' ? "@" : "") + xmlNameTarget[(pos + 1)..];
   }
 
   /// <summary>

@@ -622,14 +622,12 @@ namespace Draritix.Producer.Control
                 // A reporting scheme is needed only when a classification is asked for; a null or
                 // empty classification code skips the lookup and leaves the caller's scheme code
                 // as given.
-                bool flag = classificationCode != null && classificationCode != "";
-                if (flag)
+                if (classificationCode != null && classificationCode != "")
                 {
                     object storedReportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                     if (UdfUtilities.IsExcelError(storedReportingScheme))
                     {
-                        object result = UdfUtilities.UnwrapUS(storedReportingScheme);
-                        return result;
+                        return UdfUtilities.UnwrapUS(storedReportingScheme);
                     }
                     // Anything other than a non-empty string, including a non-string value, ends
                     // in the exception below rather than reaching the fingerprint.
@@ -716,8 +714,7 @@ namespace Draritix.Producer.Control
                 object storedReportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                 if (UdfUtilities.IsExcelError(storedReportingScheme))
                 {
-                    object result = UdfUtilities.UnwrapUS(storedReportingScheme);
-                    return result;
+                    return UdfUtilities.UnwrapUS(storedReportingScheme);
                 }
                 reportingSchemeCode = (storedReportingScheme as string);
                 if (string.IsNullOrEmpty(reportingSchemeCode))
@@ -782,8 +779,7 @@ namespace Draritix.Producer.Control
                 object storedReportingScheme = GetEolRestMainReportingSchemeCode(ownerStatic, executionOptionsStatic, divisionCode, reportingSchemeCode, executionHint);
                 if (UdfUtilities.IsExcelError(storedReportingScheme))
                 {
-                    object result = UdfUtilities.UnwrapUS(storedReportingScheme);
-                    return result;
+                    return UdfUtilities.UnwrapUS(storedReportingScheme);
                 }
                 reportingSchemeCode = (storedReportingScheme as string);
                 if (string.IsNullOrEmpty(reportingSchemeCode))

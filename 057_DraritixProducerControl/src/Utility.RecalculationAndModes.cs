@@ -192,7 +192,7 @@ namespace Draritix.Producer.Control
 
                             idPerRow.AddSafe(
                                 owner, executionOptions,
-                                (long)i, newChangeRow);
+                                i, newChangeRow);
                         }
 
                         // Moving along the record axis steps to the next row's identifier cell.

@@ -462,8 +462,7 @@ namespace Draritix.Producer.Control
 				Serializer.Serialize(memoryStream, this);
 				memoryStream.Seek(0, System.IO.SeekOrigin.Begin);
 				streamReader = new System.IO.StreamReader(memoryStream);
-				var xmlDocument = streamReader.ReadToEnd();
-				return xmlDocument;
+				return streamReader.ReadToEnd();
 			}
 			finally
 			{

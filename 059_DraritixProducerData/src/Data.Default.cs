@@ -20,12 +20,12 @@ namespace Draritix.Producer.Data {
         public int DeleteUsingPK(Nullable<decimal> ure_id) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_id, CompareOperator.Equals, ure_id, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         public int UpdateUsingPK(Nullable<decimal> ure_id, FenladexUserRolesVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_id, CompareOperator.Equals, ure_id, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         public FenladexUserRolesVEntity FetchUsingPK(Nullable<decimal> ure_id) {
             FilterObject filterBucket = new FilterObject();
@@ -43,7 +43,7 @@ namespace Draritix.Producer.Data {
             // code together; matching on only one of them would reach every role of that user or
             // every user of that role.
             Filter filter1 = filterBucket.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals, rle_code, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         /// <summary>
         /// Updates the assignment that matches both codes; the filter is built the same way as in
@@ -53,7 +53,7 @@ namespace Draritix.Producer.Data {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
             Filter filter1 = filterBucket.Add(new Filter(EntityFields.rle_code, CompareOperator.Equals, rle_code, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         /// <summary>
         /// Both codes must match for a row to be returned, as in the other natural-key methods.
@@ -71,12 +71,12 @@ namespace Draritix.Producer.Data {
         public int DeleteUsingUkOrig(string ure_orig_system_reference) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_orig_system_reference, CompareOperator.Equals, ure_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         public int UpdateUsingUkOrig(string ure_orig_system_reference, FenladexUserRolesVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.ure_orig_system_reference, CompareOperator.Equals, ure_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         public FenladexUserRolesVEntity FetchUsingUkOrig(string ure_orig_system_reference) {
             FilterObject filterBucket = new FilterObject();
@@ -121,12 +121,12 @@ namespace Draritix.Producer.Data {
         public int DeleteUsingPK(Nullable<decimal> usr_id) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_id, CompareOperator.Equals, usr_id, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         public int UpdateUsingPK(Nullable<decimal> usr_id, FenladexUsersVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_id, CompareOperator.Equals, usr_id, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         public FenladexUsersVEntity FetchUsingPK(Nullable<decimal> usr_id) {
             FilterObject filterBucket = new FilterObject();
@@ -140,12 +140,12 @@ namespace Draritix.Producer.Data {
         public int DeleteUsingNK(string usr_code) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         public int UpdateUsingNK(string usr_code, FenladexUsersVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_code, CompareOperator.Equals, usr_code, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         public FenladexUsersVEntity FetchUsingNK(string usr_code) {
             FilterObject filterBucket = new FilterObject();
@@ -159,7 +159,7 @@ namespace Draritix.Producer.Data {
         public int DeleteUsingUkLogonCode(string usr_logon_code) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_logon_code, CompareOperator.Equals, usr_logon_code, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         /// <summary>
         /// Updates the user whose logon code matches, built the same way as the fetch and delete by
@@ -168,7 +168,7 @@ namespace Draritix.Producer.Data {
         public int UpdateUsingUkLogonCode(string usr_logon_code, FenladexUsersVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_logon_code, CompareOperator.Equals, usr_logon_code, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         /// <summary>
         /// Fetches the single user whose logon code matches.
@@ -185,12 +185,12 @@ namespace Draritix.Producer.Data {
         public int DeleteUsingUkOrig(string usr_orig_system_reference) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_orig_system_reference, CompareOperator.Equals, usr_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         public int UpdateUsingUkOrig(string usr_orig_system_reference, FenladexUsersVEntity newEntity) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.usr_orig_system_reference, CompareOperator.Equals, usr_orig_system_reference, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         public FenladexUsersVEntity FetchUsingUkOrig(string usr_orig_system_reference) {
             FilterObject filterBucket = new FilterObject();
@@ -230,12 +230,12 @@ namespace Draritix.Producer.Data {
         public int DeleteUsingPK(Nullable<decimal> id) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         public int UpdateUsingPK(Nullable<decimal> id, FenladexUsrPicklistREntity newEntity) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.id, CompareOperator.Equals, id, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         public FenladexUsrPicklistREntity FetchUsingPK(Nullable<decimal> id) {
             FilterObject filterBucket = new FilterObject();
@@ -249,12 +249,12 @@ namespace Draritix.Producer.Data {
         public int DeleteUsingNK(string code) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Delete(filterBucket, ((bool)(true)));
+            return base.Delete(filterBucket, true);
         }
         public int UpdateUsingNK(string code, FenladexUsrPicklistREntity newEntity) {
             FilterObject filterBucket = new FilterObject();
             Filter filter0 = filterBucket.Add(new Filter(EntityFields.code, CompareOperator.Equals, code, null, LogicalOperator.And, null, EquationOperation.None));
-            return base.Update(filterBucket, newEntity, ((bool)(true)));
+            return base.Update(filterBucket, newEntity, true);
         }
         public FenladexUsrPicklistREntity FetchUsingNK(string code) {
             FilterObject filterBucket = new FilterObject();

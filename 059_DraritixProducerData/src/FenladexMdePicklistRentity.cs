@@ -25,8 +25,7 @@ namespace Draritix.Producer.Data
     /// </summary>
     public new FenladexMdePicklistREntity Clone()
     {
-      FenladexMdePicklistREntity result = (FenladexMdePicklistREntity)base.Clone();
-      return result;
+      return (FenladexMdePicklistREntity)base.Clone();
     } // Clone
     
     public String code

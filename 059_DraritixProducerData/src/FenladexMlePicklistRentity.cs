@@ -25,8 +25,7 @@ namespace Draritix.Producer.Data
     /// </summary>
     public new FenladexMlePicklistREntity Clone()
     {
-      FenladexMlePicklistREntity result = (FenladexMlePicklistREntity)base.Clone();
-      return result;
+      return (FenladexMlePicklistREntity)base.Clone();
     } // Clone
     
     public String code

@@ -35,8 +35,7 @@ namespace Draritix.Producer.Data
     /// </summary>
     public new FenladexModuleLanguagesVEntity Clone()
     {
-      FenladexModuleLanguagesVEntity result = (FenladexModuleLanguagesVEntity)base.Clone();
-      return result;
+      return (FenladexModuleLanguagesVEntity)base.Clone();
     } // Clone
     
     public String mle_code

@@ -54,7 +54,7 @@ namespace Draritix.Producer.Data
                 // Every member goes through GetField with the descriptor from
                 // FenladexTablesPhysicalRFields.Current. Renaming a property therefore leaves the
                 // stored field untouched. Renaming the descriptor changes which column is read.
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.blocks_sum);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.blocks_sum);
             }
 
             set
@@ -76,7 +76,7 @@ namespace Draritix.Producer.Data
             {
                 // bytes and table_bytes carry the same summary but are separate fields. Setting
                 // one leaves the other unchanged.
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.bytes);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.bytes);
             }
 
             set
@@ -95,7 +95,7 @@ namespace Draritix.Producer.Data
             {
                 // Likewise kept apart from table_bytes_allocated. Each is stored under its own
                 // descriptor.
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.bytes_allocated);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.bytes_allocated);
             }
 
             set
@@ -113,7 +113,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesPhysicalRFields.Current.code);
+                return GetField<string>(FenladexTablesPhysicalRFields.Current.code);
             }
 
             set
@@ -130,7 +130,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesPhysicalRFields.Current.comments);
+                return GetField<string>(FenladexTablesPhysicalRFields.Current.comments);
             }
 
             set
@@ -147,7 +147,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.id);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.id);
             }
 
             set
@@ -165,7 +165,7 @@ namespace Draritix.Producer.Data
             {
                 // The setters here do not keep index_blocks_min at or below index_blocks_max.
                 // Callers that assign one must keep the pair consistent themselves.
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_blocks_max);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_blocks_max);
             }
 
             set
@@ -181,7 +181,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_blocks_min);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_blocks_min);
             }
 
             set
@@ -197,7 +197,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_blocks_sum);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_blocks_sum);
             }
 
             set
@@ -213,7 +213,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_bytes_sum);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_bytes_sum);
             }
 
             set
@@ -231,7 +231,7 @@ namespace Draritix.Producer.Data
             {
                 // A table without indexes may have 0 or null here. Nothing in this class enforces
                 // that the other index_* figures are null when this count is 0.
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_cnt);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_cnt);
             }
 
             set
@@ -249,7 +249,7 @@ namespace Draritix.Producer.Data
             {
                 // Paired with index_last_analyzed_min. Null appears when no index was analysed.
                 // Callers comparing the two must handle either being null.
-                return (DateTime?) GetField<DateTime?>(FenladexTablesPhysicalRFields.Current.index_last_analyzed_max);
+                return GetField<DateTime?>(FenladexTablesPhysicalRFields.Current.index_last_analyzed_max);
             }
 
             set
@@ -265,7 +265,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (DateTime?) GetField<DateTime?>(FenladexTablesPhysicalRFields.Current.index_last_analyzed_min);
+                return GetField<DateTime?>(FenladexTablesPhysicalRFields.Current.index_last_analyzed_min);
             }
 
             set
@@ -281,7 +281,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_num_rows_max);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_num_rows_max);
             }
 
             set
@@ -297,7 +297,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_num_rows_min);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.index_num_rows_min);
             }
 
             set
@@ -316,7 +316,7 @@ namespace Draritix.Producer.Data
             {
                 // Holds large-object blocks apart from table_blocks. A caller totalling storage
                 // must add both explicitly.
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.lob_blocks);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.lob_blocks);
             }
 
             set
@@ -332,7 +332,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.lob_bytes);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.lob_bytes);
             }
 
             set
@@ -349,7 +349,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesPhysicalRFields.Current.owner);
+                return GetField<string>(FenladexTablesPhysicalRFields.Current.owner);
             }
 
             set
@@ -366,7 +366,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.ownerHash);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.ownerHash);
             }
 
             set
@@ -383,7 +383,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_avg_row_len);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_avg_row_len);
             }
 
             set
@@ -400,7 +400,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_avg_space);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_avg_space);
             }
 
             set
@@ -419,7 +419,7 @@ namespace Draritix.Producer.Data
             {
                 // table_empty_blocks is described as lying below the high-water mark counted here.
                 // Nothing here checks that it does not exceed this value.
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_blocks);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_blocks);
             }
 
             set
@@ -436,7 +436,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_blocks_allocated);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_blocks_allocated);
             }
 
             set
@@ -453,7 +453,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_bytes);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_bytes);
             }
 
             set
@@ -470,7 +470,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_bytes_allocated);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_bytes_allocated);
             }
 
             set
@@ -487,7 +487,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_chain_cnt);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_chain_cnt);
             }
 
             set
@@ -503,7 +503,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesPhysicalRFields.Current.table_definition);
+                return GetField<string>(FenladexTablesPhysicalRFields.Current.table_definition);
             }
 
             set
@@ -520,7 +520,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_empty_blocks);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_empty_blocks);
             }
 
             set
@@ -537,7 +537,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesPhysicalRFields.Current.table_example);
+                return GetField<string>(FenladexTablesPhysicalRFields.Current.table_example);
             }
 
             set
@@ -556,7 +556,7 @@ namespace Draritix.Producer.Data
             {
                 // Null here can stand for a table that was never analysed. Averages and row counts
                 // read from the same row may then also be null.
-                return (DateTime?) GetField<DateTime?>(FenladexTablesPhysicalRFields.Current.table_last_analyzed);
+                return GetField<DateTime?>(FenladexTablesPhysicalRFields.Current.table_last_analyzed);
             }
 
             set
@@ -579,7 +579,7 @@ namespace Draritix.Producer.Data
             {
                 // The naming rule in the summary is not applied by this setter. Whatever string is
                 // assigned is stored as is, with no upper-casing or prefixing.
-                return (string) GetField<string>(FenladexTablesPhysicalRFields.Current.table_name);
+                return GetField<string>(FenladexTablesPhysicalRFields.Current.table_name);
             }
 
             set
@@ -596,7 +596,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_num_rows);
+                return GetField<decimal?>(FenladexTablesPhysicalRFields.Current.table_num_rows);
             }
 
             set
@@ -619,7 +619,7 @@ namespace Draritix.Producer.Data
             {
                 // The 8-character limit from the summary is not checked here. Longer strings are
                 // passed on to SetField unchanged.
-                return (string) GetField<string>(FenladexTablesPhysicalRFields.Current.table_short);
+                return GetField<string>(FenladexTablesPhysicalRFields.Current.table_short);
             }
 
             set
@@ -636,7 +636,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesPhysicalRFields.Current.table_tablespace_name);
+                return GetField<string>(FenladexTablesPhysicalRFields.Current.table_tablespace_name);
             }
 
             set

@@ -58,7 +58,7 @@ namespace Draritix.Producer.Data
                 // The summary requires exactly four characters and treats the numeric values 00 to
                 // 29 as application users. For example, "0012" would count as an application user
                 // and "0030" would not. None of this is checked on set.
-                return (string) GetField<string>(FenladexTablesVFields.Current.apn_code);
+                return GetField<string>(FenladexTablesVFields.Current.apn_code);
             }
 
             set
@@ -74,7 +74,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.apn_deployed_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.apn_deployed_flag);
             }
 
             set
@@ -93,7 +93,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesVFields.Current.apn_id);
+                return GetField<decimal?>(FenladexTablesVFields.Current.apn_id);
             }
 
             set
@@ -111,7 +111,7 @@ namespace Draritix.Producer.Data
             get
             {
                 // This prefix is separate from apn_prefix. Setting one does not change the other.
-                return (string) GetField<string>(FenladexTablesVFields.Current.apn_include_calc_value_prefix);
+                return GetField<string>(FenladexTablesVFields.Current.apn_include_calc_value_prefix);
             }
 
             set
@@ -128,7 +128,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.apn_name);
+                return GetField<string>(FenladexTablesVFields.Current.apn_name);
             }
 
             set
@@ -145,7 +145,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.apn_prefix);
+                return GetField<string>(FenladexTablesVFields.Current.apn_prefix);
             }
 
             set
@@ -164,7 +164,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.ldy_code);
+                return GetField<string>(FenladexTablesVFields.Current.ldy_code);
             }
 
             set
@@ -177,7 +177,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.ldy_icon_url);
+                return GetField<string>(FenladexTablesVFields.Current.ldy_icon_url);
             }
 
             set
@@ -190,7 +190,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.ldy_label);
+                return GetField<string>(FenladexTablesVFields.Current.ldy_label);
             }
 
             set
@@ -207,7 +207,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.man_apn_changes_allowed_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.man_apn_changes_allowed_flag);
             }
 
             set
@@ -223,7 +223,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_attach_documents_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_attach_documents_flag);
             }
 
             set
@@ -239,7 +239,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_autocompleted_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_autocompleted_flag);
             }
 
             set
@@ -255,7 +255,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_c_icon);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_c_icon);
             }
 
             set
@@ -271,7 +271,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_c_label);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_c_label);
             }
 
             set
@@ -289,7 +289,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_code);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_code);
             }
 
             set
@@ -306,7 +306,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column1);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column1);
             }
 
             set
@@ -319,7 +319,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column10);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column10);
             }
 
             set
@@ -332,7 +332,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column2);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column2);
             }
 
             set
@@ -345,7 +345,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column3);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column3);
             }
 
             set
@@ -358,7 +358,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column4);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column4);
             }
 
             set
@@ -371,7 +371,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column5);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column5);
             }
 
             set
@@ -384,7 +384,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column6);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column6);
             }
 
             set
@@ -397,7 +397,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column7);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column7);
             }
 
             set
@@ -410,7 +410,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column8);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column8);
             }
 
             set
@@ -423,7 +423,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column9);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column9);
             }
 
             set
@@ -439,7 +439,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_column_type);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_column_type);
             }
 
             set
@@ -457,7 +457,7 @@ namespace Draritix.Producer.Data
             {
                 // This is one of several independent flags. The setters do not enforce any
                 // combination, such as history requiring create.
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_create_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_create_flag);
             }
 
             set
@@ -475,7 +475,7 @@ namespace Draritix.Producer.Data
             {
                 // This flag is separate from tbe_show_history_flag. Setting one leaves the other
                 // as it was.
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_create_history_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_create_history_flag);
             }
 
             set
@@ -494,7 +494,7 @@ namespace Draritix.Producer.Data
             {
                 // The summary says a trigger sets this. A value assigned here may be replaced once
                 // the row is written.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_created_by);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_created_by);
             }
 
             set
@@ -513,7 +513,7 @@ namespace Draritix.Producer.Data
             {
                 // The summary says a trigger sets this. A value assigned here may be replaced on
                 // write.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_created_in);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_created_in);
             }
 
             set
@@ -531,7 +531,7 @@ namespace Draritix.Producer.Data
             {
                 // The summary describes a flag, but the field is typed as a string rather than
                 // bool?. Callers compare text values, not true and false.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_data_ind);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_data_ind);
             }
 
             set
@@ -547,7 +547,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (DateTime?) GetField<DateTime?>(FenladexTablesVFields.Current.tbe_date_created);
+                return GetField<DateTime?>(FenladexTablesVFields.Current.tbe_date_created);
             }
 
             set
@@ -564,7 +564,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (DateTime?) GetField<DateTime?>(FenladexTablesVFields.Current.tbe_date_intrf_created);
+                return GetField<DateTime?>(FenladexTablesVFields.Current.tbe_date_intrf_created);
             }
 
             set
@@ -580,7 +580,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (DateTime?) GetField<DateTime?>(FenladexTablesVFields.Current.tbe_date_intrf_last_updated);
+                return GetField<DateTime?>(FenladexTablesVFields.Current.tbe_date_intrf_last_updated);
             }
 
             set
@@ -598,7 +598,7 @@ namespace Draritix.Producer.Data
             {
                 // The date fields are not filled in automatically by this class. Only an explicit
                 // set or the loaded row supplies them.
-                return (DateTime?) GetField<DateTime?>(FenladexTablesVFields.Current.tbe_date_last_updated);
+                return GetField<DateTime?>(FenladexTablesVFields.Current.tbe_date_last_updated);
             }
 
             set
@@ -616,7 +616,7 @@ namespace Draritix.Producer.Data
             {
                 // The summary describes a comma-separated list, but it is stored as one string.
                 // Splitting and validating the column names is left to the reader.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_default_ref_columns);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_default_ref_columns);
             }
 
             set
@@ -634,7 +634,7 @@ namespace Draritix.Producer.Data
             {
                 // This is also a comma-separated list held as a single string. An empty or null
                 // value is not replaced by a default here.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_default_select_columns);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_default_select_columns);
             }
 
             set
@@ -650,7 +650,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_definition);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_definition);
             }
 
             set
@@ -666,7 +666,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_derived_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_derived_flag);
             }
 
             set
@@ -682,7 +682,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_documentation);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_documentation);
             }
 
             set
@@ -699,7 +699,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_documentation_l);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_documentation_l);
             }
 
             set
@@ -716,7 +716,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_example);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_example);
             }
 
             set
@@ -733,7 +733,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_example_i18n);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_example_i18n);
             }
 
             set
@@ -752,7 +752,7 @@ namespace Draritix.Producer.Data
             {
                 // The four grant flags and the mutate flag are stored independently. For example,
                 // delete may be true while select is false, and nothing here prevents that.
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_delete_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_delete_flag);
             }
 
             set
@@ -769,7 +769,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_insert_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_insert_flag);
             }
 
             set
@@ -787,7 +787,7 @@ namespace Draritix.Producer.Data
             {
                 // The summary ties this flag to insert and update. The setter does not check
                 // tbe_grant_insert_flag or tbe_grant_update_flag.
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_mutate_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_mutate_flag);
             }
 
             set
@@ -804,7 +804,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_select_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_select_flag);
             }
 
             set
@@ -821,7 +821,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_update_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_grant_update_flag);
             }
 
             set
@@ -837,7 +837,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_icon_url);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_icon_url);
             }
 
             set
@@ -860,7 +860,7 @@ namespace Draritix.Producer.Data
             {
                 // Per the summary, the application relies on this id rather than on the name or
                 // code, which can change. Joins and lookups should key on this field.
-                return (decimal?) GetField<decimal?>(FenladexTablesVFields.Current.tbe_id);
+                return GetField<decimal?>(FenladexTablesVFields.Current.tbe_id);
             }
 
             set
@@ -879,7 +879,7 @@ namespace Draritix.Producer.Data
             {
                 // The summary speaks of the value 'Y'. Here the field is a bool?, so that text is
                 // converted before it reaches this property.
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_is_interface_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_is_interface_flag);
             }
 
             set
@@ -897,7 +897,7 @@ namespace Draritix.Producer.Data
             {
                 // The plain, plural, i18n and _ref label variants are all separate fields.
                 // Changing one does not update the others.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label);
             }
 
             set
@@ -913,7 +913,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label_plural);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label_plural);
             }
 
             set
@@ -929,7 +929,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label_plural_i18n);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label_plural_i18n);
             }
 
             set
@@ -944,7 +944,7 @@ namespace Draritix.Producer.Data
             {
                 // This field has no summary. It is a separate string from tbe_label_plural_i18n
                 // and tbe_label_plural_ref.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label_plural_i18n_ref);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label_plural_i18n_ref);
             }
 
             set
@@ -960,7 +960,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label_plural_ref);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label_plural_ref);
             }
 
             set
@@ -976,7 +976,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label_singular);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label_singular);
             }
 
             set
@@ -992,7 +992,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label_singular_i18n);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label_singular_i18n);
             }
 
             set
@@ -1007,7 +1007,7 @@ namespace Draritix.Producer.Data
             {
                 // This field has no summary. It is kept apart from the other singular label
                 // variants.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label_singular_i18n_ref);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label_singular_i18n_ref);
             }
 
             set
@@ -1023,7 +1023,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_label_singular_ref);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_label_singular_ref);
             }
 
             set
@@ -1039,7 +1039,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_legacy_name);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_legacy_name);
             }
 
             set
@@ -1063,7 +1063,7 @@ namespace Draritix.Producer.Data
                 // The summary explains how the physical table name is derived from this value. For
                 // example, with a code below 30 the name is built from APN_PREFIX plus TBE_NAME.
                 // That derivation does not happen in this setter.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_name);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_name);
             }
 
             set
@@ -1080,7 +1080,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_nk);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_nk);
             }
 
             set
@@ -1098,7 +1098,7 @@ namespace Draritix.Producer.Data
             {
                 // This count applies to the derived entity. It is separate from table_num_rows on
                 // the physical entity, and nothing links the two.
-                return (decimal?) GetField<decimal?>(FenladexTablesVFields.Current.tbe_number_rows);
+                return GetField<decimal?>(FenladexTablesVFields.Current.tbe_number_rows);
             }
 
             set
@@ -1120,7 +1120,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_orig_system_group);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_orig_system_group);
             }
 
             set
@@ -1136,7 +1136,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_orig_system_reference);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_orig_system_reference);
             }
 
             set
@@ -1152,7 +1152,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_partition_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_partition_flag);
             }
 
             set
@@ -1168,7 +1168,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_session_created);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_session_created);
             }
 
             set
@@ -1184,7 +1184,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_session_updated);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_session_updated);
             }
 
             set
@@ -1200,7 +1200,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (bool?) GetField<bool?>(FenladexTablesVFields.Current.tbe_show_history_flag);
+                return GetField<bool?>(FenladexTablesVFields.Current.tbe_show_history_flag);
             }
 
             set
@@ -1218,7 +1218,7 @@ namespace Draritix.Producer.Data
             {
                 // Transaction numbers are held as nullable decimals. Null means none is recorded
                 // for this row.
-                return (decimal?) GetField<decimal?>(FenladexTablesVFields.Current.tbe_transaction_created);
+                return GetField<decimal?>(FenladexTablesVFields.Current.tbe_transaction_created);
             }
 
             set
@@ -1234,7 +1234,7 @@ namespace Draritix.Producer.Data
         {
             get
             {
-                return (decimal?) GetField<decimal?>(FenladexTablesVFields.Current.tbe_transaction_updated);
+                return GetField<decimal?>(FenladexTablesVFields.Current.tbe_transaction_updated);
             }
 
             set
@@ -1253,7 +1253,7 @@ namespace Draritix.Producer.Data
             {
                 // The summary says a trigger sets this. An assigned value may be overwritten when
                 // the row is saved.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_updated_by);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_updated_by);
             }
 
             set
@@ -1272,7 +1272,7 @@ namespace Draritix.Producer.Data
             {
                 // The summary says a trigger sets this. An assigned value may be overwritten when
                 // the row is saved.
-                return (string) GetField<string>(FenladexTablesVFields.Current.tbe_updated_in);
+                return GetField<string>(FenladexTablesVFields.Current.tbe_updated_in);
             }
 
             set

@@ -35,7 +35,7 @@ public  string apn_from_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.apn_from_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.apn_from_code);
 	}
 	set
 	{
@@ -50,7 +50,7 @@ public  Nullable<bool> apn_from_deployed_flag
 {
 	get
 	{
-		return (Nullable<bool>)GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.apn_from_deployed_flag);
+		return GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.apn_from_deployed_flag);
 	}
 	set
 	{
@@ -61,7 +61,7 @@ public  string apn_from_prefix
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.apn_from_prefix);
+		return GetField<string>(FenladexViewRelationsRFields.Current.apn_from_prefix);
 	}
 	set
 	{
@@ -72,7 +72,7 @@ public  string apn_tbe_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.apn_tbe_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.apn_tbe_code);
 	}
 	set
 	{
@@ -83,7 +83,7 @@ public  string apn_to_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.apn_to_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.apn_to_code);
 	}
 	set
 	{
@@ -94,7 +94,7 @@ public  Nullable<bool> apn_to_deployed_flag
 {
 	get
 	{
-		return (Nullable<bool>)GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.apn_to_deployed_flag);
+		return GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.apn_to_deployed_flag);
 	}
 	set
 	{
@@ -105,7 +105,7 @@ public  string apn_to_prefix
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.apn_to_prefix);
+		return GetField<string>(FenladexViewRelationsRFields.Current.apn_to_prefix);
 	}
 	set
 	{
@@ -116,7 +116,7 @@ public  string apn_viw_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.apn_viw_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.apn_viw_code);
 	}
 	set
 	{
@@ -131,7 +131,7 @@ public  Nullable<decimal> code
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.code);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.code);
 	}
 	set
 	{
@@ -146,7 +146,7 @@ public  Nullable<decimal> id
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.id);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.id);
 	}
 	set
 	{
@@ -157,7 +157,7 @@ public  Nullable<bool> rct_create_flag
 {
 	get
 	{
-		return (Nullable<bool>)GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.rct_create_flag);
+		return GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.rct_create_flag);
 	}
 	set
 	{
@@ -168,7 +168,7 @@ public  Nullable<bool> rct_display_flag
 {
 	get
 	{
-		return (Nullable<bool>)GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.rct_display_flag);
+		return GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.rct_display_flag);
 	}
 	set
 	{
@@ -179,7 +179,7 @@ public  Nullable<decimal> rct_id
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.rct_id);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.rct_id);
 	}
 	set
 	{
@@ -190,7 +190,7 @@ public  string rct_name
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.rct_name);
+		return GetField<string>(FenladexViewRelationsRFields.Current.rct_name);
 	}
 	set
 	{
@@ -205,7 +205,7 @@ public  string rct_on_delete_ind
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.rct_on_delete_ind);
+		return GetField<string>(FenladexViewRelationsRFields.Current.rct_on_delete_ind);
 	}
 	set
 	{
@@ -216,7 +216,7 @@ public  string rct_role_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.rct_role_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.rct_role_code);
 	}
 	set
 	{
@@ -227,7 +227,7 @@ public  string rct_role_label_from
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.rct_role_label_from);
+		return GetField<string>(FenladexViewRelationsRFields.Current.rct_role_label_from);
 	}
 	set
 	{
@@ -238,7 +238,7 @@ public  string rct_role_label_to
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.rct_role_label_to);
+		return GetField<string>(FenladexViewRelationsRFields.Current.rct_role_label_to);
 	}
 	set
 	{
@@ -253,7 +253,7 @@ public  Nullable<decimal> rct_sorting_order
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.rct_sorting_order);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.rct_sorting_order);
 	}
 	set
 	{
@@ -264,7 +264,7 @@ public  string tbe_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.tbe_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.tbe_code);
 	}
 	set
 	{
@@ -278,7 +278,7 @@ public  string tbe_data_ind
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.tbe_data_ind);
+		return GetField<string>(FenladexViewRelationsRFields.Current.tbe_data_ind);
 	}
 	set
 	{
@@ -289,7 +289,7 @@ public  Nullable<bool> tbe_derived_flag
 {
 	get
 	{
-		return (Nullable<bool>)GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.tbe_derived_flag);
+		return GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.tbe_derived_flag);
 	}
 	set
 	{
@@ -300,7 +300,7 @@ public  string tbe_from_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.tbe_from_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.tbe_from_code);
 	}
 	set
 	{
@@ -311,7 +311,7 @@ public  string tbe_from_name
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.tbe_from_name);
+		return GetField<string>(FenladexViewRelationsRFields.Current.tbe_from_name);
 	}
 	set
 	{
@@ -322,7 +322,7 @@ public  Nullable<decimal> tbe_id
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.tbe_id);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.tbe_id);
 	}
 	set
 	{
@@ -333,7 +333,7 @@ public  string tbe_to_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.tbe_to_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.tbe_to_code);
 	}
 	set
 	{
@@ -344,7 +344,7 @@ public  string tbe_to_name
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.tbe_to_name);
+		return GetField<string>(FenladexViewRelationsRFields.Current.tbe_to_name);
 	}
 	set
 	{
@@ -355,7 +355,7 @@ public  string vcn_from_name
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.vcn_from_name);
+		return GetField<string>(FenladexViewRelationsRFields.Current.vcn_from_name);
 	}
 	set
 	{
@@ -366,7 +366,7 @@ public  string vcn_name_icon
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.vcn_name_icon);
+		return GetField<string>(FenladexViewRelationsRFields.Current.vcn_name_icon);
 	}
 	set
 	{
@@ -377,7 +377,7 @@ public  string vcn_to_name
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.vcn_to_name);
+		return GetField<string>(FenladexViewRelationsRFields.Current.vcn_to_name);
 	}
 	set
 	{
@@ -388,7 +388,7 @@ public  string vet_alias
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.vet_alias);
+		return GetField<string>(FenladexViewRelationsRFields.Current.vet_alias);
 	}
 	set
 	{
@@ -399,7 +399,7 @@ public  Nullable<decimal> vet_id
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.vet_id);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.vet_id);
 	}
 	set
 	{
@@ -413,7 +413,7 @@ public  Nullable<bool> vet_left_outer_join_flag
 {
 	get
 	{
-		return (Nullable<bool>)GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.vet_left_outer_join_flag);
+		return GetField<Nullable<bool>>(FenladexViewRelationsRFields.Current.vet_left_outer_join_flag);
 	}
 	set
 	{
@@ -428,7 +428,7 @@ public  Nullable<decimal> vet_seq
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.vet_seq);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.vet_seq);
 	}
 	set
 	{
@@ -439,7 +439,7 @@ public  string viw_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.viw_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.viw_code);
 	}
 	set
 	{
@@ -450,7 +450,7 @@ public  string viw_from_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.viw_from_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.viw_from_code);
 	}
 	set
 	{
@@ -461,7 +461,7 @@ public  Nullable<decimal> viw_from_id
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.viw_from_id);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.viw_from_id);
 	}
 	set
 	{
@@ -472,7 +472,7 @@ public  string viw_from_name
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.viw_from_name);
+		return GetField<string>(FenladexViewRelationsRFields.Current.viw_from_name);
 	}
 	set
 	{
@@ -483,7 +483,7 @@ public  string viw_to_code
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.viw_to_code);
+		return GetField<string>(FenladexViewRelationsRFields.Current.viw_to_code);
 	}
 	set
 	{
@@ -494,7 +494,7 @@ public  Nullable<decimal> viw_to_id
 {
 	get
 	{
-		return (Nullable<decimal>)GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.viw_to_id);
+		return GetField<Nullable<decimal>>(FenladexViewRelationsRFields.Current.viw_to_id);
 	}
 	set
 	{
@@ -505,7 +505,7 @@ public  string viw_to_name
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.viw_to_name);
+		return GetField<string>(FenladexViewRelationsRFields.Current.viw_to_name);
 	}
 	set
 	{
@@ -520,7 +520,7 @@ public  string vrn_optional
 {
 	get
 	{
-		return (string)GetField<string>(FenladexViewRelationsRFields.Current.vrn_optional);
+		return GetField<string>(FenladexViewRelationsRFields.Current.vrn_optional);
 	}
 	set
 	{

@@ -67,7 +67,6 @@ internal class AssemblyInfoUtility
         var buildNumber = 1 + Convert.ToInt32(string.IsNullOrEmpty(sv.Build) ? "0" : sv.Build);
         SemVersion nsv = sv.Change(build: $"{buildNumber}");
 
-        var newVersionString = nsv.ToString();
-        return newVersionString;
+        return nsv.ToString();
     }
 }

@@ -373,8 +373,7 @@ public static class ProductState
     {
         var toLookup = GetCleanProductState(productState);
 
-        var res = productStateToProcessOrder.TryGetValue(toLookup, out _);
-        return res;
+        return productStateToProcessOrder.TryGetValue(toLookup, out _);
     }
 
     /// <summary>

@@ -154,7 +154,7 @@ namespace Draritix.Producer.Control.Editors
                     double avg = (_block.blk_stat_time_ms_downloads_success_total
                         / _block.blk_stat_downloads_success);
                     blk_stat_pow_duration_ms_2_totalLabel1.Text =
-                        ((double)avg)
+                        avg
                         .ToString("N0");
 
                     // This subtracts the squared average times the download count from the stored
@@ -169,7 +169,7 @@ namespace Draritix.Producer.Control.Editors
                     double stddev = Math.Sqrt(Math.Abs(sqrv2));
 
                     standardDeviationLabel1.Text =
-                        ((double)stddev)
+                        stddev
                         .ToString("N0");
                 }
                 else

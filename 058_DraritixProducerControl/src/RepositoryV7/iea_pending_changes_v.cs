@@ -269,19 +269,19 @@ namespace Draritix.Producer.Control.RepositoryV7 {
             System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
             if (propertyChanged == null)
                 return;
-            propertyChanged((object)this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
         }
 
         public virtual string Serialize()
         {
-            System.IO.StreamReader streamReader = (System.IO.StreamReader)null;
-            System.IO.MemoryStream memoryStream = (System.IO.MemoryStream)null;
+            System.IO.StreamReader streamReader = null;
+            System.IO.MemoryStream memoryStream = null;
             try
             {
                 memoryStream = new System.IO.MemoryStream();
-                iea_pending_changes_v.Serializer.Serialize((System.IO.Stream)memoryStream, (object)this);
+                iea_pending_changes_v.Serializer.Serialize(memoryStream, this);
                 memoryStream.Seek(0L, System.IO.SeekOrigin.Begin);
-                streamReader = new System.IO.StreamReader((System.IO.Stream)memoryStream);
+                streamReader = new System.IO.StreamReader(memoryStream);
                 return streamReader.ReadToEnd();
             }
             finally
@@ -295,8 +295,8 @@ namespace Draritix.Producer.Control.RepositoryV7 {
 
         public static bool Deserialize(string xml, out iea_pending_changes_v obj, out System.Exception exception)
         {
-            exception = (System.Exception)null;
-            obj = (iea_pending_changes_v)null;
+            exception = null;
+            obj = null;
             try
             {
                 obj = iea_pending_changes_v.Deserialize(xml);
@@ -311,17 +311,17 @@ namespace Draritix.Producer.Control.RepositoryV7 {
 
         public static bool Deserialize(string xml, out iea_pending_changes_v obj)
         {
-            System.Exception exception = (System.Exception)null;
+            System.Exception exception = null;
             return iea_pending_changes_v.Deserialize(xml, out obj, out exception);
         }
 
         public static iea_pending_changes_v Deserialize(string xml)
         {
-            System.IO.StringReader stringReader = (System.IO.StringReader)null;
+            System.IO.StringReader stringReader = null;
             try
             {
                 stringReader = new System.IO.StringReader(xml);
-                return (iea_pending_changes_v)iea_pending_changes_v.Serializer.Deserialize(System.Xml.XmlReader.Create((System.IO.TextReader)stringReader));
+                return (iea_pending_changes_v)iea_pending_changes_v.Serializer.Deserialize(System.Xml.XmlReader.Create(stringReader));
             }
             finally
             {
@@ -332,7 +332,7 @@ namespace Draritix.Producer.Control.RepositoryV7 {
 
         public virtual bool SaveToFile(string fileName, out System.Exception exception)
         {
-            exception = (System.Exception)null;
+            exception = null;
             try
             {
                 this.SaveToFile(fileName);
@@ -347,7 +347,7 @@ namespace Draritix.Producer.Control.RepositoryV7 {
 
         public virtual void SaveToFile(string fileName)
         {
-            System.IO.StreamWriter streamWriter = (System.IO.StreamWriter)null;
+            System.IO.StreamWriter streamWriter = null;
             try
             {
                 string xml = this.Serialize();
@@ -365,8 +365,8 @@ namespace Draritix.Producer.Control.RepositoryV7 {
 
         public static bool LoadFromFile(string fileName, out iea_pending_changes_v obj, out System.Exception exception)
         {
-            exception = (System.Exception)null;
-            obj = (iea_pending_changes_v)null;
+            exception = null;
+            obj = null;
             try
             {
                 obj = iea_pending_changes_v.LoadFromFile(fileName);
@@ -381,18 +381,18 @@ namespace Draritix.Producer.Control.RepositoryV7 {
 
         public static bool LoadFromFile(string fileName, out iea_pending_changes_v obj)
         {
-            System.Exception exception = (System.Exception)null;
+            System.Exception exception = null;
             return iea_pending_changes_v.LoadFromFile(fileName, out obj, out exception);
         }
 
         public static iea_pending_changes_v LoadFromFile(string fileName)
         {
-            System.IO.FileStream fileStream = (System.IO.FileStream)null;
-            System.IO.StreamReader streamReader = (System.IO.StreamReader)null;
+            System.IO.FileStream fileStream = null;
+            System.IO.StreamReader streamReader = null;
             try
             {
                 fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                streamReader = new System.IO.StreamReader((System.IO.Stream)fileStream);
+                streamReader = new System.IO.StreamReader(fileStream);
                 string xml = streamReader.ReadToEnd();
                 streamReader.Close();
                 fileStream.Close();

@@ -70,8 +70,7 @@ public partial class DataDictionaryProvider
     {
         try
         {
-            var result = dataContainer.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, useCache, true);
-            return result;
+            return dataContainer.GetPartitionsCached(owner, executionOptions, sqlExecutionStep, useCache, true);
         }
         catch (Exception ex) when (ex is not OperationCanceledException)
         {

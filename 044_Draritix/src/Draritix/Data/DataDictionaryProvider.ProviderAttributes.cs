@@ -208,20 +208,20 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                 owner, executionOptions,
                 12,
                 sparseArrayPool,
-                (object)country.Name,
-                (object)country.IsoCode,
-                (object)country.CountryCallingCode,
-                (object)country.NationalDialingPlanPrefix,
-                (object)country.TopLevelDomain,
-                (object)country.SingleLanguageCode,
-                (object)country.NameResourceKey,
-                (object)country.IbanLength,
-                (object)StringifyFormat.JoinNull(
+                country.Name,
+                country.IsoCode,
+                country.CountryCallingCode,
+                country.NationalDialingPlanPrefix,
+                country.TopLevelDomain,
+                country.SingleLanguageCode,
+                country.NameResourceKey,
+                country.IbanLength,
+                StringifyFormat.JoinNull(
                     ", ",
                     country.UtcOffsets?.OrderBy(ar => ar.Name)),
-                (object)country.IsEuMember,
-                (object)country.IsSepaMember,
-                (object)serviceAreaCountry
+                country.IsEuMember,
+                country.IsSepaMember,
+                serviceAreaCountry
             );
         }
     }

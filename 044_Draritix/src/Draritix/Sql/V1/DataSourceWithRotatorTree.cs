@@ -396,8 +396,7 @@ namespace Draritix.Sql.V1
 
         var fieldDefinitions = new SqlColumnDefinitionCollection(owner, executionOptions, fieldsInList);
 
-        var firehoseResultSet = new FirehoseResultSet(owner, executionOptions, Manager, Alias, fieldDefinitions, this, true, null);
-        return firehoseResultSet;
+        return new FirehoseResultSet(owner, executionOptions, Manager, Alias, fieldDefinitions, this, true, null);
       }
       catch (Exception ex)
       {

@@ -132,13 +132,13 @@ namespace Draritix.Sql.V1
       }
       catch (Exception ex)
       {
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, (object) "draritix-group-by-first-index", (object) index, false);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-group-by-first-index", index, false);
         // backupDataType is null when the column existed, so a null is stored instead of calling
         // GetReadableName.
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, (object) "draritix-group-by-first-backup-data-type", backupDataType != (Type) null ? (object) backupDataType.GetReadableName() : (object) (string) null, false);
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, (object) "draritix-group-by-first-backup-column-name", (object) backupColumnName, false);
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, (object) "draritix-group-by-first-dotnet-data-type", (object) dataType1, false);
-        ex.Data.AddOrKeepUntyped(owner, executionOptions, (object) "draritix-group-by-first-column-name", (object) name1, false);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-group-by-first-backup-data-type", backupDataType != (Type) null ? (object) backupDataType.GetReadableName() : (object) (string) null, false);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-group-by-first-backup-column-name", backupColumnName, false);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-group-by-first-dotnet-data-type", dataType1, false);
+        ex.Data.AddOrKeepUntyped(owner, executionOptions, "draritix-group-by-first-column-name", name1, false);
         throw;
       }
     }

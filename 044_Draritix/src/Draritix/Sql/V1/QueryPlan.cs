@@ -111,8 +111,8 @@ namespace Draritix.Sql.V1
 			try
 			{
 				_providerManager = providerManager;
-				_parameters = (ParameterList)parameters;
-				_additionalFilters = (QueryObject)additionalFilters;
+				_parameters = parameters;
+				_additionalFilters = additionalFilters;
 				_queryTree = queryTree;
 				// With no per-execution state supplied, a fixed-date state is created here. This
 				// keeps SetLastError and the data enumerators from ever receiving null.

@@ -656,12 +656,12 @@ internal partial class TransformToExpression : DraritixSQLBaseVisitor<Expression
                 var int1Expression =
                       expressions.Length > 2
                           ? Coerce.ConvertToInt32(owner, executionOptions, sqlExecutionStep, expressions[2])
-                          : Expression.Constant((int)1, typeof(int?));
+                          : Expression.Constant(1, typeof(int?));
 
                 var int2Expression =
                       expressions.Length > 3
                           ? Coerce.ConvertToInt32(owner, executionOptions, sqlExecutionStep, expressions[3])
-                          : Expression.Constant((int)1, typeof(int?));
+                          : Expression.Constant(1, typeof(int?));
 
                 expression =
                     Expression.Call(

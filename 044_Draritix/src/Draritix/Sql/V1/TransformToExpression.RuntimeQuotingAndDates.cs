@@ -723,8 +723,7 @@ namespace Draritix.Sql.V1
                 // Produces C# literal syntax: the text is wrapped in double quotes with C# escapes
                 // such as \n and \". A null argument gives the text null.
                 codeDomProvider.GenerateCodeFromExpression(new System.CodeDom.CodePrimitiveExpression(literalName), stringWriter, null);
-                string quotedString = stringWriter.ToString();
-                return quotedString;
+                return stringWriter.ToString();
             }
         }
 

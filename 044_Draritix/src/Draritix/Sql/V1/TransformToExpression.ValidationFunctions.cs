@@ -281,8 +281,7 @@ namespace Draritix.Sql.V1
       
       var netType = DotnetDataType.DatabaseDataTypeToDotnetDataType(owner, executionOptions, dataType, dataLength, false);
 
-      var param = new ParameterSpan(owner, executionOptions, netType, dataType, dataLength, precision, scale, notNull, visibleName);
-      return param;
+      return new ParameterSpan(owner, executionOptions, netType, dataType, dataLength, precision, scale, notNull, visibleName);
     }
     
     [return: NotNullIfNotNull("context")]

@@ -1149,8 +1149,7 @@ internal partial class TransformToExpression
 
       if (hundreds == 0)
       {
-        var tensAndUnitsSpeech = TensToArabicSpeech(tensAndUnits);
-        return tensAndUnitsSpeech;
+        return TensToArabicSpeech(tensAndUnits);
       }
 
       if (tensAndUnits == 0)
@@ -1283,8 +1282,7 @@ internal partial class TransformToExpression
 
       if (hundreds == 0)
       {
-        var tensAndUnitsSpeech = TensToCzechSpeech(tensAndUnits);
-        return tensAndUnitsSpeech;
+        return TensToCzechSpeech(tensAndUnits);
       }
 
       if (tensAndUnits == 0)

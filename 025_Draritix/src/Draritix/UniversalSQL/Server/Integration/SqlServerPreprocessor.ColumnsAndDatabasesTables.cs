@@ -198,9 +198,9 @@ static partial class SqlServerPreprocessor
                     ,
                     database.CompatibilityLevel         // Database_CompatibilityLevel
                     ,
-                    (int)0                              // Database_MirroringRole
+                    0                                   // Database_MirroringRole
                     ,
-                    (int)0                              // Database_MirroringStatus
+                    0                                   // Database_MirroringStatus
                     ,
                     database.Id                         // Database_DatabaseGuid
                     ,
