@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ii;
 using Draritix.Host;
 using Draritix.Producer.Sql.Oda;
 

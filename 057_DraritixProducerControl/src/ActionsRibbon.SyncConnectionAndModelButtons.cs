@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using A.C.A;
 using Draritix.Basics;
 using Draritix.Producer.Control;
 using Draritix.Producer.Control.Properties;

@@ -9,7 +9,6 @@ using System.Security.Cryptography;
 using System.Timers;
 using System.Windows.Forms;
 
-using A.C;
 using Excel = Microsoft.Office.Interop.Excel;
 
 using Infragistics.Win.UltraWinGrid;

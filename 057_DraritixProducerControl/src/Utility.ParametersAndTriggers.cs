@@ -11,7 +11,6 @@ using Draritix.Producer.Windows.Forms;
 
 using Microsoft.Office.Interop.Excel;
 
-using A.C;
 
 namespace Draritix.Producer.Control
 {

@@ -11,20 +11,16 @@ using Draritix.Data.Providers;
 using Draritix.Producer.ExternalInterfaces;
 using Draritix.Producer.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
-using A.C.B;
-using A.C.A;
 using Draritix.Producer;
 using Draritix.Data.Windows.Forms;
 using Draritix.Producer.ExternalInterfaces.Office;
 using Draritix.Data.Quality;
-using A.C.Analyser;
 using Draritix.Producer.Office.Excel;
 using Draritix.Producer.Data;
 using Draritix.Data.Administration;
 using Draritix.Basics;
 using Draritix.Producer.Control.Integration;
 
-using A.C.J;
 namespace Draritix.Producer.Control
 {
     /// <summary>

@@ -92,11 +92,6 @@ namespace Microsoft.Vbe.Interop { }
 namespace Microsoft.WindowsAPICodePack.Dialogs { }
 namespace System.Deployment.Application { }
 namespace System.Windows.Forms.Integration { }
-namespace A.C { }
-namespace A.C.A { }
-namespace A.C.B { }
-namespace A.C.Analyser { }
-namespace A.C.J { }
 namespace NMatrix.Schematron.Framework { }
 namespace Helpers.Conversions { }
 namespace Draritix.Producer.Integration { }
