@@ -752,12 +752,12 @@ namespace Draritix.Deploy.Runtime
                     {
                         // The size field must be set to the structure size before the native call,
                         // which uses it to know how much it may fill.
-                        var osVersionInfo = new al()
+                        var osVersionInfo = new OSVERSIONINFOEXW()
                         {
-                            A = Marshal.SizeOf(typeof(al))
+                            OSVersionInfoSize = Marshal.SizeOf(typeof(OSVERSIONINFOEXW))
                         };
 
-                        var rtlGetVersionReturn = A(ref osVersionInfo);
+                        var rtlGetVersionReturn = RtlGetVersion(ref osVersionInfo);
                         if (rtlGetVersionReturn != NTSTATUS.Success)
                         {
                             throw new DeployException(sessionState, "itgenmsi872", $"Can not determine OS version due to error code '{rtlGetVersionReturn}'.");
@@ -765,7 +765,7 @@ namespace Draritix.Deploy.Runtime
 
                         // Revision is always 0; only major, minor and build come from the native
                         // structure.
-                        operatingSystemVersion = new Version(osVersionInfo.a, osVersionInfo.B, osVersionInfo.b, 0);
+                        operatingSystemVersion = new Version(osVersionInfo.MajorVersion, osVersionInfo.MinorVersion, osVersionInfo.BuildNumber, 0);
                         operatingSystemVersionDetermined = true;
                     }
                 }

@@ -1,6 +1,4 @@
-// The types of the native calls in 005's SystemUtility that no file of the first commit holds. The version call
-// of SystemUtility.InputValidation.cs names the structure 'al' and the call 'A' (obfuscated names): they are bound to these.
-global using al = Draritix.Deploy.Runtime.OSVERSIONINFOEXW;
+// The types of the native calls in 005's SystemUtility that no file of the first commit holds.
 using System.Runtime.InteropServices;
 
 namespace Draritix.Deploy.Runtime
@@ -16,10 +14,10 @@ namespace Draritix.Deploy.Runtime
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     internal struct OSVERSIONINFOEXW
     {
-        public int A;
-        public int a;
-        public int B;
-        public int b;
+        public int OSVersionInfoSize;
+        public int MajorVersion;
+        public int MinorVersion;
+        public int BuildNumber;
         public int PlatformId;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)] public string CSDVersion;
         public ushort ServicePackMajor;
@@ -28,18 +26,9 @@ namespace Draritix.Deploy.Runtime
         public byte ProductType;
         public byte Reserved;
     }
-
-    public static partial class SystemUtility
-    {
-        private static NTSTATUS A(ref al versionInformation) => RtlGetVersion(ref versionInformation);
-    }
 }
 
 // Namespaces that 005's files import and that no file declares.
-namespace ii
-{
-}
-
 namespace Draritix.Host
 {
 }
