@@ -48,7 +48,7 @@ internal enum DeepLOperation
     Value39 = 39,
     Value40 = 40,
 
-    // The names the table registrations give the values their readers take (DeepLProvider.3.cs, .4.cs and .5.cs).
+    // The names the table registrations give the values their readers take (DeepLProvider.Objects.cs, .StyleRuleTables.cs and .Tables.cs).
     fenladex_dpl_document_statuses_by_id = Value15,
     fenladex_dpl_document_results_by_id = Value16,
     fenladex_dpl_quality_evaluations_by_job_id = Value17,
