@@ -2709,28 +2709,28 @@ public class DraritixResponseCacheV2Middleware
         }
     }
 
-    private static string GetAcceptHeaderFormats(GlobalState c,
+    private static string GetAcceptHeaderFormats(GlobalState owner,
         ExecutionOptions? executionOptions, HttpRequest request)
     {
         return
             request.Headers[HeaderNames.Accept].ToString();
     }
 
-    private static string GetAcceptEncodingHeaderFormats(GlobalState c,
+    private static string GetAcceptEncodingHeaderFormats(GlobalState owner,
         ExecutionOptions? executionOptions, HttpRequest request)
     {
         return
             request.Headers[HeaderNames.AcceptEncoding].ToString();
     }
 
-    private static string ReadPreferHeader(GlobalState c,
+    private static string ReadPreferHeader(GlobalState owner,
         ExecutionOptions? executionOptions, HttpRequest request)
     {
         return
             request.Headers["Prefer"].ToString();
     }
 
-    private static string ReadODataMaxVersionHeader(GlobalState c,
+    private static string ReadODataMaxVersionHeader(GlobalState owner,
         ExecutionOptions? executionOptions, HttpRequest request)
     {
         return

@@ -28,14 +28,14 @@ internal sealed partial class ApiHelper : ICloudClient
   /// Creates the DataGuard endpoints wrapper for the DataGuard generated endpoint methods.
   /// </summary>
   private static DataGuardEndpoints CreateEndpoints(
-    GlobalState u, 
-    ExecutionOptions v,
+    GlobalState owner, 
+    ExecutionOptions executionOptions,
     ServerConfig config,
     TdsCloudServerHelper tdsServerHelper,
     string userName,
     string encryptedUserToken,
     CancellationToken cancellationToken) =>
-    new(new DataGuardTransport(u, v, config, tdsServerHelper, userName, encryptedUserToken, cancellationToken));
+    new(new DataGuardTransport(owner, executionOptions, config, tdsServerHelper, userName, encryptedUserToken, cancellationToken));
 
   /// <summary>
   /// Reads DataGuard statistics collected by the process-wide shared client.

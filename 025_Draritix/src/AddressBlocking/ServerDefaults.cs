@@ -97,10 +97,10 @@ internal class ServerDefaults
   /// <summary>
   /// Mem i mb.
   /// </summary>
-  public static int PhysicalMemoryMegabytes( GlobalState u,  ExecutionOptions v)
+  public static int PhysicalMemoryMegabytes( GlobalState owner,  ExecutionOptions executionOptions)
   {
     // A null byte count from the helper becomes the fixed default in ToMegabytesOrDefault.
-    return ToMegabytesOrDefault( BaseSystemHelper.GetPhysicalMemoryInBytes( u,  v));
+    return ToMegabytesOrDefault( BaseSystemHelper.GetPhysicalMemoryInBytes( owner,  executionOptions));
   }
 
   /// <summary>

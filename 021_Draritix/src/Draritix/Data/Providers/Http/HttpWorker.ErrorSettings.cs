@@ -11,8 +11,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttpTimeoutErrors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -22,8 +22,8 @@ public static partial class HttpWorker
 
         internal void SetSimulateHttpTimeoutErrors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttpTimeoutErrors
             )
@@ -35,8 +35,8 @@ public static partial class HttpWorker
 
         internal ushort GetSimulateHttpTimeoutPercentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -52,8 +52,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttpTimeoutPercentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttpTimeoutPercentage
             )
@@ -70,8 +70,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttpProtocolErrors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -85,8 +85,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttpProtocolErrors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttpProtocolErrors
             )
@@ -101,8 +101,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttpProtocolPercentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -116,8 +116,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttpProtocolPercentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttpProtocolPercentage
             )
@@ -134,8 +134,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp400ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -149,8 +149,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp400Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -164,8 +164,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp400Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp400Errors
             )
@@ -181,8 +181,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp401ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -196,8 +196,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp401Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -210,8 +210,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp401Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp401Errors
             )
@@ -227,8 +227,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp402ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -241,8 +241,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp402Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -255,8 +255,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp402Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp402Errors
             )
@@ -272,8 +272,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp403ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -286,8 +286,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp403Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -301,8 +301,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp403Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp403Errors
             )
@@ -317,8 +317,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp404ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -331,8 +331,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp404Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -345,8 +345,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp404Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp404Errors
             )
@@ -361,8 +361,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp422ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -375,8 +375,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp422Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -389,8 +389,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp422Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp422Errors
             )
@@ -406,8 +406,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp429ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -420,8 +420,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp429Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -435,8 +435,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp429Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp429Errors
             )
@@ -451,8 +451,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp500ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -465,8 +465,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp500Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -479,8 +479,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp500Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp500Errors
             )
@@ -495,8 +495,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp502ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -509,8 +509,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp502Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -523,8 +523,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp502Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp502Errors
             )
@@ -540,8 +540,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp503ErrorsDefault
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -554,8 +554,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetIgnoreHttp503Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -568,8 +568,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetIgnoreHttp503Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              ignoreHttp503Errors
             )
@@ -587,8 +587,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp400Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -602,8 +602,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp400Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp400Errors
             )
@@ -618,8 +618,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp401Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -632,8 +632,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp401Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp401Errors
             )
@@ -648,8 +648,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp403Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -663,8 +663,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp403Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp403Errors
             )
@@ -679,8 +679,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp408Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -693,8 +693,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp408Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp408Errors
             )
@@ -709,8 +709,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp429Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -723,8 +723,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp429Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp429Errors
             )
@@ -739,8 +739,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp500Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -753,8 +753,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp500Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp500Errors
             )
@@ -769,8 +769,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp502Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -783,8 +783,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp502Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp502Errors
             )
@@ -799,8 +799,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp503Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -813,8 +813,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp503Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp503Errors
             )
@@ -829,8 +829,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp504Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -843,8 +843,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp504Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp504Errors
             )
@@ -859,8 +859,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp522Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -873,8 +873,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp522Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp522Errors
             )
@@ -889,8 +889,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetSimulateHttp524Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -903,8 +903,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp524Errors
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              simulateHttp524Errors
             )
@@ -921,8 +921,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp400Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -936,8 +936,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp400Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp400Percentage
             )
@@ -952,8 +952,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp401Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -966,8 +966,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp401Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp401Percentage
             )
@@ -982,8 +982,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp403Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -996,8 +996,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp403Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp403Percentage
             )
@@ -1012,8 +1012,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp408Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1026,8 +1026,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp408Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp408Percentage
             )
@@ -1042,8 +1042,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp429Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1056,8 +1056,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp429Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp429Percentage
             )
@@ -1072,8 +1072,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp500Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1086,8 +1086,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp500Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp500Percentage
             )
@@ -1102,8 +1102,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp502Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1116,8 +1116,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp502Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp502Percentage
             )
@@ -1132,8 +1132,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp503Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1146,8 +1146,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp503Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp503Percentage
             )
@@ -1162,8 +1162,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp504Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1176,8 +1176,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp504Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp504Percentage
             )
@@ -1192,8 +1192,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp522Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1206,8 +1206,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp522Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp522Percentage
             )
@@ -1222,8 +1222,8 @@ public static partial class HttpWorker
         /// </summary>
         internal ushort GetSimulateHttp524Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1236,8 +1236,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetSimulateHttp524Percentage
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   ushort            simulateHttp524Percentage
             )
@@ -1254,8 +1254,8 @@ public static partial class HttpWorker
         /// </summary>
         internal int GetDefaultInvalidJsonOnGetMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1269,8 +1269,8 @@ public static partial class HttpWorker
         /// </summary>
         internal int GetInvalidJsonOnGetMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1284,8 +1284,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInvalidJsonOnGetMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   int               invalidJsonOnGetMaxTries
             )
@@ -1301,8 +1301,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetDefaultEmptyAnswerIsErrorOnRead
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1315,8 +1315,8 @@ public static partial class HttpWorker
         /// </summary>
         internal bool GetEmptyAnswerIsErrorOnRead
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1329,8 +1329,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetEmptyAnswerIsErrorOnRead
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   bool              emptyAnswerIsErrorOnRead
             )
@@ -1345,8 +1345,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultBodyReadTimeoutMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1359,8 +1359,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetBodyReadTimeoutMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1374,8 +1374,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetBodyReadTimeoutMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              bodyReadTimeoutMs
             )
@@ -1391,8 +1391,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultInvalidJsonOnGetSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1405,8 +1405,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetInvalidJsonOnGetSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1420,8 +1420,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInvalidJsonOnGetSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              invalidJsonOnGetSleepInitialMs
             )
@@ -1436,8 +1436,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultInvalidJsonOnGetSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1450,8 +1450,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetInvalidJsonOnGetSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1464,8 +1464,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInvalidJsonOnGetSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              invalidJsonOnGetSleepMaxMs
             )
@@ -1480,8 +1480,8 @@ public static partial class HttpWorker
         /// </summary>
         internal double GetDefaultInvalidJsonOnGetSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1494,8 +1494,8 @@ public static partial class HttpWorker
         /// </summary>
         internal double GetInvalidJsonOnGetSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1509,8 +1509,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInvalidJsonOnGetSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   double            invalidJsonOnGetSleepMultiplicator
             )
@@ -1526,8 +1526,8 @@ public static partial class HttpWorker
         /// </summary>
         internal int GetDefaultInvalidJsonOnPostMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1540,8 +1540,8 @@ public static partial class HttpWorker
         /// </summary>
         internal int GetInvalidJsonOnPostMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1554,8 +1554,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInvalidJsonOnPostMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   int               invalidJsonOnPostMaxTries
             )
@@ -1570,8 +1570,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultInvalidJsonOnPostSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1584,8 +1584,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetInvalidJsonOnPostSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1598,8 +1598,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInvalidJsonOnPostSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              invalidJsonOnPostSleepInitialMs
             )
@@ -1614,8 +1614,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultInvalidJsonOnPostSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1628,8 +1628,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetInvalidJsonOnPostSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1642,8 +1642,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInvalidJsonOnPostSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              invalidJsonOnPostSleepMaxMs
             )
@@ -1658,8 +1658,8 @@ public static partial class HttpWorker
         /// </summary>
         internal double GetDefaultInvalidJsonOnPostSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1672,8 +1672,8 @@ public static partial class HttpWorker
         /// </summary>
         internal double GetInvalidJsonOnPostSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1686,8 +1686,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInvalidJsonOnPostSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   double            invalidJsonOnPostSleepMultiplicator
             )
@@ -1703,8 +1703,8 @@ public static partial class HttpWorker
         /// </summary>
         internal int GetDefaultNameResolutionFailureMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1717,8 +1717,8 @@ public static partial class HttpWorker
         /// </summary>
         internal int GetNameResolutionFailureMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1731,8 +1731,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetNameResolutionFailureMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   int               nameResolutionFailureMaxTries
             )
@@ -1747,8 +1747,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultNameResolutionFailureSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1761,8 +1761,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetNameResolutionFailureSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1775,8 +1775,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetNameResolutionFailureSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              nameResolutionFailureSleepInitialMs
             )
@@ -1791,8 +1791,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultNameResolutionFailureSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1805,8 +1805,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetNameResolutionFailureSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1819,8 +1819,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetNameResolutionFailureSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              nameResolutionFailureSleepMaxMs
             )
@@ -1835,8 +1835,8 @@ public static partial class HttpWorker
         /// </summary>
         internal double GetDefaultNameResolutionFailureSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1849,8 +1849,8 @@ public static partial class HttpWorker
         /// </summary>
         internal double GetNameResolutionFailureSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1863,8 +1863,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetNameResolutionFailureSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   double            nameResolutionFailureSleepMultiplicator
             )
@@ -1880,8 +1880,8 @@ public static partial class HttpWorker
         /// </summary>
         internal int GetDefaultInternetDownOnDownloadMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1894,8 +1894,8 @@ public static partial class HttpWorker
         /// </summary>
         internal int GetInternetDownOnDownloadMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1908,8 +1908,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInternetDownOnDownloadMaxTries
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   int               internetDownOnDownloadMaxTries
             )
@@ -1924,8 +1924,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultInternetDownOnDownloadSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1938,8 +1938,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetInternetDownOnDownloadSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1952,8 +1952,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInternetDownOnDownloadSleepInitialMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              internetDownOnDownloadSleepInitialMs
             )
@@ -1968,8 +1968,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetDefaultInternetDownOnDownloadSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1982,8 +1982,8 @@ public static partial class HttpWorker
         /// </summary>
         internal long GetInternetDownOnDownloadSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -1996,8 +1996,8 @@ public static partial class HttpWorker
         /// </summary>
         internal void SetInternetDownOnDownloadSleepMaxMs
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             ,   long              internetDownOnDownloadSleepMaxMs
             )
@@ -2012,8 +2012,8 @@ public static partial class HttpWorker
         /// </summary>
         internal double GetDefaultInternetDownOnDownloadSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {
@@ -2026,8 +2026,8 @@ public static partial class HttpWorker
         /// </summary>
         internal double GetInternetDownOnDownloadSleepMultiplicator
             (
-                GlobalState       c
-            ,   ExecutionOptions  d
+                GlobalState       owner
+            ,   ExecutionOptions  executionOptions
             ,   SqlExecutionStep? _sqlExecutionStep
             )
         {

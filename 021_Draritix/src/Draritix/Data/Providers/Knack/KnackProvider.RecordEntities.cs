@@ -41,7 +41,7 @@ namespace Draritix.Data.Providers.Knack
         private void AddObjectRecordEntity(
             GlobalState                         owner,
             ExecutionOptions                    executionOptions,
-            SqlExecutionStep                    i,
+            SqlExecutionStep                    sqlExecutionStep,
             DataContainerMetadata               resultMetadata,
             string                              catalogName,
             string                              schemaName,
@@ -65,7 +65,7 @@ namespace Draritix.Data.Providers.Knack
                 AddODataEntity(
                     owner,
                     executionOptions,
-                    i,
+                    sqlExecutionStep,
                     resultMetadata,
                     catalogName,
                     schemaName,
@@ -108,7 +108,7 @@ namespace Draritix.Data.Providers.Knack
             AddUniqueField(
                 owner,
                 executionOptions,
-                i,
+                sqlExecutionStep,
                 objectDefinition,
                 "record_id",
                 "string",
@@ -120,7 +120,7 @@ namespace Draritix.Data.Providers.Knack
             AddUniqueField(
                 owner,
                 executionOptions,
-                i,
+                sqlExecutionStep,
                 objectDefinition,
                 "value",
                 "string",
@@ -136,7 +136,7 @@ namespace Draritix.Data.Providers.Knack
         private void AddViewRecordEntity(
             GlobalState                         owner,
             ExecutionOptions                    executionOptions,
-            SqlExecutionStep                    i,
+            SqlExecutionStep                    sqlExecutionStep,
             DataContainerMetadata               resultMetadata,
             string                              catalogName,
             string                              schemaName,
@@ -160,7 +160,7 @@ namespace Draritix.Data.Providers.Knack
                 AddODataEntity(
                     owner,
                     executionOptions,
-                    i,
+                    sqlExecutionStep,
                     resultMetadata,
                     catalogName,
                     schemaName,
@@ -201,7 +201,7 @@ namespace Draritix.Data.Providers.Knack
             AddUniqueField(
                 owner,
                 executionOptions,
-                i,
+                sqlExecutionStep,
                 objectDefinition,
                 "record_id",
                 "string",
@@ -212,7 +212,7 @@ namespace Draritix.Data.Providers.Knack
             AddUniqueField(
                 owner,
                 executionOptions,
-                i,
+                sqlExecutionStep,
                 objectDefinition,
                 "value",
                 "string",
@@ -228,7 +228,7 @@ namespace Draritix.Data.Providers.Knack
         void AddUniqueField(
             GlobalState                  owner,
             ExecutionOptions             executionOptions,
-            SqlExecutionStep             i,
+            SqlExecutionStep             sqlExecutionStep,
             ObjectDefinition             objectDefinition,
             string                      fieldName,
             string                      edmDataType,
@@ -244,10 +244,10 @@ namespace Draritix.Data.Providers.Knack
             string                      relationshipObjectName = null)
         {
             var fullyQualifiedObjectName =
-                objectDefinition.GetFullQualifiedName(owner, executionOptions, i);
+                objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep);
 
             var columns =
-                objectDefinition.GetFields(owner, executionOptions, i);
+                objectDefinition.GetFields(owner, executionOptions, sqlExecutionStep);
 
             // The name is kept as given when no column with it exists yet. Otherwise the loop
             // tries numbered variants until the lookup finds no match.
@@ -271,7 +271,7 @@ namespace Draritix.Data.Providers.Knack
             AddField(
                 owner,
                 executionOptions,
-                i,
+                sqlExecutionStep,
                 columns,
                 fullyQualifiedObjectName,
                 fieldName,

@@ -21,62 +21,62 @@ public partial class MoneybirdProvider
   : JsonProviderFromHttpWithOAuthBase
     , IFileManagementProvider
 {
-  private IEnumerable<JsonObject> ProduceObjects(Discretion.RequestContext j)
+  private IEnumerable<JsonObject> ProduceObjects(Discretion.RequestContext request)
   {
-    TableDescriptor k = j.Settings;
+    TableDescriptor table = request.Settings;
 
-    switch (k.Context)
+    switch (table.Context)
     {
       case NumberKind.Value0:
         // Each read gets its own parentless copy, so changes made to returned rows never reach
         // Administrations.
         return Administrations.Select(
-          l => (JsonObject)l.DeepClone());
+          administration => (JsonObject)administration.DeepClone());
 
       case NumberKind.Value1:
-        return EnumerateSynchronizedIds(j);
+        return EnumerateSynchronizedIds(request);
 
       case NumberKind.Value2:
-        return EnumeratePagedByLink(j);
+        return EnumeratePagedByLink(request);
 
       case NumberKind.Value3:
       case NumberKind.Value4:
         // These kinds send only the fixed QueryText. Query filters are not passed on as a filter
         // parameter here.
         return FetchObjects(
-          j,
-          BuildRequestPath(j, k.Path, BuildQueryString(j, false)));
+          request,
+          BuildRequestPath(request, table.Path, BuildQueryString(request, false)));
 
       case NumberKind.Value6:
       case NumberKind.Value7:
-        return FetchObjects(j,
-          BuildEntityPath(j));
+        return FetchObjects(request,
+          BuildEntityPath(request));
 
       case NumberKind.Value8:
-        return EnumerateRootPaged(j);
+        return EnumerateRootPaged(request);
 
       case NumberKind.Value9:
-        return EnumeratePeriods(j);
+        return EnumeratePeriods(request);
 
       case NumberKind.Value10:
-        return EnumerateForEachId(j);
+        return EnumerateForEachId(request);
 
       default:
         throw new DraritixSystemException(
-            j.GlobalState,
-            j.ExecutionOptions,
+            request.GlobalState,
+            request.ExecutionOptions,
             "itgenmbd022",
-            $"The read kind '{k.Context}' of '{k.TableName}' has no producer.");
+            $"The read kind '{table.Context}' of '{table.TableName}' has no producer.");
     }
   }
 
-  private string BuildRequestPath(Discretion.RequestContext j, string k, string query)
+  private string BuildRequestPath(Discretion.RequestContext request, string path, string query)
   {
     // With context, the path starts with the escaped OperationName. The same value is written to
     // administration_id on every answer row.
-    string url = j.Settings.HasContext
-      ? "/" + Uri.EscapeDataString(j.OperationName) + k + ".json"
-      : k + ".json";
+    string url = request.Settings.HasContext
+      ? "/" + Uri.EscapeDataString(request.OperationName) + path + ".json"
+      : path + ".json";
 
     if (string.IsNullOrEmpty(query))
     {
@@ -87,15 +87,15 @@ public partial class MoneybirdProvider
   }
 
   // Moneybird geeft bij onbekend object HTTP 404, ook voor een zuiver optionele call.
-  private static bool IsNotFoundError(Exception j)
+  private static bool IsNotFoundError(Exception exception)
   {
     // Walk the whole inner-exception chain. A match is either the itgenmbd010 code in a message or
     // a recorded HTTP status number of exactly 404.
-    for (Exception k = j; k != null; k = k.InnerException)
+    for (Exception current = exception; current != null; current = current.InnerException)
     {
       if (
-        !k.Message.Contains("itgenmbd010", StringComparison.Ordinal)
-        && (k.Data["draritix-http-response-status-code-number"] is not int l || l != 404))
+        !current.Message.Contains("itgenmbd010", StringComparison.Ordinal)
+        && (current.Data["draritix-http-response-status-code-number"] is not int statusCode || statusCode != 404))
       {
         continue;
       }
@@ -107,24 +107,24 @@ public partial class MoneybirdProvider
     return false;
   }
 
-  private IEnumerable<JsonObject> FetchObjects(Discretion.RequestContext j, string url)
+  private IEnumerable<JsonObject> FetchObjects(Discretion.RequestContext request, string url)
   {
     return ToJsonObjects(
       this.SendJsonRequest(
-        j.GlobalState,
-        j.ExecutionOptions,
-        j.SqlStep,
+        request.GlobalState,
+        request.ExecutionOptions,
+        request.SqlStep,
 
         "GET",
         url,
         null,
         false,
         true,
-        this.GetAdministrationCacheSettings(j.GlobalState, j.ExecutionOptions, j.Settings, j.OperationName),
-        j.ObjectDefinition,
-        j.QueryObject,
-        j.Parameters,
-        j.OperationName,
+        this.GetAdministrationCacheSettings(request.GlobalState, request.ExecutionOptions, request.Settings, request.OperationName),
+        request.ObjectDefinition,
+        request.QueryObject,
+        request.Parameters,
+        request.OperationName,
         null));
   }
 
@@ -148,47 +148,47 @@ public partial class MoneybirdProvider
     return Array.Empty<JsonObject>();
   }
 
-  private string BuildEntityPath(Discretion.RequestContext j)
+  private string BuildEntityPath(Discretion.RequestContext request)
   {
-    TableDescriptor k = j.Settings;
-    string l = k.Path;
+    TableDescriptor table = request.Settings;
+    string path = table.Path;
 
     // Per parameter wordt de waarde in de URL gezet of als queryparameter meegegeven.
     List<string> m = [];
 
-    if (!string.IsNullOrEmpty(k.QueryText))
+    if (!string.IsNullOrEmpty(table.QueryText))
     {
-      m.Add(k.QueryText);
+      m.Add(table.QueryText);
     }
 
-    if (k.Parameters != null && k.ParameterPlaceholders != null)
+    if (table.Parameters != null && table.ParameterPlaceholders != null)
     {
       int n = 0;
 
-      foreach (TableFunctionParameter p in k.Parameters)
+      foreach (TableFunctionParameter p in table.Parameters)
       {
         // ParameterPlaceholders runs in step with Parameters and must hold at least as many
         // entries.
-        string q = k.ParameterPlaceholders[n++];
+        string q = table.ParameterPlaceholders[n++];
 
-        string r = FormatParameterValue(j.GlobalState, j.ExecutionOptions, j.Parameters?.GetValueOrDefault(j.GlobalState, j.ExecutionOptions, p.Name));
+        string r = FormatParameterValue(request.GlobalState, request.ExecutionOptions, request.Parameters?.GetValueOrDefault(request.GlobalState, request.ExecutionOptions, p.Name));
 
         if (r == null)
         {
           if (p.IsPresenceRequired)
           {
             throw new ValidationException(
-              j.GlobalState,
-              j.ExecutionOptions,
+              request.GlobalState,
+              request.ExecutionOptions,
               "itgenmbd017",
               StringifyFormat.FormatSafe(
                 Translate(
-                  j.GlobalState,
-                  j.ExecutionOptions,
+                  request.GlobalState,
+                  request.ExecutionOptions,
                   "fenladex_mbd_parameter_required_par2",
                   "The parameter {0} of {1} is required; Moneybird answers nothing without it."),
                 p.Name,
-                k.TableName));
+                table.TableName));
           }
 
           continue;
@@ -196,9 +196,9 @@ public partial class MoneybirdProvider
 
         // A placeholder that appears as {name} in the path is filled in there. Otherwise the value
         // becomes a query parameter. A missing optional parameter produces neither.
-        if (l.Contains("{" + q + "}", StringComparison.Ordinal))
+        if (path.Contains("{" + q + "}", StringComparison.Ordinal))
         {
-          l = l.Replace("{" + q + "}", Uri.EscapeDataString(r));
+          path = path.Replace("{" + q + "}", Uri.EscapeDataString(r));
         }
         else
         {
@@ -207,22 +207,22 @@ public partial class MoneybirdProvider
       }
     }
 
-    return this.BuildRequestPath(j, l, string.Join("&", m));
+    return this.BuildRequestPath(request, path, string.Join("&", m));
   }
 
-  private string BuildQueryString(Discretion.RequestContext j, bool filtersApply)
+  private string BuildQueryString(Discretion.RequestContext request, bool filtersApply)
   {
-    TableDescriptor k = j.Settings;
+    TableDescriptor table = request.Settings;
     List<string> m = [];
 
-    if (!string.IsNullOrEmpty(k.QueryText))
+    if (!string.IsNullOrEmpty(table.QueryText))
     {
-      m.Add(k.QueryText);
+      m.Add(table.QueryText);
     }
 
     if (filtersApply)
     {
-      string n = this.BuildFilterParameter(j);
+      string n = this.BuildFilterParameter(request);
 
       if (!string.IsNullOrEmpty(n))
       {
@@ -233,18 +233,18 @@ public partial class MoneybirdProvider
     return string.Join("&", m);
   }
 
-  private string BuildFilterParameter(Discretion.RequestContext j)
+  private string BuildFilterParameter(Discretion.RequestContext request)
   {
-    TableDescriptor k = j.Settings;
+    TableDescriptor table = request.Settings;
     FilterTerms m = default;
     m.terms = [];
 
     // HelpText holds fixed key:value terms separated by commas. Each entry is split at its first
     // colon, so the value may contain more colons. Entries without a key before a colon are
     // ignored.
-    if (!string.IsNullOrEmpty(k.HelpText))
+    if (!string.IsNullOrEmpty(table.HelpText))
     {
-      foreach (string n in k.HelpText.Split(','))
+      foreach (string n in table.HelpText.Split(','))
       {
         int o = n.IndexOf(':');
 
@@ -260,12 +260,12 @@ public partial class MoneybirdProvider
 
     // Query conditions are mapped only when every filter is joined by AND. One OR branch would
     // make a narrowed server filter drop rows.
-    if (j.QueryObject != null && j.QueryObject.HasAnyFilter && j.QueryObject.AreAllFiltersAnd)
+    if (request.QueryObject != null && request.QueryObject.HasAnyFilter && request.QueryObject.AreAllFiltersAnd)
     {
       DateTime? p = null;
       DateTime? q = null;
 
-      foreach (var r in j.QueryObject.GetAllFilters())
+      foreach (var r in request.QueryObject.GetAllFilters())
       {
         string s = r.Field?.Name;
 
@@ -275,13 +275,13 @@ public partial class MoneybirdProvider
         }
 
         if (r.CompareOperator == CompareOperator.Equals
-            && k.ForwardedFilters != null
-            && k.ForwardedFilters.Contains(s, StringComparer.OrdinalIgnoreCase))
+            && table.ForwardedFilters != null
+            && table.ForwardedFilters.Contains(s, StringComparer.OrdinalIgnoreCase))
         {
           // Values containing ',' or ':' are not forwarded, because those characters separate the
           // filter terms and key:value pairs. The condition is still consumed by the continue
           // below.
-          if (FormatParameterValue(j.GlobalState, j.ExecutionOptions, r.Value) is string t && t.IndexOfAny([',', ':']) < 0)
+          if (FormatParameterValue(request.GlobalState, request.ExecutionOptions, r.Value) is string t && t.IndexOfAny([',', ':']) < 0)
           {
             ReplaceTerm(s.ToLowerInvariant(), t, ref m);
           }
@@ -302,7 +302,7 @@ public partial class MoneybirdProvider
 
           // The derived key must appear in ForwardedFilters with exact case. Otherwise the date
           // condition is not sent at all.
-          if (k.ForwardedFilters == null || !k.ForwardedFilters.Contains(v, StringComparer.Ordinal))
+          if (table.ForwardedFilters == null || !table.ForwardedFilters.Contains(v, StringComparer.Ordinal))
           {
             continue;
           }
@@ -327,8 +327,8 @@ public partial class MoneybirdProvider
           continue;
         }
 
-        if (k.SelectCommand != null
-            && string.Equals(s, k.SelectCommand, StringComparison.OrdinalIgnoreCase)
+        if (table.SelectCommand != null
+            && string.Equals(s, table.SelectCommand, StringComparison.OrdinalIgnoreCase)
             && r.Value is DateTime y)
         {
           // Bounds are whole days and use only the date part. Strict and inclusive comparisons
@@ -386,28 +386,28 @@ public partial class MoneybirdProvider
       m.terms.Select(o => o.Key + ":" + o.Value));
   }
 
-  private JsonObject NormalizeAnswerObject(Discretion.RequestContext j, TableDescriptor k, JsonObject l)
+  private JsonObject NormalizeAnswerObject(Discretion.RequestContext request, TableDescriptor table, JsonObject answer)
   {
-    if (k.HasContext)
+    if (table.HasContext)
     {
-      l["administration_id"] = j.OperationName;
+      answer["administration_id"] = request.OperationName;
     }
 
-    if (k.Parameters != null)
+    if (table.Parameters != null)
     {
-      foreach (TableFunctionParameter n in k.Parameters)
+      foreach (TableFunctionParameter n in table.Parameters)
       {
         // Parameter values fill only fields the answer lacks, so values from the service always
         // win.
-        if (!l.ContainsKey(n.Name))
+        if (!answer.ContainsKey(n.Name))
         {
-          l[n.Name] = JsonNodeHelpers.ToJsonNode(j.Parameters?.GetValueOrDefault(j.GlobalState, j.ExecutionOptions, n.Name));
+          answer[n.Name] = JsonNodeHelpers.ToJsonNode(request.Parameters?.GetValueOrDefault(request.GlobalState, request.ExecutionOptions, n.Name));
         }
       }
     }
 
     // De velden van datatypes zijn een 1..N-array of een subobject, dus moeten afgevlakt worden.
-    foreach (KeyValuePair<string, JsonNode> n in l.ToList())
+    foreach (KeyValuePair<string, JsonNode> n in answer.ToList())
     {
       // The loop runs over a snapshot, so entries can be replaced or removed here.
       switch (n.Value)
@@ -417,43 +417,43 @@ public partial class MoneybirdProvider
           // empty array becomes "". An array holding any object or array is dropped from the row.
           if (o.All(JsonNodeHelpers.IsValueNode))
           {
-            l[n.Key] = string.Join(
+            answer[n.Key] = string.Join(
               ",",
               o.Select(JsonNodeHelpers.GetValueText));
           }
           else
           {
-            l.Remove(n.Key);
+            answer.Remove(n.Key);
           }
           break;
 
         case JsonObject p:
-          l[n.Key] = JsonNodeHelpers.ToJsonText(p);
+          answer[n.Key] = JsonNodeHelpers.ToJsonText(p);
           break;
 
         case JsonValue p:
           // Columns in UniqueNames are turned into decimals with invariant culture. Thousands
           // separators are accepted and exponents are not. Text that does not parse stays as it
           // is.
-          if (k.UniqueNames.Contains(n.Key))
+          if (table.UniqueNames.Contains(n.Key))
           {
             string t = JsonNodeHelpers.GetValueText(p);
 
             if (t != null && decimal.TryParse(t, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out decimal u))
             {
-              l[n.Key] = u;
+              answer[n.Key] = u;
             }
           }
           break;
       }
     }
 
-    return l;
+    return answer;
   }
 
   private static string FormatParameterValue(
-    GlobalState j,
-    ExecutionOptions k,
+    GlobalState owner,
+    ExecutionOptions executionOptions,
     object value)
   {
     // Booleans are sent in lower case. DateTime values are sent as date only, so any time of day
@@ -461,9 +461,9 @@ public partial class MoneybirdProvider
     return value switch
     {
       null => null,
-      bool l => l ? "true" : "false",
+      bool flag => flag ? "true" : "false",
       DateTime m => m.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture),
-      _ => DataBasicUtility.ConvertToString(j, k, value)
+      _ => DataBasicUtility.ConvertToString(owner, executionOptions, value)
     };
   }
 
@@ -526,34 +526,34 @@ public partial class MoneybirdProvider
       return null;
     }
 
-    TableDescriptor k = definitionsByName.Values.FirstOrDefault(j => j.Context == NumberKind.Value1 && string.Equals(j.Path, baseUrl, StringComparison.Ordinal));
+    TableDescriptor table = definitionsByName.Values.FirstOrDefault(descriptor => descriptor.Context == NumberKind.Value1 && string.Equals(descriptor.Path, baseUrl, StringComparison.Ordinal));
 
-    if (k == null)
+    if (table == null)
     {
       return null;
     }
 
-    List<string> l = [];
+    List<string> queryParts = [];
 
-    if (!string.IsNullOrEmpty(k.QueryText))
+    if (!string.IsNullOrEmpty(table.QueryText))
     {
-      l.Add(k.QueryText);
+      queryParts.Add(table.QueryText);
     }
 
-    if (!string.IsNullOrEmpty(k.HelpText))
+    if (!string.IsNullOrEmpty(table.HelpText))
     {
       // Het aggregaatfilter is letterlijk meegegeven en wordt zo doorgestuurd.
-      l.Add("filter=" + Uri.EscapeDataString(k.HelpText));
+      queryParts.Add("filter=" + Uri.EscapeDataString(table.HelpText));
     }
 
     // The partition placeholder is kept in the path instead of a real administration id.
     string m = "/" + ServiceUrlPartitionPlaceHolder
-      + k.Path
+      + table.Path
       + "/synchronization.json";
 
-    if (l.Count > 0)
+    if (queryParts.Count > 0)
     {
-      return m + "?" + string.Join("&", l);
+      return m + "?" + string.Join("&", queryParts);
     }
 
     return m;
@@ -602,36 +602,36 @@ public partial class MoneybirdProvider
   }
 
   // Het balans- en kosten-en-baten overzicht moet voor een specifieke periode.
-  private string GetPeriodParameter(Discretion.RequestContext j)
+  private string GetPeriodParameter(Discretion.RequestContext request)
   {
     // An explicit period parameter overrides a fixed period= in QueryText.
-    object k = j.Parameters?.GetValueOrDefault(j.GlobalState, j.ExecutionOptions, "period");
+    object period = request.Parameters?.GetValueOrDefault(request.GlobalState, request.ExecutionOptions, "period");
 
-    if (k != null)
+    if (period != null)
     {
-      return DataBasicUtility.ConvertToString(j.GlobalState, j.ExecutionOptions, k);
+      return DataBasicUtility.ConvertToString(request.GlobalState, request.ExecutionOptions, period);
     }
 
-    if (j.Settings.QueryText == null || !j.Settings.QueryText.StartsWith("period=", StringComparison.Ordinal))
+    if (request.Settings.QueryText == null || !request.Settings.QueryText.StartsWith("period=", StringComparison.Ordinal))
     {
       return null;
     }
 
-    return j.Settings.QueryText.Substring("period=".Length);
+    return request.Settings.QueryText.Substring("period=".Length);
   }
 
   // Het overzicht geeft een object terug met een rekeninglijst per saldosoort; die worden tot één record per rekeninglijst gevlakt.
-  private IEnumerable<JsonObject> FlattenReport(Discretion.RequestContext j, string period, JsonObject k)
+  private IEnumerable<JsonObject> FlattenReport(Discretion.RequestContext request, string period, JsonObject report)
   {
-    switch (j.Settings.Path)
+    switch (request.Settings.Path)
     {
       case "/reports/balance_sheet":
-        return GetBalanceSideRows(period, k);
+        return GetBalanceSideRows(period, report);
 
       case "/reports/profit_loss":
         return GetReportRows(
           period,
-          k,
+          report,
           [
             ("revenue_by_ledger_account", "revenue"),
             ("direct_costs_by_ledger_account", "direct_costs"),
@@ -649,7 +649,7 @@ public partial class MoneybirdProvider
       case "/reports/cash_flow":
         return GetReportRows(
           period,
-          k,
+          report,
           [
             ("cash_received_by_ledger_account", "cash_received"),
             ("cash_paid_by_ledger_account", "cash_paid"),
@@ -660,51 +660,51 @@ public partial class MoneybirdProvider
           ]);
 
       case "/reports/general_ledger":
-        return FlattenGeneralLedger(period, k);
+        return FlattenGeneralLedger(period, report);
 
       case "/reports/tax":
         return GetPeriodItems(
           period,
-          k,
+          report,
           "tax_rates");
 
       case "/reports/bank_balance":
         return GetPeriodItems(
           period,
-          k,
+          report,
           "financial_accounts");
 
       case "/reports/working_capital":
         {
           // The working capital report always gives a single row.
-          JsonObject l = new()
+          JsonObject row = new()
           {
             ["period"] = period
           };
 
           foreach (string m in new[] { "working_capital", "bank", "to_receive", "to_pay" })
           {
-            l[m] = JsonNodeHelpers.GetPropertyText(k, m);
+            row[m] = JsonNodeHelpers.GetPropertyText(report, m);
           }
-          return new[] { l };
+          return new[] { row };
         }
 
       default:
         throw new DraritixSystemException(
-            j.GlobalState,
-            j.ExecutionOptions,
+            request.GlobalState,
+            request.ExecutionOptions,
             "itgenmbd029",
-            $"The report '{j.Settings.Path}' of '{j.Settings.TableName}' has no flattening.");
+            $"The report '{request.Settings.Path}' of '{request.Settings.TableName}' has no flattening.");
     }
   }
 
-  private static IEnumerable<JsonObject> FlattenGeneralLedger(string period, JsonObject j)
+  private static IEnumerable<JsonObject> FlattenGeneralLedger(string period, JsonObject report)
   {
     // The four ledger sections are merged by ledger_account_id into one row per account. A missing
     // section leaves its column absent, and entries without an id are skipped.
-    Dictionary<string, JsonObject> k = new(StringComparer.Ordinal);
+    Dictionary<string, JsonObject> rowsByAccount = new(StringComparer.Ordinal);
 
-    (string, string)[] l =
+    (string, string)[] sections =
       [
         ("start_balance", "start_balance"),
         ("debit_sums", "debit"),
@@ -712,9 +712,9 @@ public partial class MoneybirdProvider
         ("final_balance", "final_balance"),
       ];
 
-    foreach ((string m, string n) in l)
+    foreach ((string m, string n) in sections)
     {
-      if (j[m]?["ledger_accounts"] is not JsonArray o)
+      if (report[m]?["ledger_accounts"] is not JsonArray o)
       {
         continue;
       }
@@ -728,21 +728,21 @@ public partial class MoneybirdProvider
           continue;
         }
 
-        if (!k.TryGetValue(q, out var r))
+        if (!rowsByAccount.TryGetValue(q, out var r))
         {
           r = new()
           {
             ["period"] = period,
             ["ledger_account_id"] = q
           };
-          k[q] = r;
+          rowsByAccount[q] = r;
         }
 
         r[n] = JsonNodeHelpers.GetPropertyText(p, "value");
       }
     }
 
-    return k.Values;
+    return rowsByAccount.Values;
   }
 
   private MoneybirdProvider.RequestContext FindWriteContext(
@@ -766,22 +766,22 @@ public partial class MoneybirdProvider
     return new MoneybirdProvider.RequestContext(this, owner, executionOptions, sqlExecutionStep, x, w, queryObject, parameters, versionContext);
   }
 
-  private static JsonObject BuildRecordBody(MoneybirdProvider.RequestContext j)
+  private static JsonObject BuildRecordBody(MoneybirdProvider.RequestContext context)
   {
-    return BuildRecordBodyWithEnvelope(j, null);
+    return BuildRecordBodyWithEnvelope(context, null);
   }
 
   private static JsonObject BuildRecordBodyWithEnvelope(
-    MoneybirdProvider.RequestContext j,
+    MoneybirdProvider.RequestContext context,
     JsonObject envelope)
   {
-    if (j.Parameters != null)
+    if (context.Parameters != null)
     {
       return BuildRecordPayload(
-        j,
-        j.ObjectDefinition,
-        j.Relation,
-        j.Parameters,
+        context,
+        context.ObjectDefinition,
+        context.Relation,
+        context.Parameters,
         envelope);
     }
 
@@ -789,24 +789,24 @@ public partial class MoneybirdProvider
   }
 
   private static JsonObject BuildRecordPayload(
-    MoneybirdProvider.RequestContext j,
-    ObjectDefinition k,
-    TableDescriptor l,
-    ParameterList m,
+    MoneybirdProvider.RequestContext context,
+    ObjectDefinition objectDefinition,
+    TableDescriptor table,
+    ParameterList parameters,
     JsonObject envelope = null)
   {
     JsonObject n = new();
-    DatabaseColumnDefinitionCollection o = k.GetFields(j.GlobalState, j.ExecutionOptions, j.SqlStep);
+    DatabaseColumnDefinitionCollection o = objectDefinition.GetFields(context.GlobalState, context.ExecutionOptions, context.SqlStep);
 
-    foreach (Parameter r in m)
+    foreach (Parameter r in parameters)
     {
       if (r is ListParameter s
           && r.Value is ParameterList[] t)
       {
         // A list parameter becomes a nested array under the key "<name>_attributes".
-        n[r.Name + "_attributes"] = j.Provider.BuildAttachedRows(
-          j,
-          l,
+        n[r.Name + "_attributes"] = context.Provider.BuildAttachedRows(
+          context,
+          table,
           s.ListType,
           t);
 
@@ -815,15 +815,15 @@ public partial class MoneybirdProvider
 
       // The administration id, the TitleText column and id are never written into the body.
       if (string.Equals(r.Name, "administration_id", StringComparison.OrdinalIgnoreCase)
-          || string.Equals(r.Name, l.TitleText, StringComparison.OrdinalIgnoreCase)
+          || string.Equals(r.Name, table.TitleText, StringComparison.OrdinalIgnoreCase)
           || string.Equals(r.Name, "id", StringComparison.OrdinalIgnoreCase))
       {
         continue;
       }
 
       object w = o.GetDatabaseColumnDefinitionByColumnNameUnsafe(
-          j.GlobalState,
-          j.ExecutionOptions,
+          context.GlobalState,
+          context.ExecutionOptions,
           r.Name,
           true)?.Tag;
 
@@ -831,10 +831,10 @@ public partial class MoneybirdProvider
       // as well.
       if (w is not NameKind x || x == NameKind.Value0)
       {
-        throw j.CreateValidationError(
+        throw context.CreateValidationError(
             "fenladex_mbd_column_not_writable_par2",
             "Moneybird does not take the column {0} of {1} on a write.",
-            new object[] { r.Name, l.TableName });
+            new object[] { r.Name, table.TableName });
       }
 
       // Value4 columns go into the envelope, keyed in lower case. Without an envelope they are
@@ -843,10 +843,10 @@ public partial class MoneybirdProvider
       {
         if (envelope == null)
         {
-          throw j.CreateValidationError(
+          throw context.CreateValidationError(
               "fenladex_mbd_column_not_writable_par2",
               "Moneybird does not take the column {0} of {1} on a write.",
-              new object[] { r.Name, l.TableName });
+              new object[] { r.Name, table.TableName });
         }
 
         envelope[r.Name.ToLowerInvariant()] = ToJsonValue(r.Value);
@@ -875,35 +875,35 @@ public partial class MoneybirdProvider
   }
 
   private JsonArray BuildAttachedRows(
-    MoneybirdProvider.RequestContext j,
-    TableDescriptor k,
-    string l,
-    ParameterList[] m)
+    MoneybirdProvider.RequestContext context,
+    TableDescriptor table,
+    string listType,
+    ParameterList[] rows)
   {
     // Rows can be attached only from a registered table whose ParentTable is this exact table.
-    if (!definitionsByName.TryGetValue(l, out var n)
-        || n.ParentTable != k)
+    if (!definitionsByName.TryGetValue(listType, out var n)
+        || n.ParentTable != table)
     {
-      throw j.CreateValidationError(
+      throw context.CreateValidationError(
         "fenladex_mbd_attach_not_supported_par2",
         "Rows of {0} can not be attached to {1} in a transaction.",
-        new object[] { l, k.TableName });
+        new object[] { listType, table.TableName });
     }
 
     ObjectDefinition o =
-      this.GetDataContainerMetadata(j.GlobalState, j.ExecutionOptions, j.SqlStep).GetObjectDefinitionByName(j.GlobalState, j.ExecutionOptions, j.SqlStep, $"Moneybird.{n.SchemaName}.{n.TableName}")
+      this.GetDataContainerMetadata(context.GlobalState, context.ExecutionOptions, context.SqlStep).GetObjectDefinitionByName(context.GlobalState, context.ExecutionOptions, context.SqlStep, $"Moneybird.{n.SchemaName}.{n.TableName}")
       ?? throw new DraritixSystemException(
-              j.GlobalState,
-              j.ExecutionOptions,
+              context.GlobalState,
+              context.ExecutionOptions,
               "itgenmbd042",
               $"Missing table '{n.TableName}' to attach lines from.");
 
     JsonArray p = new();
 
-    foreach (ParameterList v in m)
+    foreach (ParameterList v in rows)
     {
       // Line rows are built without an envelope, so a Value4 column in a line is rejected.
-      p.Add(BuildRecordPayload(j, o, n, v));
+      p.Add(BuildRecordPayload(context, o, n, v));
     }
 
     return p;
@@ -918,40 +918,40 @@ public partial class MoneybirdProvider
       // InsertCommand.
       if (resourceCache == null)
       {
-        Dictionary<string, (string, string)> j = new(StringComparer.OrdinalIgnoreCase);
+        Dictionary<string, (string, string)> lineEntities = new(StringComparer.OrdinalIgnoreCase);
 
-        foreach (TableDescriptor k in definitionsByName.Values)
+        foreach (TableDescriptor table in definitionsByName.Values)
         {
-          if (k.Context == NumberKind.Value5
-              && k.PluralLabel is "details" or "general_journal_document_entries"
-              && k.ParentTable is { InsertCommand: not null } l)
+          if (table.Context == NumberKind.Value5
+              && table.PluralLabel is "details" or "general_journal_document_entries"
+              && table.ParentTable is { InsertCommand: not null } parent)
           {
-            j[$"Moneybird.{l.SchemaName}.{l.TableName}"] = (k.PluralLabel, k.TableName);
+            lineEntities[$"Moneybird.{parent.SchemaName}.{parent.TableName}"] = (table.PluralLabel, table.TableName);
           }
         }
 
-        resourceCache = j;
+        resourceCache = lineEntities;
       }
 
       return resourceCache;
     }
   }
 
-  private static JsonNode ToJsonValue(object j)
+  private static JsonNode ToJsonValue(object value)
   {
     // A DateTime at exactly midnight is sent as a plain date. Any other time is sent as a full
     // value.
-    if (j is DateTime k && k.TimeOfDay == TimeSpan.Zero)
+    if (value is DateTime dateTime && dateTime.TimeOfDay == TimeSpan.Zero)
     {
       return JsonValue.Create(
-        k.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
+        dateTime.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
     }
 
-    return JsonNodeHelpers.ToJsonNode(j);
+    return JsonNodeHelpers.ToJsonNode(value);
   }
 
-  private static object GetIdFromNode(JsonNode j)
+  private static object GetIdFromNode(JsonNode node)
   {
-    return JsonNodeHelpers.GetPropertyText(j, "id");
+    return JsonNodeHelpers.GetPropertyText(node, "id");
   }
 }

@@ -280,7 +280,7 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
   /// other text must be exactly yyyy-MM-dd after trimming, or a ValidationException is thrown. The
   /// parsed value has DateTimeKind.Unspecified and a time of midnight.
   /// </summary>
-  static DateTime? ParseDateSetting(GlobalState n, ExecutionOptions o, string p, string value)
+  static DateTime? ParseDateSetting(GlobalState owner, ExecutionOptions executionOptions, string p, string value)
   {
     if (string.IsNullOrWhiteSpace(value))
     {
@@ -296,8 +296,8 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     }
 
     // In the message, {0} is the setting name p and {1} is the rejected text.
-    throw new ValidationException(n, o, "itgennbz015",
-      StringifyFormat.FormatSafe(Translate(n, o, "fenladex_nbz_window_invalid_par2",
+    throw new ValidationException(owner, executionOptions, "itgennbz015",
+      StringifyFormat.FormatSafe(Translate(owner, executionOptions, "fenladex_nbz_window_invalid_par2",
         "The value '{1}' of '{0}' is no day; write it as 2010-01-01."),
       p, value));
   }
@@ -426,33 +426,33 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
                         " (+https://www.vendor.example/)";
   }
 
-  internal CacheSettings GetCacheSettings(GlobalState n, ExecutionOptions o)
+  internal CacheSettings GetCacheSettings(GlobalState owner, ExecutionOptions executionOptions)
   {
     // Passing IsPublicDataSource, which is always true here, lets the worker apply the cache
     // settings meant for public data.
-    return HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(n, o, this.IsPublicDataSource);
+    return HttpWorkerConfig.GetCacheSettingsFromExecutionOptions(owner, executionOptions, this.IsPublicDataSource);
   }
 
-  internal CacheSettings GetPredefinedCacheSettings(GlobalState n, ExecutionOptions o)
+  internal CacheSettings GetPredefinedCacheSettings(GlobalState owner, ExecutionOptions executionOptions)
   {
     // These predefined settings cache per result set, with the same public-data flag.
-    return PredefinedCacheSettings.AllUserInmutableSettings.ClonePredefinedAndMerge(n, o,
+    return PredefinedCacheSettings.AllUserInmutableSettings.ClonePredefinedAndMerge(owner, executionOptions,
       CacheType.Temporary, new bool?(this.IsPublicDataSource));
   }
 
-  internal string GetResponseText(GlobalState n, ExecutionOptions o, ExecutionContext sqlExecutionStep, string p, string q,
-    CacheSettings r, ObjectDefinition objectDefinition, QueryObject queryObject,
-    ParameterList parameters, string s, out ExecutionStatistics t, String callSafeName = null)
+  internal string GetResponseText(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep, string path, string contentType,
+    CacheSettings cacheSettings, ObjectDefinition objectDefinition, QueryObject queryObject,
+    ParameterList parameters, string partitionCode, out ExecutionStatistics statistics, String callSafeName = null)
   {
     // The path is made absolute here, so callers pass only the part below the base address.
     try
     {
-      return HttpWorker.GetInternal(n, o, sqlExecutionStep, this, BuildApiUrl(p), null, q, objectDefinition, queryObject, s, r, callSafeName, true,
-        false, parameters, null, null, true, out t, out var _, null, true);
+      return HttpWorker.GetInternal(owner, executionOptions, sqlExecutionStep, this, BuildApiUrl(path), null, contentType, objectDefinition, queryObject, partitionCode, cacheSettings, callSafeName, true,
+        false, parameters, null, null, true, out statistics, out var _, null, true);
     }
     catch (DraritixHttpException exception) when (exception.ResponsePayload != null)
     {
-      throw RefusalOf(n, o, sqlExecutionStep, exception, objectDefinition, queryObject, parameters, s, BuildApiUrl(p), callSafeName) ?? throw exception;
+      throw RefusalOf(owner, executionOptions, sqlExecutionStep, exception, objectDefinition, queryObject, parameters, partitionCode, BuildApiUrl(path), callSafeName) ?? throw exception;
     }
   }
 
@@ -492,12 +492,12 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
   #region Model
 
-  private void AddPeopleTables(GlobalState n, ExecutionOptions o, ExecutionContext sqlExecutionStep, DataContainerMetadata p)
+  private void AddPeopleTables(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep, DataContainerMetadata dataContainerMetadata)
   {
     // Speakers, Parties, PartyMembers, Folders and FolderAttributes pass true together with an
     // {id} path. Their descriptions state one request per selected organisation.
-    ODataObjectDefinition q = AddNotubizEntity(n, o, sqlExecutionStep,
-        p, "People",
+    ODataObjectDefinition q = AddNotubizEntity(owner, executionOptions, sqlExecutionStep,
+        dataContainerMetadata, "People",
         "Speakers",
         global::Discretion.ColumnKind2.Value39,
         "/organisations/{id}/speakers", true, "id", null, null, 300 * 1000L,
@@ -507,101 +507,101 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
            "publishes them, which is personal data. One request per selected organisation; narrow it " +
            "with use, for instance use 1550@nbz.");
 
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "id", "int64", false,
       "The id of the speaker; SpeakerIndexationsByEventId names it as speaker_id.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "person_id", "int64", true,
       "The person; the same in every role.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "organisation_id", "int64", false,
       "The organisation.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "active", "boolean", true,
       "Whether the speaker is active.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "initials", "string", true,
       "The initials.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "first_name", "string", true,
       "The first name.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "last_name", "string", true,
       "The last name.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "sex", "string", true,
       "m, v or n as Notubiz writes it; empty when not given.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "function", "string", true,
       "The role, such as burgemeester or gespreksleider.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "party", "string", true,
       "The party as text; empty in every row measured, see PartyMembers.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "email", "string", true,
       "The e-mail address as published.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "photo_url", "string", true,
       "Where the photo is published.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "url", "string", true,
       "The public page of the speaker.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "last_modified", "datetime", true,
       "When it last changed, UTC.");
 
     // Parties passes no id column, because the group of members without a party has no id.
-    ODataObjectDefinition r = AddNotubizEntity(n, o, sqlExecutionStep,
-        p, "People",
+    ODataObjectDefinition r = AddNotubizEntity(owner, executionOptions, sqlExecutionStep,
+        dataContainerMetadata, "People",
         "Parties",
         global::Discretion.ColumnKind2.Value40,
         "/organisations/{id}/parties", true, null, null, null, 4 * 1000L,
         "The parties of every selected organisation. The group of members without a party has " +
            "no id. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "organisation_id", "int64", false,
       "The organisation.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "id", "int64", true,
       "The id of the party; empty for the members without a party.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "name", "string", true,
       "The name of the party.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "active", "boolean", true,
       "Whether the party is active.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "member_count", "int32", false,
       "The number of members.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "last_modified", "datetime", true,
       "When it last changed, UTC.");
 
     // PartyMembers uses the same path as Parties, so both tables are read from the same
     // per-organisation response.
-    ODataObjectDefinition s = AddNotubizEntity(n, o, sqlExecutionStep,
-        p, "People",
+    ODataObjectDefinition s = AddNotubizEntity(owner, executionOptions, sqlExecutionStep,
+        dataContainerMetadata, "People",
         "PartyMembers",
         global::Discretion.ColumnKind2.Value41,
         "/organisations/{id}/parties", true, null, null, null, 40 * 1000L,
@@ -609,50 +609,50 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
            "Holds names and addresses of public officials as Notubiz publishes them, which is personal " +
            "data. One request per selected organisation; narrow it with use, for instance use 1550@nbz.");
 
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "organisation_id", "int64", false,
       "The organisation.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "party_id", "int64", true,
       "The party; empty for the members without a party.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "party_name", "string", true,
       "The name of the party.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "person_id", "int64", false,
       "The person, the person_id of Speakers.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "initials", "string", true,
       "The initials.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "full_name", "string", true,
       "The full name.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "first_name", "string", true,
       "The first name.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "last_name_prefix", "string", true,
       "The prefix of the last name, such as van der.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       s,
       "last_name", "string", true,
       "The last name.");
 
     // Unlike the organisation tables, this one passes false and requires the event_id parameter,
     // so each call reads exactly one meeting.
-    ODataObjectDefinition t = AddNotubizEntity(n, o, sqlExecutionStep,
-        p, "People",
+    ODataObjectDefinition t = AddNotubizEntity(owner, executionOptions, sqlExecutionStep,
+        dataContainerMetadata, "People",
         "SpeakerIndexationsByEventId",
         global::Discretion.ColumnKind2.Value42,
-        "/events/{id}", false, "id", null, CreateIdParameters(n, o, "event_id",
+        "/events/{id}", false, "id", null, CreateIdParameters(owner, executionOptions, "event_id",
             "The id of the meeting."), 100L,
         "Who spoke when in one meeting, per agenda item, from the older XML layer of Notubiz: " +
            "one row per moment a speaker starts. Only organisations that record speakers answer rows; " +
@@ -660,43 +660,43 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
            "and addresses of public officials as Notubiz publishes them, which is personal data. " +
            "One request per call; an id Notubiz does not know answers no rows.");
 
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "id", "int64", false,
       "The id of the moment.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "event_id", "int64", false,
       "The meeting.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "agenda_item_id", "int64", true,
       "The agenda item discussed.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "speaker_id", "int64", true,
       "The speaker, a row of Speakers.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "speaker_name", "string", true,
       "The name of the speaker as the meeting names it.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "speaker_function", "string", true,
       "The role of the speaker in the meeting.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "speaker_party", "string", true,
       "The party of the speaker in the meeting.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "start_seconds", "int32", true,
       "Where the speaker starts, in seconds from the start of the recording.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "url", "string", true,
       "The public page of the moment.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       t,
       "description", "string", true,
       "A description of the moment, when given.");
@@ -706,12 +706,12 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
 
   #region Model
 
-  private void AddFolderTables(GlobalState n, ExecutionOptions o, ExecutionContext sqlExecutionStep, DataContainerMetadata p)
+  private void AddFolderTables(GlobalState owner, ExecutionOptions executionOptions, ExecutionContext sqlExecutionStep, DataContainerMetadata dataContainerMetadata)
   {
     // This table only lists top-level dossiers. Sub-folders and documents are not part of the
     // response this table reads.
-    ODataObjectDefinition q = AddNotubizEntity(n, o, sqlExecutionStep,
-        p, "Folders",
+    ODataObjectDefinition q = AddNotubizEntity(owner, executionOptions, sqlExecutionStep,
+        dataContainerMetadata, "Folders",
         "Folders",
         global::Discretion.ColumnKind2.Value43,
         "/organisations/{id}/folders", true, "id",
@@ -721,59 +721,59 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
            "by Notubiz. One request per selected organisation; narrow it with use, for " +
            "instance use 1550@nbz.");
 
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "id", "int64", false,
       "The id of the dossier.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "organisation_id", "int64", false,
       "The organisation.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "title", "string", true,
       "The title, field 1.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "description", "string", true,
       "The description, field 3.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "connection_type", "int32", true,
       "1 at the top level.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "connection_id", "int64", true,
       "At the top level the organisation.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "document_count", "int32", true,
       "The number of documents in it.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "folder_count", "int32", true,
       "The number of sub-folders.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "confidential", "int32", true,
       "0 for public.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "folder_order", "int32", true,
       "Its position.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "body", "string", true,
       "council or college.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "permission_group", "string", true,
       "Who may see it.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "last_modified", "datetime", true,
       "When it last changed, UTC.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       q,
       "last_modified_entity", "datetime", true,
       "When anything in it last changed, UTC.");
@@ -781,8 +781,8 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
     // FolderAttributes uses the same path as Folders. The three columns together take the place of
     // a single id column, because one numbered field of a dossier can hold several values,
     // numbered from 1 by value_position.
-    ODataObjectDefinition r = AddNotubizEntity(n, o, sqlExecutionStep,
-        p, "Folders",
+    ODataObjectDefinition r = AddNotubizEntity(owner, executionOptions, sqlExecutionStep,
+        dataContainerMetadata, "Folders",
         "FolderAttributes",
         global::Discretion.ColumnKind2.Value44,
         "/organisations/{id}/folders", true, null, new string[] { "folder_id", "field_id", "value_position" }, null,
@@ -791,27 +791,27 @@ public partial class NotubizProvider : JsonProviderFromHttpBase, IFileManagement
            "One request per selected organisation; narrow it with use, for " +
            "instance use 1550@nbz.");
 
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "folder_id", "int64", false,
       "The dossier.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "organisation_id", "int64", false,
       "The organisation.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "field_id", "int64", false,
       "The number of the field.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "value_position", "int32", false,
       "The position of the value, from 1.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "reference_model", "string", true,
       "What the value points at, when it points at something.");
-    AddFieldWithDescription(n, o, sqlExecutionStep,
+    AddFieldWithDescription(owner, executionOptions, sqlExecutionStep,
       r,
       "value", "string", true,
       "The value as text.");
