@@ -22,28 +22,34 @@ namespace Draritix.Windows.Forms
         /// <param name="text">Value to translate and set as text</param>
         public static void SetText(this Control control, string text)
         {
-            // Every call adds another subscription and another Disposed handler, and errors during
-            // this are swallowed.
+            // The status change is subscribed once while any control is remembered, as its handler
+            // translates every remembered control; errors during this are swallowed.
             try
             {
-                DataContextProvider
-                    .Current
-                    .StatusChange +=
-                    new StatusChangeEventHandler(ConnectionManager_StatusChange);
-
-                control.Disposed += Control_Disposed;
-
-                control.Text = Translate(text);
-
                 // The first text and any later text containing "!!" are remembered, so translating
                 // again always starts from the key text.
                 lock (originalTexts)
                 {
-                    if (!originalTexts.ContainsKey(control) || (!string.IsNullOrEmpty(text) && text.Contains("!!")))
+                    if (!originalTexts.ContainsKey(control))
+                    {
+                        if (originalTexts.Count == 0)
+                        {
+                            DataContextProvider
+                                .Current
+                                .StatusChange +=
+                                new StatusChangeEventHandler(ConnectionManager_StatusChange);
+                        }
+
+                        control.Disposed += Control_Disposed;
+                        originalTexts[control] = text;
+                    }
+                    else if (!string.IsNullOrEmpty(text) && text.Contains("!!"))
                     {
                         originalTexts[control] = text;
                     }
                 }
+
+                control.Text = Translate(text);
             }
             catch (Exception)
             {
@@ -51,21 +57,22 @@ namespace Draritix.Windows.Forms
         }
 
         /// <summary>
-        /// Removes one status change subscription and detaches from the disposed control.
+        /// Forgets the disposed control, and removes the status change subscription with the last one.
         /// </summary>
         private static void Control_Disposed(object sender, EventArgs e)
         {
-            DataContextProvider
-                .Current
-                .StatusChange -=
-                new StatusChangeEventHandler(ConnectionManager_StatusChange);
-
             Control control = (Control) sender;
             control.Disposed -= Control_Disposed;
 
             lock (originalTexts)
             {
-                originalTexts.Remove(control);
+                if (originalTexts.Remove(control) && originalTexts.Count == 0)
+                {
+                    DataContextProvider
+                        .Current
+                        .StatusChange -=
+                        new StatusChangeEventHandler(ConnectionManager_StatusChange);
+                }
             }
         }
 
