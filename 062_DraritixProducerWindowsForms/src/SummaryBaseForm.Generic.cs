@@ -93,7 +93,6 @@ namespace Draritix.Producer.Windows.Forms
 			this.ClientSize = new System.Drawing.Size(totalWidth, totalHeight);
 			this.Controls.Add(this.toolStripContainer1);
 			this.FormClosing += new FormClosingEventHandler(SummaryBaseForm_FormClosing);
-			this.FormClosed += new FormClosedEventHandler(SummaryBaseForm_FormClosed);
 
 			this.toolStripContainer1.BottomToolStripPanel.ResumeLayout(false);
 			this.toolStripContainer1.BottomToolStripPanel.PerformLayout();
@@ -294,7 +293,8 @@ namespace Draritix.Producer.Windows.Forms
 						}
 					}
 
-                // Resources are released in FormClosed, which is raised only when the close goes ahead.
+                // A closed non-modal form is disposed by WinForms itself, as SearchBaseForm and AuditForm are;
+                // a modal one is left to its caller, which may still read from it.
 				}
             catch (Exception ex)
 			{
@@ -303,15 +303,6 @@ namespace Draritix.Producer.Windows.Forms
                 UtilityBase.Current.HandleUnexpectedException(ex);
 				}
 			}
-
-		private void SummaryBaseForm_FormClosed(object sender, FormClosedEventArgs e)
-		{
-			// A modal form is left to its caller, which may still read from it.
-			if (!Modal)
-			{
-				Dispose(true);
-			}
-		}
 
 		protected override bool ProcessDialogKey(Keys keyData)
 			{
