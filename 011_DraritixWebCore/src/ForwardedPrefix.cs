@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Net;
 using System.Security.Principal;
 
 using Draritix.Basics;
@@ -75,13 +77,18 @@ public static class ForwardedPrefix
     //
     // Heavy resolution contracted out to the 'ForwardedHeadersMiddleware'.
     //
+    var forwardedHeadersOptions =
+      httpContext.RequestServices?.GetService<IOptions<ForwardedHeadersOptions>>()?.Value;
+
     var originalForHeaderName =
-      httpContext.RequestServices?.GetService<IOptions<ForwardedHeadersOptions>>()?.Value?.OriginalForHeaderName
+      forwardedHeadersOptions?.OriginalForHeaderName
       ?? ForwardedHeadersDefaults.XOriginalForHeaderName;
 
-    // The original-for header is taken as proof that a trusted proxy passed the request, since the
-    // forwarded headers middleware adds it only then.
-    if (!httpRequest.Headers.ContainsKey(originalForHeaderName))
+    // The original-for header is taken as proof that a trusted proxy passed the request only when it
+    // names a known proxy: the forwarded headers middleware writes it with the address of the proxy
+    // it trusted, while a client can send it itself with any address.
+    if (!httpRequest.Headers.TryGetValue(originalForHeaderName, out var originalForStringValues)
+        || !IsKnownProxy(forwardedHeadersOptions, originalForStringValues.ToString()))
     {
       DraritixTrace.WriteLine(owner, executionOptions
         , $"Header '{HeaderName}' ignored, since the request did not pass a trusted proxy."
@@ -129,6 +136,25 @@ public static class ForwardedPrefix
     }
 
     return true;
+  }
+
+  /// <summary>
+  /// Whether the original-for value names a proxy which the forwarded headers middleware trusts, as it
+  /// checks the address: a known proxy or an address in a known network, also in its IPv4 form.
+  /// </summary>
+  private static bool IsKnownProxy(ForwardedHeadersOptions options, string originalFor)
+  {
+    if (options == null
+        || !options.ForwardedHeaders.HasFlag(ForwardedHeaders.XForwardedFor)
+        || !IPEndPoint.TryParse(originalFor, out var endPoint))
+    {
+      return false;
+    }
+
+    bool IsKnown(IPAddress address) =>
+      options.KnownProxies.Contains(address) || options.KnownIPNetworks.Any(network => network.Contains(address));
+
+    return IsKnown(endPoint.Address) || (endPoint.Address.IsIPv4MappedToIPv6 && IsKnown(endPoint.Address.MapToIPv4()));
   }
 
   /// <summary>

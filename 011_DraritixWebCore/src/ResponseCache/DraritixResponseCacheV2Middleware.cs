@@ -548,10 +548,10 @@ public class DraritixResponseCacheV2Middleware
 
         string cacheKeyForFileName;
 
-        // Keys longer than 128 characters are replaced by their checksum before being turned into
+        // Keys longer than 100 characters are replaced by their checksum before being turned into
         // a file name, so long keys still map to short names. The name is then normalized to at
         // most 100 characters.
-        if (cacheKey.Length > 128)
+        if (cacheKey.Length > 100)
         {
             cacheKeyForFileName =
                 Encryption.DetermineChecksum(

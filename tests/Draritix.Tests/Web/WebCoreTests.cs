@@ -1,11 +1,16 @@
 using System.Net;
 using System.Text.Json;
+using Draritix.Basics;
+using Draritix.Web.Core;
 using Draritix.Web.Core.BotScoring;
+using Draritix.Web.Core.ResponseCache;
 using Draritix.Web.Core.TestEndpoint;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.HttpOverrides;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -63,5 +68,68 @@ public class WebCoreTests
 
         // Seeded with the 2 requests of period 10, then halved for each of the five empty periods 11 to 15.
         Assert.AreEqual(0.0625, cluster.Baseline);
+    }
+
+    /// <summary>
+    /// The forwarded prefix is believed only when the original-for header names a known proxy, as the forwarded headers
+    /// middleware writes it; a client that sends the header itself names another address.
+    /// </summary>
+    [TestMethod]
+    public void ForwardedPrefixIsBelievedOnlyFromAKnownProxy()
+    {
+        var owner = GlobalState.ForMethod(nameof(WebCoreTests));
+        var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(WebCoreTests));
+        var forwardedHeadersConfig = new ForwardedHeadersConfig { UseKestrelHeaderForwarding = true, ForwardedHeaders = ForwardedHeaders.XForwardedFor, KnownProxies = ["192.0.2.10"] };
+        var services = new ServiceCollection()
+            .Configure<ForwardedHeadersOptions>(options => Draritix.Web.Core.ConfigurationUtility.ConfigureHeaderForwarding(owner, executionOptions, options, forwardedHeadersConfig))
+            .BuildServiceProvider();
+        var httpContext = new DefaultHttpContext { RequestServices = services };
+        httpContext.Request.Headers[ForwardedPrefix.HeaderName] = "/tenant/";
+
+        httpContext.Request.Headers["X-Original-For"] = "203.0.113.7:50000";
+        Assert.IsFalse(ForwardedPrefix.TryGetTrustedPrefix(owner, executionOptions, httpContext, out _));
+
+        httpContext.Request.Headers["X-Original-For"] = "192.0.2.10:50000";
+        Assert.IsTrue(ForwardedPrefix.TryGetTrustedPrefix(owner, executionOptions, httpContext, out var prefix));
+        Assert.AreEqual("/tenant", prefix);
+    }
+
+    /// <summary>
+    /// The response cache keeps apart two keys of 101 to 128 characters that differ only after their first 100: the second
+    /// request gets its own answer, not the one cached under the first key.
+    /// </summary>
+    [TestMethod]
+    public async Task ResponseCacheKeepsApartLongKeysWithTheSameStart()
+    {
+        var owner = GlobalState.ForMethod(nameof(WebCoreTests));
+        var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(WebCoreTests));
+
+        // The cache reads the session of the request; a server registers its state helper at its start.
+        if (!Helpers.StateIsResolved)
+        {
+            DependencyInjectionContainer.RegisterType<IStateHelper, SharedStateHelper>(owner, executionOptions, nameof(WebCoreTests));
+        }
+
+        var builder = WebApplication.CreateSlimBuilder();
+        builder.WebHost.UseUrls("http://127.0.0.1:0");
+        builder.Services.AddHttpContextAccessor();
+
+        await using var app = builder.Build();
+        app.UseDraritixResponseCache(options =>
+        {
+            options.ODataResponseCacheDirectory = Directory.CreateTempSubdirectory("draritix-response-cache").FullName;
+            options.OnBegin = (o, e, context, maxAge, overridden) =>
+                Task.FromResult(new ResponseCacheInfo(o, e, new string('k', 100) + "-" + context.Request.Query["v"].ToString(), 3600, true, null));
+        });
+        app.MapGet("/report", (HttpContext context) => context.Request.Query["v"].ToString());
+        await app.StartAsync();
+
+        var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.Single();
+        using var client = new HttpClient { BaseAddress = new Uri(address) };
+
+        Assert.AreEqual("one", await client.GetStringAsync("/report?v=one"));
+        Assert.AreEqual("two", await client.GetStringAsync("/report?v=two"));
+
+        await app.StopAsync();
     }
 }
