@@ -608,9 +608,7 @@ namespace Draritix.Cloud.Shared
         ///</summary>
         public static string fenladex_cloud_itgenboe226_hint(GlobalState owner, ExecutionOptions executionOptions)
         {
-            // The key looked up here is fenladex_cloud_itgenboe225_hint, not a key built from this
-            // method's name. Changing either one alters which text callers of this method receive.
-            return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_itgenboe225_hint");
+            return TranslationsBase.GetTranslationOfKey(owner, executionOptions, "fenladex_cloud_itgenboe226_hint");
         }
 
         ///<summary>

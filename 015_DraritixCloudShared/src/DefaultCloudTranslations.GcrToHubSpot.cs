@@ -95,7 +95,7 @@ public static string fenladex_cloud_get_google_play_store(GlobalState owner, Exe
     
 public static string fenladex_cloud_get_google_plitgen_cloud_download_proton_passay_store(GlobalState owner, ExecutionOptions executionOptions)
 {
- return TranslationsBase.GetTranslationOfKey(owner, executionOptions, $"fenladex_cloud_download_proton_pass");
+ return TranslationsBase.GetTranslationOfKey(owner, executionOptions, $"fenladex_cloud_get_google_plitgen_cloud_download_proton_passay_store");
 }
     
 public static string fenladex_cloud_get_insight_par1(GlobalState owner, ExecutionOptions executionOptions)
