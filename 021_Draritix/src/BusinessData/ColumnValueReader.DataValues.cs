@@ -42,15 +42,18 @@ namespace BusinessData
             if (typeInfo.LengthBytes == ushort.MaxValue && IsTds72OrLater(tdsVersion))
             {
                 using var ms = new MemoryStream();
+                // A NULL value comes without any chunk.
+                bool isNull = true;
                 await foreach (var chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false))
                 {
+                    isNull = false;
                     ms.Write(chunk.Data, 0, chunk.Length);
                     // The chunk goes back to the pool only after its bytes are copied into the
                     // stream, since a pooled buffer may be reused.
                     pool?.Return(owner, executionOptions, chunk);
                 }
 
-                return ms.ToArray();
+                return isNull ? null : ms.ToArray();
             }
 
             var dataSize = await tokenStreamHandler.ReadUInt16LE(owner, executionOptions, pool, "itgenogn520").DisabledConfigureAwait(false);
@@ -72,13 +75,16 @@ namespace BusinessData
             if (typeInfo.LengthBytes == ushort.MaxValue && IsTds72OrLater(tdsVersion))
             {
                 var sb = new StringBuilder();
+                // A NULL value comes without any chunk.
+                bool isNull = true;
                 await foreach (var chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false))
                 {
+                    isNull = false;
                     sb.Append(Encoding.ASCII.GetString(chunk.Data, 0, chunk.Length));
                     pool?.Return(owner, executionOptions, chunk);
                 }
 
-                return sb.ToString();
+                return isNull ? null : sb.ToString();
             }
 
             var dataSize = await tokenStreamHandler.ReadUInt16LE(owner, executionOptions, pool, "itgenogn524").DisabledConfigureAwait(false);

@@ -28,9 +28,12 @@ internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
             //
             StringBuilder builder = new StringBuilder();
             Decoder decoder = Encoding.Unicode.GetDecoder();
+            // A NULL value comes without any chunk.
+            bool isNull = true;
             // The chunks are joined in the order they arrive to build the full value.
             await foreach (ByteBuffer chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(continueOnCapturedContext: false))
             {
+                isNull = false;
                 // The chunks are decoded as UTF-16LE by one decoder that keeps partial characters
                 // across chunks. GetChars copies into a new array, so the chunk can go back to the
                 // pool right after.
@@ -44,7 +47,7 @@ internal partial class ColumnValueReader : ArgumentAccess.ValueReaderBase
             decoder.GetChars(new byte[0], 0, 0, tail, 0, true);
             builder.Append(tail);
 
-            result = builder.ToString();
+            result = isNull ? null : builder.ToString();
         }
         else
         {

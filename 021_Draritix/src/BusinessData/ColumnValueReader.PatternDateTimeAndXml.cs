@@ -48,10 +48,18 @@ internal partial class ColumnValueReader : ValueReaderBase
     private static async Task<object> ReadXmlColumnAsValue(GlobalState owner, ExecutionOptions executionOptions, ByteBufferPools pool, ITokenDataReader tokenStreamHandler, ColumnTypeInfo typeInfo, TdsVersion tdsVersion)
     {
         using var bytes = new MemoryStream();
+        // A NULL value comes without any chunk.
+        bool isNull = true;
         await foreach (var chunk in ReadPlpBuffersAsync(tokenStreamHandler, owner, executionOptions, pool).ConfigureAwait(false))
         {
+            isNull = false;
             bytes.Write(chunk.Data, 0, chunk.Length);
             pool?.Return(owner, executionOptions, chunk);
+        }
+
+        if (isNull)
+        {
+            return null;
         }
 
         // The text may start with a byte order mark, which is not part of the value.

@@ -91,6 +91,10 @@ namespace BusinessData
                 yield break;
             }
 
+            // A value that is not null yields at least one buffer, an empty one for an empty
+            // value, so that callers can tell it from null.
+            bool isEmpty = true;
+
             if (totalLength > 0)
             {
                 uint chunkLength = await tokenStreamHandler.ReadUInt32LE(owner, executionOptions, pool, "itgenogn527").DisabledConfigureAwait(false);
@@ -105,6 +109,7 @@ namespace BusinessData
 
                     // Each buffer is yielded before the next chunk header is read, so the caller
                     // gets chunks in stream order.
+                    isEmpty = false;
                     yield return buffer;
 
                     chunkLength = await tokenStreamHandler.ReadUInt32LE(owner, executionOptions, pool, "itgenogn529").DisabledConfigureAwait(false);
@@ -120,6 +125,11 @@ namespace BusinessData
                 {
                     throw new DraritixTdsException(owner, executionOptions, "itgenrtr012", StringifyFormat.FormatSafe(((ITranslator)Helpers.Translations).GetTranslationOfKey(owner, executionOptions, "fenladex_uss_rtr012_msg_par2"), 0u, terminator), null, null, null, null);
                 }
+            }
+
+            if (isEmpty)
+            {
+                yield return new ByteBuffer(0, false);
             }
         }
     }

@@ -68,7 +68,7 @@ internal static class AccessHelpers
 
     if ((settings.Number("pgp_id") is not { } pgpId || project.Number("pgp_id") == pgpId) &&
         (settings.Number("pss_id") is not { } pssId || project.Number("pss_id") == pssId) &&
-        (settings.Number("gbr_po_id") is not { } porId || project.Number("gbr_por_id") == porId) &&
+        (settings.Number("gbr_por_id") is not { } porId || project.Number("gbr_por_id") == porId) &&
         (settings.Number("gbr_drr_id") is not { } drrId || project.Number("gbr_drr_id") == drrId) &&
         ContainsFilter(project.Text("pjt_klassificatie_reeks"),
           settings.Text("cig_klassificatie")) &&

@@ -93,7 +93,7 @@ sealed partial class ExpressionEvaluator
                 // unchanged, so the target type has no effect.
                 do
                     ;
-                while (tokenizer.NextToken() != ")");
+                while (this.ReadRequiredToken("')'") != ")");
             }
 
             this.ExpectKeyword(")");

@@ -146,6 +146,37 @@ public class SwaggerProviderTests
 
         Assert.AreEqual("Jansen", rows.Single()["customer"]);
     }
+
+    /// <summary>
+    /// A property of the response items that is a list of lists gives a table of the inner lists' items on a path with one
+    /// array level for each list.
+    /// </summary>
+    [TestMethod]
+    public void ListOfListsGivesTableOnItsPath()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-swagger").FullName;
+
+        try
+        {
+            string specificationPath = Path.Combine(folder, "shop.json");
+            File.WriteAllText(specificationPath, Specification.Replace("""
+                "customer": { "type": "string" },
+                """, """
+                "customer": { "type": "string" }, "lines": { "type": "array", "items": { "type": "array", "items": { "type": "object", "properties": { "sku": { "type": "string" } } } } },
+                """));
+            string dataFolder = Directory.CreateDirectory(Path.Combine(folder, "data")).FullName;
+
+            var provider = (OrdersProvider)FileProviderTests.OpenBehindLicenceCheck("BigDataJson", typeof(OrdersProvider), new Dictionary<string, object> { ["swagger-specification-files"] = specificationPath, ["directories"] = dataFolder, ["extension"] = "*.json", ["file-index-maintain"] = false, ["file-index-use"] = false });
+
+            string[] basePaths = provider.GetDataContainerMetadata(owner, executionOptions, null).Values.OfType<Draritix.Data.Providers.OData.ODataObjectDefinition>().Select(o => o.BasePath).ToArray();
+
+            CollectionAssert.Contains(basePaths, "[*].lines[*][*]");
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
 }
 
 /// <summary>

@@ -693,12 +693,12 @@ namespace App.Discretion
                 }
 
                 builder.Append(propertyName);
-            }
 
-            // The suffix is appended unconditionally, since every path built here names an array.
-            // With an empty stack and property "orders" the result is "orders" followed by the
-            // suffix.
-            builder.Append(ArrayPathSuffix);
+                // Every path built here names an array. A property gets the suffix here; without
+                // one, the stack already ends with the suffix of its array. With an empty stack
+                // and property "orders" the result is "orders" followed by the suffix.
+                builder.Append(ArrayPathSuffix);
+            }
             
             return builder.ToString();
         }

@@ -123,6 +123,9 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                     }
                 }
 
+                // An empty NOT IN cuts the condition back to here.
+                int oldSqlClauseLength = result.Length;
+
                 bool performStandardOperator;
                 string sqlParameterName;
 
@@ -655,11 +658,11 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                 inClauseParameterList.Append(")");
 
                                 // An empty list cannot be written as "in ()", which is not valid
-                                // SQL, so a list holding only null is emitted instead. Under SQL
-                                // three-valued logic both "x in (null)" and "x not in (null)" are
-                                // unknown for every row, so an empty list selects no rows for In
-                                // and for NotIn alike. The text built in inClauseParameterList is
-                                // dropped in this case.
+                                // SQL. An empty In becomes "in (null)", which is unknown for every
+                                // row and so selects no rows. An empty NotIn is cut back to
+                                // oldSqlClauseLength, drops the field text and becomes "1 = 1",
+                                // which selects every row. The text built in
+                                // inClauseParameterList is dropped in both cases.
                                 if (first4)
                                 {
                                     if (CompareOperator.In == simpleFilter.CompareOperator)
@@ -669,8 +672,9 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                                     }
                                     else
                                     {
+                                        result.Length = oldSqlClauseLength;
                                         result.Append(
-                                            "not in (null) /* Optimized: not in (). */");
+                                            "1 = 1 /* Optimized: not in (). */");
                                     }
                                 }
                                 else

@@ -219,6 +219,13 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                         return (ActionResultStatus.Successful, result);
                     }
 
+                    // A successful insert that already reports its key, or that inserted no row,
+                    // is returned as it is.
+                    if (actionResultStatus.IsSuccessState())
+                    {
+                        return (actionResultStatus, insertResponse);
+                    }
+
                     throw new DraritixSystemException(owner, executionOptions, "itgenase012", @"Insert didn't succeed but didn't throw an exception either.");
                 }
                 catch (Exception e)
