@@ -23,9 +23,9 @@ public static partial class OAuthHelper
   private static readonly Regex FormEncodedSecretValuesRegex = new Regex("(?<=(?:^|&)(?:client_secret|refresh_token|access_token|id_token|assertion|password|code_verifier|code)=)[^&]*", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
   /// <summary>
-  /// Matches the values of token properties in a JSON payload.
+  /// Matches the values of token and client secret properties in a JSON payload.
   /// </summary>
-  private static readonly Regex JsonSecretValuesRegex = new Regex("(?<=\"(?:access_token|refresh_token|id_token|token)\"\\s*:\\s*\")[^\"]*", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+  private static readonly Regex JsonSecretValuesRegex = new Regex("(?<=\"(?:access_token|refresh_token|id_token|token|client_secret)\"\\s*:\\s*\")[^\"]*", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
   /// <summary>
   /// Exchanges OAuth client credentials for an access token.
@@ -237,8 +237,8 @@ public static partial class OAuthHelper
 
       // One identifier per call, shared by whichever log entry is written for it.
       var nativeCallLogUuid             = Uuid7Utility.CreateNew();
-      // The request body is masked once and reused for every log entry. The JSON pattern only
-      // covers token fields, so client_secret inside this JSON body is not matched by it.
+      // The request body is masked once and reused for every log entry; the JSON pattern covers
+      // client_secret as well as the token fields.
       var httpRequestContent            = AnonymizeTokens(body);
       // Guards against a second log entry for the same call: the success path and the
       // DraritixHttpException path set it, so the outer catch logs only failures that neither of
