@@ -174,7 +174,7 @@ public class SearchHistoryStore
     private readonly string category;
     private readonly System.Collections.Generic.List<SearchHistoryEntry> items;
 
-    private static readonly System.Collections.Generic.Dictionary<
+    private static readonly System.Collections.Concurrent.ConcurrentDictionary<
         string,
         SearchHistoryStore> stores = new();
     private static readonly object storesLock = new();
@@ -186,9 +186,9 @@ public class SearchHistoryStore
     public static SearchHistoryStore GetOrCreate(
         string category)
     {
-        // The read outside the lock keeps the common hit cheap; the second lookup under the lock
-        // stops two threads from both adding the same category, which Add would reject with an
-        // exception.
+        // The read outside the lock keeps the common hit cheap, and the concurrent dictionary keeps
+        // it safe beside an add; the second lookup under the lock stops two threads from both
+        // creating a store for the same category.
         if (!stores.TryGetValue(
                 category,
                 out var store))
@@ -202,7 +202,7 @@ public class SearchHistoryStore
                     store = new SearchHistoryStore(
                         category);
 
-                    stores.Add(
+                    stores.TryAdd(
                         category,
                         store);
                 }

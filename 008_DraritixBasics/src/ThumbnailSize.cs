@@ -1,7 +1,7 @@
 namespace Draritix.Basics;
 
 /// <summary>
-/// Each value is meant as a pixel size; Size256 holds 128, so the name and value differ.
+/// Each value is the pixel size its name gives.
 /// </summary>
 public enum ThumbnailSize
 {
@@ -9,7 +9,7 @@ public enum ThumbnailSize
     
     Size96 = 96,
     
-    Size256 = 128,
+    Size256 = 256,
 
     
     Size1024 = 1024

@@ -13,7 +13,7 @@ namespace Draritix.Deploy.Runtime.CustomerService
         /// Type of response message.
         /// </summary>
         [JsonProperty("MetadataType")]
-        public string MetadataType { get; } = typeof(MyInfoResponse).FullName;
+        public string MetadataType { get; } = typeof(MyInformation).FullName;
 
         /// <summary>
         /// Backing fields let the setters ignore assignments of the value already held.
