@@ -548,10 +548,11 @@ public class DraritixResponseCacheV2Middleware
 
         string cacheKeyForFileName;
 
-        // Keys longer than 100 characters are replaced by their checksum before being turned into
-        // a file name, so long keys still map to short names. The name is then normalized to at
-        // most 100 characters.
-        if (cacheKey.Length > 100)
+        // Keys longer than a file name may be are replaced by their checksum before being turned
+        // into a file name, so no key is cut short and long keys still map to short names.
+        const int maximumFileNameLength = 100;
+
+        if (cacheKey.Length > maximumFileNameLength)
         {
             cacheKeyForFileName =
                 Encryption.DetermineChecksum(
@@ -569,7 +570,7 @@ public class DraritixResponseCacheV2Middleware
                 owner,
                 executionOptions,
                 cacheKeyForFileName,
-                100,
+                maximumFileNameLength,
                 false,
                 "_",
                 true,

@@ -22,6 +22,9 @@ namespace Draritix.Tests.Web;
 [TestClass]
 public class WebCoreTests
 {
+    private static readonly GlobalState owner = GlobalState.ForMethod(nameof(WebCoreTests));
+    private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(WebCoreTests));
+
     /// <summary>
     /// The heartbeat endpoint answers a GET with a successful heartbeat of the node, naming the source it was given.
     /// </summary>
@@ -77,8 +80,6 @@ public class WebCoreTests
     [TestMethod]
     public void ForwardedPrefixIsBelievedOnlyFromAKnownProxy()
     {
-        var owner = GlobalState.ForMethod(nameof(WebCoreTests));
-        var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(WebCoreTests));
         var forwardedHeadersConfig = new ForwardedHeadersConfig { UseKestrelHeaderForwarding = true, ForwardedHeaders = ForwardedHeaders.XForwardedFor, KnownProxies = ["192.0.2.10"] };
         var services = new ServiceCollection()
             .Configure<ForwardedHeadersOptions>(options => Draritix.Web.Core.ConfigurationUtility.ConfigureHeaderForwarding(owner, executionOptions, options, forwardedHeadersConfig))
@@ -101,9 +102,6 @@ public class WebCoreTests
     [TestMethod]
     public async Task ResponseCacheKeepsApartLongKeysWithTheSameStart()
     {
-        var owner = GlobalState.ForMethod(nameof(WebCoreTests));
-        var executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(WebCoreTests));
-
         // The cache reads the session of the request; a server registers its state helper at its start.
         if (!Helpers.StateIsResolved)
         {
