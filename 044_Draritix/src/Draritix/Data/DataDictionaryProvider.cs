@@ -134,7 +134,7 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
                 {
                     var record = csvReader.Current;
 
-                    // Each text goes through A with a shared ordinal dictionary, so repeated
+                    // Each text goes through InternText with a shared ordinal dictionary, so repeated
                     // names, country codes and abbreviations can share one string instance.
                     string name = InternText(record.GetString(0), ref internState);
                     string countryCode = InternText(record.GetString(1), ref internState);

@@ -6,7 +6,7 @@ namespace Draritix.Data.Providers.BridgeOnline
     /// The members of the Bridge Online provider that its files call or its base holds abstract and that no file
     /// declares, written from those callers. No file registers its tables (the five tables of the Draritix schema whose
     /// columns GetObjectDefinitionFields gives) or hands their rows to the readers of BridgeOnlineProvider.SessionAndRequestRows.cs and
-    /// .3.cs: that registration is absent, so the provider lists no tables.
+    /// .SystemLoad.cs: that registration is absent, so the provider lists no tables.
     /// </summary>
     public partial class BridgeOnlineProvider
     {

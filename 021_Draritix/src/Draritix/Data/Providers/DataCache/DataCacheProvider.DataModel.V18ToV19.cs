@@ -244,7 +244,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return GetLatestAliasTableSpec(
             owner,
             executionOptions,
@@ -262,7 +262,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return GetLatestGuidTableSpec(
             owner,
             executionOptions,
@@ -280,7 +280,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreateAtTableSpecification(
             owner,
             executionOptions,
@@ -298,7 +298,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreateAUTableSpecification(
             owner,
             executionOptions,
@@ -316,7 +316,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreateAuTableSpecification(
             owner,
             executionOptions,
@@ -334,7 +334,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreateAVTableSpecification(
             owner,
             executionOptions,
@@ -352,7 +352,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreatePtnViewTableSpecification(
             owner,
             executionOptions,
@@ -370,7 +370,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreateAWTableSpecification(
             owner,
             executionOptions,
@@ -389,7 +389,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreateAwTableSpecification(
             owner,
             executionOptions,
@@ -407,7 +407,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreateAXTableSpecification(
             owner,
             executionOptions,
@@ -425,7 +425,7 @@ public partial class DataCacheProvider : GenericServiceDataProvider
         SqlExecutionStep? sqlExecutionStep,
         AnsiSqlProviderBase provider)
     {
-        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/49.cs).
+        // No change in V18: the layout is the V17 one (the V17 builder of this table, DataCacheProvider.DataModel.V17.cs/.DataModel.V18Upgrade.cs).
         return CreateAxTableSpecification(
             owner,
             executionOptions,

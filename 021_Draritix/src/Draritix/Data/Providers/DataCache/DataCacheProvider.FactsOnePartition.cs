@@ -200,13 +200,13 @@ namespace Draritix.Data.Providers.DataCache
                 sqlExecutionStep,
                 table,
                 // Under the facts column names of the mapping above, as the rows are mapped to them below and the other
-                // versions of this step build the facts table (35.cs, 18.cs).
+                // versions of this step build the facts table (35.cs, .TrickleLoading.cs).
                 fieldsTable.Select(cf => cf.NotNullable(owner, executionOptions).Clone(owner, executionOptions, columnNameAnalyser.GetFromUnobfuscated(owner, executionOptions, cf.Name))));
 
             // With the audit columns of the facts table, whose values every batch below writes (AddInsertionParameterss), as
             // the repository's inserts ensure them (EnsureColumnsAndAddBoolParameter).
             EnsureMetadataColumns(owner, executionOptions, sqlExecutionStep, entityFieldCollection);
-            // And the number of versions a row was copied across (not null, no default: AddStandardAuditColumns, 28.cs).
+            // And the number of versions a row was copied across (not null, no default: AddStandardAuditColumns, .StandardAuditColumns.cs).
             entityFieldCollection.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, entityFieldCollection.Count, WantedFactSourcingDistanceColumnName(), "decimal", null));
 
             // Given a value up front so that every path that reaches the return has it assigned.
@@ -1562,7 +1562,7 @@ namespace Draritix.Data.Providers.DataCache
                             // Metadata values are looked up once per batch and keyed by storage
                             // position. Every row in the batch gets the same values. The audit
                             // columns are no source columns: their facts columns carry their own
-                            // names (as in the other versions of this step, 35.cs and 7.cs).
+                            // names (as in the other versions of this step, 35.cs and .RegisterReplicatorMessages.cs).
                             Dictionary<int, object> metaValues
                                 = parameterList2.GetNameValues(owner, executionOptions).ToDictionarySafe(
                                     owner,

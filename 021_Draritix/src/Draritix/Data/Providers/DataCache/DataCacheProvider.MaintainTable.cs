@@ -423,7 +423,7 @@ public partial class DataCacheProvider
                           executionOptions,
                           sqlExecutionStep,
                           dcTable,
-                          // Under the facts column names of the mapping above, as the load maps the rows to them (33.2.cs).
+                          // Under the facts column names of the mapping above, as the load maps the rows to them (.FactsOnePartition.cs).
                           columnDefinitionObjects.Select(c => ((DatabaseColumn)c).Clone(owner, executionOptions, callbackColumnMetadataMaintained.GetFromUnobfuscated(owner, executionOptions, c.Name)))
                          );
 

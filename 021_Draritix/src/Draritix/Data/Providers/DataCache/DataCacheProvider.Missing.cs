@@ -114,7 +114,7 @@ public partial class DataCacheProvider
     internal bool AllowAutoUpgrade { get; private set; }
     internal bool AutoUpgradeOnce { get; private set; }
 
-    // What the last successful EnsureBackingDatabaseOpened did (2.2.cs), set under its lock, and
+    // What the last successful EnsureBackingDatabaseOpened did (.BackingDatabaseOpen.cs), set under its lock, and
     // the session row it registered.
     private bool BackingDatabaseProviderOpened;
     private bool BackingDatabaseProviderOpenedIncludeEnsureDataModel;
@@ -123,7 +123,7 @@ public partial class DataCacheProvider
     private BusinessData.SessionHeartBeat? masterAccessRepository;
 
     /// <summary>
-    /// Sets the backing provider; clearing it (13.cs, on close) makes the next EnsureBackingDatabaseOpened open afresh.
+    /// Sets the backing provider; clearing it (.InitialLoadAndCleanup.cs, on close) makes the next EnsureBackingDatabaseOpened open afresh.
     /// </summary>
     private void SetBackingDatabaseProvider(GlobalState owner, ExecutionOptions? executionOptions, AnsiSqlProviderBase? provider)
     {
@@ -135,8 +135,8 @@ public partial class DataCacheProvider
         }
     }
 
-    // The retention settings of the repository (dc_settings: loaded by 12.cs, changed by 22.cs/23.cs);
-    // null stands for the default that 12.cs gives an empty column.
+    // The retention settings of the repository (dc_settings: loaded by .EnsureDataModel.cs, changed by .TableOptionChanges.cs/.ViewNameAndVersionSettings.cs);
+    // null stands for the default that .EnsureDataModel.cs gives an empty column.
     internal decimal? SettingsSecondsBeforeObsolete;
     internal decimal? SettingsSecondsBeforeDroppable;
     internal long? SettingsSecondsRetentionForwardedIncomingMessages;
@@ -151,17 +151,17 @@ public partial class DataCacheProvider
     private void SetSettingsSecondsRetentionForwardedIncomingMessages(GlobalState owner, ExecutionOptions executionOptions, long? seconds) => SettingsSecondsRetentionForwardedIncomingMessages = seconds;
     private void SetSettingsSecondsMetadataIsDroppable(GlobalState owner, ExecutionOptions executionOptions, decimal? seconds) => SettingsSecondsMetadataIsDroppable = seconds;
 
-    // The access token of the settings row (12.cs loads it; 5.cs falls back to it when no deviating token is given).
+    // The access token of the settings row (.EnsureDataModel.cs loads it; .DownloadReplicatorMessages.cs falls back to it when no deviating token is given).
     internal string? Token;
     private void SetToken(GlobalState owner, ExecutionOptions executionOptions, string? token) => Token = token;
 
-    // The flags the data model steps set (6.cs: schema ensured; 12.cs: definitions loaded), and the event
-    // log entries waiting in memory for RegisterEventLogEvent (21.2.cs) to write them, with the times of
+    // The flags the data model steps set (.EnsureSchemaObjects.cs: schema ensured; .EnsureDataModel.cs: definitions loaded), and the event
+    // log entries waiting in memory for RegisterEventLogEvent (.EventLogEvents.cs) to write them, with the times of
     // its last write and its last purges of old entries.
     private bool schemaInitialized;
     private bool dataModelLoaded;
     // The description and version of the backing database kept beside those flags, cleared with them when the backing
-    // database is reset (CleanupBackingDatabaseInstanceParametersAfterUnexpectedError, 13.cs; ResetBackingDatabaseInformation).
+    // database is reset (CleanupBackingDatabaseInstanceParametersAfterUnexpectedError, .InitialLoadAndCleanup.cs; ResetBackingDatabaseInformation).
     private string? backingDatabaseDescription;
     private string? backingDatabaseVersion;
     private ConcurrentQueue<DcEventLog> _eventLogEvents = new ConcurrentQueue<DcEventLog>();
@@ -175,14 +175,14 @@ public partial class DataCacheProvider
     private readonly object repositoryInsertLock = new object();
     private readonly object m_lockPartitionChange = new object();
 
-    // The number of pooled connections, set by SetConnectionPoolSize (11.cs) once its licence check passed.
+    // The number of pooled connections, set by SetConnectionPoolSize (.ConnectionPoolSize.cs) once its licence check passed.
     private int? connectionPoolSize;
 
-    // The number of event batches RegisterEvents (22.2.cs) wrote with a successful bulk insert.
+    // The number of event batches RegisterEvents (.RegisterEvents.cs) wrote with a successful bulk insert.
     private long registerEventsCallCount;
 
     /// <summary>
-    /// The SQL engine version last used on the repository (the settings row, 12.cs) as a version; null when it has none
+    /// The SQL engine version last used on the repository (the settings row, .EnsureDataModel.cs) as a version; null when it has none
     /// or it does not read as a version.
     /// </summary>
     private Version? GetSqlEngineVersionLastUsedAsVersion(GlobalState owner, ExecutionOptions executionOptions) => Version.TryParse(SqlEngineVersionLastUsed, out Version? version) ? version : null;
@@ -196,7 +196,7 @@ public partial class DataCacheProvider
     private DatabaseColumn PrimaryColumn(GlobalState owner, ExecutionOptions executionOptions) => new DatabaseColumn(owner, executionOptions, CC_METADATA_PRIMARY_KEY_FIELD_NAME, "decimal");
 
     /// <summary>
-    /// The span from the earlier of the two first dates to the later of the two last dates (5.cs widens a stored
+    /// The span from the earlier of the two first dates to the later of the two last dates (.DownloadReplicatorMessages.cs widens a stored
     /// span of received messages to cover a downloaded one).
     /// </summary>
     private static (DateTime, DateTime) GetMergedDateRange(DateTime first, DateTime last, DateTime otherFirst, DateTime otherLast) => (otherFirst < first ? otherFirst : first, otherLast > last ? otherLast : last);
@@ -227,7 +227,7 @@ public partial class DataCacheProvider
     private readonly object nhd = new object();
     private readonly object nhe = new object();
     private readonly object nhf = new object();
-    // Monitors the fragments take under these names only (their nesting order is in 34.cs and 35.cs).
+    // Monitors the fragments take under these names only (their nesting order is in .LoadPartitionResultSet.cs and 35.cs).
     private readonly object databaseLock = new object();
     private readonly object containerLock = new object();
     private readonly object partitionLock = new object();
@@ -239,7 +239,7 @@ public partial class DataCacheProvider
     private readonly object _criticalSectionHistoryTablesMetadata = new object();
     private readonly object _lockSynchronizeLocalQueueMetaData = new object();
 
-    // The finger prints DetermineFingerPrint worked out, by cache key (36.cs); locked on itself.
+    // The finger prints DetermineFingerPrint worked out, by cache key (.FactsOnDisk.cs); locked on itself.
     private readonly Dictionary<string, string> fingerPrintCache = new Dictionary<string, string>();
 
     private int factsTablesEnsuredCounter;
@@ -260,7 +260,7 @@ public partial class DataCacheProvider
     /// </summary>
     private DateTime? agiz;
 
-    // The monitor around that purge (17.cs): used only in a lock statement.
+    // The monitor around that purge (.IncomingMessageCleanup.cs): used only in a lock statement.
     private readonly object agiy = new object();
 
     /// <summary>
@@ -412,18 +412,18 @@ public partial class DataCacheProvider
         }
     }
 
-    // The interval after a purge of old event log entries that found rows before the next purge may run (21.2.cs, 26.cs),
+    // The interval after a purge of old event log entries that found rows before the next purge may run (.EventLogEvents.cs, .EventLog.cs),
     // beside the purge interval setting: the event log flush interval, the loop the purge check runs in.
     private int MinimumAncientCheckRefreshIntervalSeconds => EventLogMemoryCacheFlushIntervalSec;
 
     internal partial class RepositoryAction
     {
-        // The parallelism of the action's table loop (10.cs): the one given, else ParallelOptions' own default (-1, no limit).
+        // The parallelism of the action's table loop (.RepositoryAction.cs): the one given, else ParallelOptions' own default (-1, no limit).
         private int EffectiveParallelism => parallelism ?? -1;
     }
 
     /// <summary>
-    /// The transaction reference of the event rows RegisterEvents (22.2.cs) writes: they belong to no transaction, so
+    /// The transaction reference of the event rows RegisterEvents (.RegisterEvents.cs) writes: they belong to no transaction, so
     /// the reference is the one the transaction columns default to ('-', DataCacheProvider.TableSpecification.cs).
     /// </summary>
     private string? SessionNumberOf(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep? sqlExecutionStep) => "-";
@@ -468,13 +468,13 @@ public partial class DataCacheProvider
     // container columns of DataCacheProvider.Model.cs, .DataModel.V14ToV16.cs, DataCacheProvider20.cs): EnsureColumnExists (.EnsureTableColumns.cs) lets them pass.
     private static readonly HashSet<string> ngz = new HashSet<string> { "lv_overall_view_name_prefix", "lv_overall_view_name_postfix" };
 
-    // How long after its refresh finished a failed table partition version is purged (PurgeTablePartitions, 11.2.cs); no
+    // How long after its refresh finished a failed table partition version is purged (PurgeTablePartitions, .FactsTablePurges.cs); no
     // attribute carries it: the 600 seconds its comment gives.
     public int RefreshTimeoutSec { get; set; } = 600;
 
     /// <summary>
     /// Traces how many message groups a downloaded page held and how many remain once groups of the same scope are
-    /// combined (DownloadDataReplicatorMessages, 5.cs).
+    /// combined (DownloadDataReplicatorMessages, .DownloadReplicatorMessages.cs).
     /// </summary>
     private void WriteTimingSensitiveEvent(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, List<DownloadGroupStatistics> groups, int combinedGroupCount)
     {
@@ -482,7 +482,7 @@ public partial class DataCacheProvider
     }
 
     /// <summary>
-    /// Counts one served request to change the seeding approach of a table (SetTableSeedingApproach, 17.2.cs) in
+    /// Counts one served request to change the seeding approach of a table (SetTableSeedingApproach, .TableSeedingApproach.cs) in
     /// <see cref="Statistics"/>, keyed by the seeding approach.
     /// </summary>
     private void CountMetaDataServedRequest(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DcUpdateStrategy seedingApproach)
@@ -491,7 +491,7 @@ public partial class DataCacheProvider
     }
 
     // The full prefix of the facts tables: the environment prefix of the facts (else the one for all objects) and the application
-    // prefix of the facts, as GetLocalIndexPrefix builds the repository's (IsPartitionedFactsTable, 11.2.cs, tries it after the plain one).
+    // prefix of the facts, as GetLocalIndexPrefix builds the repository's (IsPartitionedFactsTable, .FactsTablePurges.cs, tries it after the plain one).
     private string table_f_facts_table_prefix() => (EnvironmentPrefixFacts ?? EnvironmentPrefixAll) + ApplicationPrefixFacts;
 
     // The message codes Refresh (DataCacheProvider.Refresh.cs) names by constant: each code is its name.

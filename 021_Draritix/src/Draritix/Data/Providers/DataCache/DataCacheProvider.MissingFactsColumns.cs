@@ -10,10 +10,10 @@ namespace Draritix.Data.Providers.DataCache;
 
 public partial class DataCacheProvider
 {
-    // The four columns BuildFactFields (36.cs; its twin CreateBasicChangeFields in 34.2.cs) adds to every facts table after
+    // The four columns BuildFactFields (.FactsOnDisk.cs; its twin CreateBasicChangeFields in .SaveFactsOnDisk.cs) adds to every facts table after
     // the source columns, in this order: the row id (decimal 15, the facts table's key), the sourcing fingerprint (varchar2
     // 30, as DetermineFingerPrint makes it), the table partition version id and the partition id (decimal 15 each). The loader
-    // (33.2.cs) checks and fills them in the same order, the views join tpn.id and ptn.id on the last two, and the facts
+    // (.FactsOnePartition.cs) checks and fills them in the same order, the views join tpn.id and ptn.id on the last two, and the facts
     // maintenance deletes by the version id.
     private string WantedFactDcIdColumnName() => "dc_id";
     private string WantedFactDcFingerprintColumnName() => "dc_fingerprint";
@@ -25,33 +25,33 @@ public partial class DataCacheProvider
     private string WantedFactSourcingDateColumnName() => "sourcing_date";
     private string WantedFactSourcingDistanceColumnName() => "sourcing_distance";
 
-    // The columns EnsureFactsTableExists (35.2.cs) puts first in every history table, as its descriptions name them.
+    // The columns EnsureFactsTableExists (.FactsTableCreation.cs) puts first in every history table, as its descriptions name them.
     private const string CC_HISTORY_PRIMARY_KEY_FIELD_NAME = "dc_history_id";
     private const string CC_EVENT_FIELD_NAME = "dc_event_type";
     private const string CC_START_FIELD_NAME = "dc_valid_time_start";
     private const string CC_END_FIELD_NAME = "dc_valid_time_end";
     private const string CC_SITUATION_FIELD_NAME = "dc_matches_current";
 
-    // GetMd5Hash (33.cs) hashes a name after XOR with this key; the key is not shown, and with none the hash is the plain MD5
+    // GetMd5Hash (.ObsoleteVersionPurge.cs) hashes a name after XOR with this key; the key is not shown, and with none the hash is the plain MD5
     // of the name. The shared hasher is used under its own lock.
     private static readonly byte[] hashXorKey = Array.Empty<byte>();
     private static readonly MD5 md5Hasher = MD5.Create();
 
-    // The text replacements that shorten a column or table name that is too long (ReplaceFieldNameExceptions, 32.2.cs, and
-    // ApplyNameReplacements, 33.cs); no attribute carries any, so names are only shortened by the hash.
+    // The text replacements that shorten a column or table name that is too long (ReplaceFieldNameExceptions, .FactsColumnNameMapping.cs, and
+    // ApplyNameReplacements, .ObsoleteVersionPurge.cs); no attribute carries any, so names are only shortened by the hash.
     private readonly Dictionary<string, string> nameReplacements = new Dictionary<string, string>();
 
-    // Pairs of .NET data types ("expected" + "found") the loader (33.2.cs) accepts as a match between the facts definition and
+    // Pairs of .NET data types ("expected" + "found") the loader (.FactsOnePartition.cs) accepts as a match between the facts definition and
     // the facts table; none is accepted unless added here.
     private readonly HashSet<string> _mixedDotNetDataTypes = new HashSet<string>();
 
-    // The sub folder of the facts disk cache under the cache folder (33.2.cs); no attribute carries it, so the files go
+    // The sub folder of the facts disk cache under the cache folder (.FactsOnePartition.cs); no attribute carries it, so the files go
     // under "default".
     private string? PartitionName() => null;
 
     /// <summary>
     /// Writes the table's overall logical view name and fingerprint to its row in the tables table, as
-    /// UpdateTablePartitionView (31.cs) does for a table partition; the update must affect exactly one row.
+    /// UpdateTablePartitionView (.PartitionViewUpdate.cs) does for a table partition; the update must affect exactly one row.
     /// </summary>
     private void UpdateTable(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, string code, DcTable table)
     {

@@ -79,13 +79,13 @@ public partial class DataCacheProvider
     private DateTime lastPurgeDateUtc;
 
     // Monitors the fragments take under these names only: the table and the table partition versions
-    // (nested inside containerLock in 33.2.cs; 30.cs guards TablePartitionVersions with the latter).
+    // (nested inside containerLock in .FactsOnePartition.cs; .PartitionVersionState.cs guards TablePartitionVersions with the latter).
     private readonly object tableLock = new object();
     private readonly object tablePartitionVersionLock = new object();
 
     // The audit and code columns of the repository tables, by the names the repository rows carry
     // (DcTablePartitionVersion's date_created, created_by, created_at, date_modified, modified_by,
-    // modified_at) and their readers in 44.cs (date_created_columnIndex, session_created_columnIndex, ...).
+    // modified_at) and their readers in .SessionsAndExports.cs (date_created_columnIndex, session_created_columnIndex, ...).
     private string GetCodeColumnName(GlobalState owner, ExecutionOptions executionOptions) => "code";
     private string GetDateCreatedColumnName(GlobalState owner, ExecutionOptions executionOptions) => "date_created";
     private string GetCreatedByColumnName(GlobalState owner, ExecutionOptions executionOptions) => "created_by";

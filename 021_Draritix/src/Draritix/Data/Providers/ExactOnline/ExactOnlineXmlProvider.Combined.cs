@@ -25,7 +25,7 @@ public partial class ExactOnlineXmlProvider
     => (long)System.Threading.Interlocked.Increment(ref lastRowNumber);
 
   // The names the pseudo columns of the GL account classification and balance tables have in another version of
-  // GetPseudoColumnDefinitions (ExactOnlineXmlProvider.ServerSideFilters.cs of the first commit: glschemecode, prevyears), and the
+  // GetPseudoColumnDefinitions (ExactOnlineXmlProvider.13.2.cs of the first commit: glschemecode, prevyears), and the
   // three tables that version lists beside those of ExactOnlineXmlProvider.PseudoColumns.cs. No file puts the scheme code or year
   // into a read's additional information, so the keys are the columns' names and the columns read as empty.
   private const string GL_ACCOUNT_TABLE_NAME_1 = "GLClassificationMemberAccounts";

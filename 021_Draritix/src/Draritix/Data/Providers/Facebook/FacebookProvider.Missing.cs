@@ -84,7 +84,7 @@ public partial class FacebookProvider : JsonProviderFromHttpWithOAuthBase
         string prefix, string description, bool isNested, DataFormat? dataFormat = null)
         => AddColumn(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, "id", "string", false, prefix, description, isNested, dataFormat);
 
-    // The same column and identifier helpers under the names that each column group calls them by.
+    // The same column, identifier and path helpers under the names that each column group calls them by.
 
     private void AddIdColumn(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, DataContainerMetadata dataContainerMetadata, string catalogName, string schemaName, string tableName, string prefix, string description, bool isNested, DataFormat? dataFormat = null)
         => AddColumn(owner, executionOptions, sqlExecutionStep, dataContainerMetadata, catalogName, schemaName, tableName, prefix, description, isNested, dataFormat);

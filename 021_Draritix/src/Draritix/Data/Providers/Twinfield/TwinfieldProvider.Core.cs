@@ -61,7 +61,7 @@ public partial class TwinfieldProvider
   private int ax_;
 
   /// <summary>
-  /// The settings of GetProviderAttributes, on the fields of .3.cs in the order of the settings: the environment
+  /// The settings of GetProviderAttributes, on the fields of .Constants.cs in the order of the settings: the environment
   /// (PrimaryText), whether inaccessible companies are included (HasCompanies), the tries to authenticate again
   /// (PageSize), the traces of the XML answers, for each answer and cumulative (HasDimensions, UseSoapCache; read as
   /// LogRequestFileOption and LogResponseFileOption), the two debug settings of old transactions (IsDirty, IsFirstCall)
@@ -514,7 +514,7 @@ public partial class TwinfieldProvider
 
   /// <summary>
   /// Calls the operation <paramref name="operation"/> of the web service <paramref name="serviceName"/> with the elements
-  /// given, for the office of <paramref name="function"/>. The paths of the services that .3.cs does not hold are in no file.
+  /// given, for the office of <paramref name="function"/>. The paths of the services that .Constants.cs does not hold are in no file.
   /// </summary>
   private void CallService(ProcedureInvocation function, string serviceName, string operation, params (string Name, object Value)[] elements)
   {

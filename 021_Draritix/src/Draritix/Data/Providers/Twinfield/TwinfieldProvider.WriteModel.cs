@@ -8,7 +8,7 @@ using Draritix.Basics;
 namespace Draritix.Data.Providers.Twinfield;
 
 /// <summary>
-/// The write model of Twinfield, written from the calls of its writers (.17.cs): the tables that take new rows through a
+/// The write model of Twinfield, written from the calls of its writers (.Writes.cs): the tables that take new rows through a
 /// process-XML request (EntityDefinition: the element of a row is its Title, the path of the office in it its Kind, its
 /// columns' paths lead to their values, the rows attached to it are of a table whose Parent it is, and go in the element
 /// at its Source path; the key that Twinfield assigns is at its Endpoint path). Which tables these are is in no file in
