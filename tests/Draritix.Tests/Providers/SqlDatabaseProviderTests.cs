@@ -190,6 +190,26 @@ public class SqlDatabaseProviderTests
     }
 
     /// <summary>
+    /// PostgreSQL: a fetch from a start index without a row limit skips the rows before it, in the order of the primary
+    /// key, through both forms of the provider's fetch.
+    /// </summary>
+    [TestMethod]
+    public void PostgreSqlFetchFromStartIndexSkipsEarlierRows()
+    {
+        RunOnPostgreSql("drop table if exists pgmy_window; create table pgmy_window (id integer primary key); insert into pgmy_window values (3), (1), (2)");
+
+        PostgreSql provider = OpenBehindLicenceCheck<PostgreSql>("PostgreSql", PostgreSqlConnectionString);
+        ObjectDefinition table = provider.GetDataContainerMetadata(owner, executionOptions, null).GetObjectDefinitionByName(owner, executionOptions, null, "public.pgmy_window");
+        var fields = new DynamicEntityFieldCollection(owner, executionOptions, null, table);
+
+        ResultSet rows = provider.FetchQuery(owner, executionOptions, null, fields, new QueryObject { StartIndex = 1 }, false, true);
+        ResultSet rowsOfOtherForm = provider.FetchQuery(owner, executionOptions, fields, new QueryObject { StartIndex = 1 }, false, true, null);
+
+        CollectionAssert.AreEqual(new[] { 2, 3 }, rows.Data.Select(row => Convert.ToInt32(row[0])).ToArray());
+        CollectionAssert.AreEqual(new[] { 2, 3 }, rowsOfOtherForm.Data.Select(row => Convert.ToInt32(row[0])).ToArray());
+    }
+
+    /// <summary>
     /// PostgreSQL: a table with a boolean column whose default rule is 1 is created, and a row added without the column
     /// takes true.
     /// </summary>

@@ -550,10 +550,9 @@ namespace Draritix.Data
           }
         }
 
-        // No paging statement is built when only a start index is given or for a single fetch.
-        // Both operands are always evaluated. Any limit must then come from the SQL prefix or the
-        // post-select hint, which both receive the query object.
-        if (!defineRowIdentifier | fetchSingle)
+        // No paging statement is built for a single fetch. A start index, with or without a row
+        // limit, is written by the paging statement.
+        if (fetchSingle)
         {
           var selectFromRowText =
             new StringBuilder(
@@ -638,7 +637,7 @@ namespace Draritix.Data
         }
         else
         {
-          // Paging with a row limit is delegated, passing the already qualified column list and
+          // Paging with a row limit or a start index is delegated, passing the column list and
           // the order.
           sqlStatements = BuildSqlStatementWithPaging(owner, executionOptions, sqlExecutionStep, entityFields, queryObject, escapedTableName, orderBy,
             $"{selectFromRow}", fetchSingle);

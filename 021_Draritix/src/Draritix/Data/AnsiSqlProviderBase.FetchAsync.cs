@@ -645,9 +645,9 @@ namespace Draritix.Data
                     }
                 }
 
-                // Statements without a row count, and single-row fetches, are built directly here.
-                // Only the remaining limited, non-single cases go to BuildSqlStatementWithPaging.
-                if (!queryObjectHasNumberOfRows || fetchSingle)
+                // Single-row fetches are built directly here. Every other limited or offset case
+                // goes to BuildSqlStatementWithPaging, which writes the offset and the row count.
+                if (fetchSingle)
                 {
                     // SELECT clause
                     StringBuilder sqlStatementBuilderNoPaging = new

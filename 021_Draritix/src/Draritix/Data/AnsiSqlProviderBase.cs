@@ -1630,8 +1630,8 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
         var forceWithoutPaging = false;
 
         // Paging is considered when a page size or a start offset is given. With NumberOfRows 0
-        // and StartIndex above 0, needsAliasPrefix is false, and the plain select with sort below
-        // is built; this branch does not write the offset into the SQL.
+        // and StartIndex above 0, needsAliasPrefix is false, and the paging builder below writes
+        // the offset.
         if (queryObject.NumberOfRows > 0 || queryObject.StartIndex > 0)
         {
             string sortWhereClause;
@@ -1703,7 +1703,7 @@ public abstract partial class AnsiSqlProviderBase : GenericConnectionDataProvide
                 }
             }
 
-            if (!needsAliasPrefix || forceWithoutPaging)
+            if (forceWithoutPaging)
             {
                 var postSelectKeywordHint = GetPostSelectKeywordHint(owner, executionOptions, entityFieldCollection, queryObject, forceWithoutPaging);
 
