@@ -329,10 +329,8 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
       }
       else
       {
-        // From here on Password holds the group from metainfo instead of the token. Every step
-        // that hashes the token (the ISV host and the "t-" container ID) must stay above this
-        // assignment, or it would hash the group.
-        Password = metaInfo.Info.Group;
+        // The group from metainfo is kept beside the token, which every later request still sends.
+        authorizationGroup = metaInfo.Info.Group;
       }
 
       //
@@ -413,7 +411,7 @@ public partial class AfasOnlineProvider : JsonProviderFromHttpBase, IFileManagem
       DraritixTrace.WriteLine(
         owner,
         executionOptions,
-        $"Data container ID is '{DataContainerId}', app is '{UserLogonCode}', group is '{Password}'.",
+        $"Data container ID is '{DataContainerId}', app is '{UserLogonCode}', group is '{authorizationGroup}'.",
         "itgenaoe032",
         userName: UserLogonCode);
 

@@ -45,7 +45,7 @@ public partial class AfasOnlineProvider
     private static readonly Regex userCodePattern = new Regex("(?!)(?<user>)");
 
     // The fields of the settings (SubscriptionNumber ... ForceCacheBinaryConnectorsIndefinitely) and of the metadata read
-    // at the open (MetaInfo).
+    // at the open (MetaInfo and its authorization group).
     private int? subscriptionNumber;
     private string environmentType;
     private bool forceCacheBinaryConnectors;
@@ -54,6 +54,7 @@ public partial class AfasOnlineProvider
     private bool forceCacheBinaryConnectorsIndefinitely;
     private string userLogonCode;
     private Metainfo.RootObject metaInfoCache;
+    private string authorizationGroup;
 
     /// <summary>
     /// The token the connection gives (the base's password), which the provider reads under its own Password.
