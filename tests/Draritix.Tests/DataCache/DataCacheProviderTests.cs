@@ -246,6 +246,69 @@ public class DataCacheProviderTests
     }
 
     /// <summary>
+    /// ALTER PERSISTENT CACHE DROP TABLE and DROP DATA CONTAINER (their steps as the statement hands them the values):
+    /// each removes its one repository row, with its facts tables and metadata, and reports that one row.
+    /// </summary>
+    [TestMethod]
+    public void DropsALoadedTableAndItsDataContainer()
+    {
+        DropDataModel();
+        RunOnPostgreSql("drop table if exists cached_source_rows, cached_other_rows; create table cached_source_rows (id integer primary key, name text not null); insert into cached_source_rows values (1, 'Ann'); create table cached_other_rows (id integer primary key); insert into cached_other_rows values (1)");
+        ConnectionManager connectionManager = CreateConnectionManager();
+        PostgreSql source = OpenPostgreSql(connectionManager, "src");
+        DataCacheProvider dataCache = OpenDataCacheWithItsDataModel(connectionManager, OpenPostgreSql(connectionManager, "dcbacking"));
+        SelectThroughTheDataCache(connectionManager, source, "cached_source_rows");
+        SelectThroughTheDataCache(connectionManager, source, "cached_other_rows");
+
+        Assert.AreEqual(1L, dataCache.DropTable(owner, executionOptions, null, connectionManager, "cached_other_rows", "src"));
+        Assert.AreEqual("1", QueryPostgreSql("select count(*) from dc_tables"));
+        Assert.AreEqual(1L, dataCache.DropDataContainer(owner, executionOptions, null, connectionManager, QueryPostgreSql("select name from dc_data_containers")));
+        Assert.AreEqual("0 0", QueryPostgreSql("select (select count(*) from dc_data_containers) || ' ' || (select count(*) from dc_tables)"));
+    }
+
+    /// <summary>
+    /// The facts of a table whose partitions count rows but hold no measured size (estimated size 0, so an average row
+    /// size of zero once the definitions are loaded from the repository) are deleted in batches of the configured size.
+    /// </summary>
+    [TestMethod]
+    public void DeletesTheFactsOfATableWithoutAMeasuredRowSize()
+    {
+        DropDataModel();
+        RunOnPostgreSql("drop table if exists cached_source_rows; create table cached_source_rows (id integer primary key, name text not null); insert into cached_source_rows values (1, 'Ann'), (2, 'Bob')");
+        ConnectionManager connectionManager = CreateConnectionManager();
+        PostgreSql source = OpenPostgreSql(connectionManager, "src");
+        DataCacheProvider dataCache = OpenDataCacheWithItsDataModel(connectionManager, OpenPostgreSql(connectionManager, "dcbacking"));
+        SelectThroughTheDataCache(connectionManager, source, "cached_source_rows");
+        RunOnPostgreSql("update dc_table_partitions set count_rows_last = 2, estimated_size_chars_last = 0; update dc_table_partition_versions set state = 'D'");
+        Invoke(dataCache, "LoadDefinitionsFromDatabaseIntoMemory", owner, executionOptions, null);
+        var dataContainers = (Dictionary<string, DcDataContainer>)typeof(DataCacheProvider).GetField("dataContainers", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(dataCache)!;
+        DcTable table = dataContainers.Values.SelectMany(container => container.Tables.Values).Single();
+        Assert.AreEqual(0, table.AverageRowSizeCharsLast);
+
+        Invoke(dataCache, "DeleteFactsTablePartitionVersions", owner, executionOptions, null, table.FactsTableName, table.TablePartitionVersions.ToList(), table, false, false, "drop table partition", null);
+
+        Assert.AreEqual("0", QueryPostgreSql($"select count(*) from {table.FactsTableName}"));
+    }
+
+    /// <summary>
+    /// The step before the upgrade to V18 on PostgreSQL drops the repository views before it drops, adds and retypes the
+    /// columns they read: a repository view on the incoming messages' forwarded flag does not stop it.
+    /// </summary>
+    [TestMethod]
+    public void StepBeforeV18DropsTheRepositoryViewsBeforeItsColumnChanges()
+    {
+        DropDataModel();
+        ConnectionManager connectionManager = CreateConnectionManager();
+        PostgreSql backing = OpenPostgreSql(connectionManager, "dcbacking");
+        DataCacheProvider dataCache = OpenDataCacheWithItsDataModel(connectionManager, backing);
+        RunOnPostgreSql("create view dc_incoming_messages_r as select forwarded_flag from dc_incoming_messages");
+
+        Invoke(dataCache, "BeforeUpgradeV18", owner, executionOptions, backing, null, null);
+
+        Assert.AreEqual("character 1 NO", QueryPostgreSql("select data_type || ' ' || character_maximum_length || ' ' || is_nullable from information_schema.columns where table_name = 'dc_incoming_messages' and column_name = 'forwarded_flag'"));
+    }
+
+    /// <summary>
     /// The DDL statement tree of a statement of the engine, prepared on the connection manager.
     /// </summary>
     private static (Type, object) PrepareDdlStatement(ConnectionManager connectionManager, string sql)

@@ -591,7 +591,7 @@ namespace Draritix.Data.Providers.DataCache
                   DraritixTrace.WriteLine(owner, executionOptions, $"Check no other sessions active.", "itgendci262");
 
                   var whereCriteriaAll = new FilterGroup(owner, executionOptions);
-                  whereCriteriaAll.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_end", "datetime"), CompareOperator.IsNull, false);
+                  whereCriteriaAll.Add(owner, executionOptions, new DatabaseColumn(owner, executionOptions, "date_end", "datetime"), CompareOperator.IsNull, true);
 
                   ResultSet measureResultSet;
                   long      affectedCount;

@@ -136,11 +136,12 @@ namespace Draritix.Data.Providers.DataCache
                 }
 
                 // Integer division truncates. With 1,000,000 characters allowed per delete and a
-                // 300-character average, the cap is 3,333 rows. An average of zero throws
-                // DivideByZeroException, which the catch block annotates and rethrows.
+                // 300-character average, the cap is 3,333 rows. An average of zero (no size
+                // measured yet) sets no cap, so the batch size above applies.
                 maxRowsSize =
-                    FactsDeletePageSizeCharacters /
-                    rowsSizeCharLastAvg;
+                    rowsSizeCharLastAvg > 0
+                        ? FactsDeletePageSizeCharacters / rowsSizeCharLastAvg
+                        : maxRowsBatchRow;
 
                 // The lower of the two limits wins. With a batch size of 2,500 and a size cap of
                 // 3,333, batches stay at 2,500. With a 1,000-character average the cap becomes

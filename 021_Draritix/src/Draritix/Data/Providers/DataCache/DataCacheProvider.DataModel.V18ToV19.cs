@@ -143,9 +143,10 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                     new RepositoryAction("sqlstatement", true, $"alter table {segmentOverview} alter column active_flag type char(1)", null, null, null, null, segmentOverview),
                 ];
 
-                // The view drops are added after the PostgreSQL column changes, so they run after
-                // them and before the two shared date updates.
-                commands.Add(
+                // PostgreSQL refuses to drop or change the type of a column that a view depends
+                // on, so the view drops are put in front of the PostgreSQL column changes.
+                commands.Insert(
+                    0,
                     new RepositoryAction(
                         "droprepositoryviews", 
                         true, 
@@ -156,7 +157,8 @@ public partial class DataCacheProvider : GenericServiceDataProvider
                         null,
                         null));
 
-                commands.Add(
+                commands.Insert(
+                    1,
                     new RepositoryAction(
                         "dropfactsviews", 
                         true, 

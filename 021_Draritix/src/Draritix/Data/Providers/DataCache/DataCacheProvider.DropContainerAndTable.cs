@@ -272,8 +272,6 @@ namespace Draritix.Data.Providers.DataCache
                                             // after the row count check passes.
                                             dataContainers
                                                 .Remove(dataContainerId);
-
-                                            countDeletedDataContainers++;
                                         }
                                     }
                                 }
@@ -604,8 +602,6 @@ namespace Draritix.Data.Providers.DataCache
 
                                         dataContainer.Tables
                                             .Remove(objectToDrop.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep));
-
-                                        countDeletedTables++;
                                     }
                                 }
                             }
