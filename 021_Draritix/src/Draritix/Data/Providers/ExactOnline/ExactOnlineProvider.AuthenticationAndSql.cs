@@ -382,7 +382,7 @@ public partial class ExactOnlineProvider :
   , List<ISparseArray> data
   , ExportSettings exportSettings
   , bool splitOften = true
-  ) => ((GenericConnectionDataProvider)RestProvider).SqlInsertText(owner, executionOptions, sqlExecutionStep, entityFields, data, exportSettings, true);
+  ) => ((GenericConnectionDataProvider)RestProvider).SqlInsertText(owner, executionOptions, sqlExecutionStep, entityFields, data, exportSettings, splitOften);
 
   public string SqlSelectText(
     GlobalState owner
@@ -391,7 +391,7 @@ public partial class ExactOnlineProvider :
   , IEnumerable<DatabaseColumn> entityFields
   , ExportSettings exportSettings
   , bool splitOften = true
-  ) => ((GenericConnectionDataProvider)RestProvider).SqlSelectText(owner, executionOptions, sqlExecutionStep, entityFields, exportSettings, true);
+  ) => ((GenericConnectionDataProvider)RestProvider).SqlSelectText(owner, executionOptions, sqlExecutionStep, entityFields, exportSettings, splitOften);
 
   public string GetEscapedIdentifier(
     GlobalState owner

@@ -244,15 +244,17 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     if (predefinedPackages == null)
                     {
-                        predefinedPackages = new PredefinedPackages();
+                        // Filled in a local and published only when complete, so a reader
+                        // outside the lock never sees a partly merged set.
+                        var packages = new PredefinedPackages();
                         // Generic packages are added first and take precedence over packages from
                         // sub-providers.
-                        ProviderPSqlPackages.AddGenericProviderPackages(owner, executionOptions, predefinedPackages);
+                        ProviderPSqlPackages.AddGenericProviderPackages(owner, executionOptions, packages);
 
                         // The names are captured before any sub-provider package is added. Only
                         // the generic names filter out sub-provider packages, and a sub-provider
                         // package with a generic name is dropped entirely.
-                        HashSet<string> ownPackageNameSet = new HashSet<string>(predefinedPackages.Keys);
+                        HashSet<string> ownPackageNameSet = new HashSet<string>(packages.Keys);
 
                         var connections = GetConnections(owner, executionOptions);
 
@@ -286,7 +288,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 // are merged. The functions of a later one are added to the
                                 // package registered first.
                                 if (
-                                    predefinedPackages.TryGetValue(
+                                    packages.TryGetValue(
                                         p.Name,
                                         out PredefinedPackage
                                             predefinedExistingPackage
@@ -306,7 +308,7 @@ namespace Draritix.Data.Providers.ExactOnline
                                 }
                                 else
                                 {
-                                    predefinedPackages.Add(
+                                    packages.Add(
                                         owner,
                                         executionOptions,
                                         p
@@ -314,6 +316,8 @@ namespace Draritix.Data.Providers.ExactOnline
                                 }
                             }
                         }
+
+                        predefinedPackages = packages;
                     }
                 }
             }

@@ -734,11 +734,16 @@ namespace Draritix.Data.Providers.ExactOnline
                 // column is added.
                 if (properties.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, "Created", true) != null)
                 {
-                    // The value is Created as read from the row, typed as a nullable DateTime. No
-                    // time zone conversion is done here.
+                    // The value is Created as read from the row, in session time, less the
+                    // session's UTC offset, as in getValueCreatedUtc. Exact's empty date
+                    // (DateTime.MinValue) gives null, as shifting it would leave the DateTime range.
                     AddField(owner, executionOptions, sqlExecutionStep, objectEntry, AddedUtcColumn, "datetime",true,
                         resourceKey: "{res:fenladex_created_utc}",
-                        getValueAsync: (r) => r.SafelyGetValue<DateTime?>("Created"),
+                        getValueAsync: (r) =>
+                        {
+                            var created = r.SafelyGetValue<DateTime?>("Created");
+                            return created == null || created == DateTime.MinValue ? null : (object) created.Value.AddSeconds(-1 * GetSessionTimeUtcOffsetSeconds(owner, executionOptions));
+                        },
                         description: $"Creation date in UTC.");
                 }
 
@@ -747,7 +752,12 @@ namespace Draritix.Data.Providers.ExactOnline
                 {
                     AddField(owner, executionOptions, sqlExecutionStep, objectEntry, ModifiedUtcColumn, "datetime", true,
                         resourceKey: "{res:fenladex_modified_utc}",
-                        getValueAsync: (r) => r.SafelyGetValue<DateTime?>("Modified"),
+                        getValueAsync: (r) =>
+                        {
+                            // Converted as Created above.
+                            var modified = r.SafelyGetValue<DateTime?>("Modified");
+                            return modified == null || modified == DateTime.MinValue ? null : (object) modified.Value.AddSeconds(-1 * GetSessionTimeUtcOffsetSeconds(owner, executionOptions));
+                        },
                         description: $"Last modified date in UTC.");
                 }
 

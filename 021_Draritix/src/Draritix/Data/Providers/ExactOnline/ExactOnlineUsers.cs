@@ -192,7 +192,10 @@ AddDatabaseColumnString (owner, executionOptions, ordinalPosition++, databaseCol
       // The cache is keyed by customer only. divisionNumber is used only when a load runs, so
       // later calls with another division get the set loaded earlier. The second check under the
       // lock keeps concurrent first callers from fetching twice, while forceReload fetches every
-      // time.
+      // time. The outer lock keeps the reads off the dictionary while another caller writes it,
+      // as in GetCustomerMailboxes.
+      lock (Users)
+      {
       if (!Users.ContainsKey(customerId) || forceReload)
       {
         lock (Users)
@@ -207,6 +210,7 @@ AddDatabaseColumnString (owner, executionOptions, ordinalPosition++, databaseCol
       }
                                             
       return Users[customerId];
+      }
     }
 
 }
