@@ -518,7 +518,7 @@ public partial class EasyflexProvider : SoapProvider, IFileManagementProvider, I
                , "dws"
                , null
                , null
-               , new NameSuffixStack("wm_verzekering_"));
+               , new NameSuffixStack("wm_medewerker_authorized_"));
 
         var bicForCompanyGroups = new TableFunctionParameterList(3);
 

@@ -303,7 +303,7 @@ namespace Draritix.Data.Providers.Easyflex
               wmmedewerkerautorisatiesParameters,
               spacePrefix,
               null,
-              null, new SoapRowMapping("wm_verzekering_", null));
+              null, new SoapRowMapping("wm_medewerker_authorized_", null));
             
             // nummer uses StringParameterDataType and code uses the literal "string" type. Both
             // appear throughout the method.

@@ -564,10 +564,10 @@ namespace Draritix.Data.Providers.Facebook
         dataTypeName,
         baseUrl,
         "global_brand_page_name",
-        "decimal",
+        "string",
         true,
         moniker,
-        "This brand's global Root ID.",
+        "Name.",
         isTransactional);
 
       this.AddMetadataColumn(
@@ -579,10 +579,10 @@ namespace Draritix.Data.Providers.Facebook
         dataTypeName,
         baseUrl,
         "global_brand_root_id",
-        "string",
+        "decimal",
         true,
         moniker,
-        "Name.",
+        "This brand's global Root ID.",
         isTransactional);
 
       this.AddMetadataColumn(

@@ -36,6 +36,11 @@ namespace Draritix.Data.Providers.Freshdesk
         private List<uh> rateLimitHistory = new List<uh>(120);
 
         /// <summary>
+        /// The log on code the connection was opened with; null or empty when the password holds an API key.
+        /// </summary>
+        private string? logOnCode;
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="owner">The provider owner.</param>
@@ -904,6 +909,8 @@ To get an impression of how Draritix SQL translates into API calls, please query
         {
             // No session is opened. Authentication travels on every request through the header
             // added in AddAuthenticationToRequest.
+            logOnCode = credentials?.UserLogOnCode;
+
             return true;
         }
 
@@ -916,7 +923,8 @@ To get an impression of how Draritix SQL translates into API calls, please query
         )
         {
             // # Basic authentication
-            string login = $"{this.Password}:X";
+            string login = string.IsNullOrEmpty(logOnCode) ? $"{this.Password}:X" : $"{logOnCode}:{this.Password}";
+            // With a log on code, the log on code and password are sent as they are. Without one,
             // Password carries the API key, which is sent as the Basic user name. ":X" fills the
             // password half. Key "abc" gives "abc:X", which encodes to "Basic YWJjOlg=". A null
             // Password yields ":X".
