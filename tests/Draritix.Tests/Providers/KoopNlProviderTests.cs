@@ -98,6 +98,17 @@ public class KoopNlProviderTests
     }
 
     [TestMethod]
+    public void ALessThanOnADateSendsThatDayAsTheStrictBound()
+    {
+        using var service = new LoopbackService(_ => (200, "application/json", "{\"searchRetrieveResponse\":{\"records\":{\"record\":" + Record("BWBR0001", "Wet A") + "}}}"));
+        LoopbackKoopNlBwbProvider provider = Open(service);
+
+        (string url, _) = provider.Read("Entries", provider.Filter("Entries", "Modified", CompareOperator.LessThan, new DateTime(2024, 3, 1)));
+
+        StringAssert.EndsWith(url, "+and+(dt.modified%3C%222024-03-01%22))");
+    }
+
+    [TestMethod]
     public void ADiagnosticOfTheServiceGivesItsMessage()
     {
         using var service = new LoopbackService(_ => (200, "application/json",

@@ -59,6 +59,21 @@ public class OdooProviderTests
         }
 
         /// <summary>
+        /// The rows of the table function model.translations for the field of one row, as the fetch reads it.
+        /// </summary>
+        internal List<NamedArray> ReadTranslations(string modelName, string fieldName, int id)
+        {
+            var table = GetDataContainerMetadata(owner, executionOptions, null).Values.Single(o => o.SchemaName == "model" && o.TableName == "translations");
+            var parameters = new ParameterList();
+            parameters.Add(owner, executionOptions, "model_name", "string", modelName);
+            parameters.Add(owner, executionOptions, "field_name", "string", fieldName);
+            parameters.Add(owner, executionOptions, "id", "int64", id);
+
+            return GetDataForAddedApplicationTables(owner, executionOptions, null, table, GetFieldsForObject(owner, executionOptions, null, table.GetFullQualifiedName(owner, executionOptions, null)),
+                null, null, parameters, null, NamedArrayPool.NoPooling, null).ToList();
+        }
+
+        /// <summary>
         /// The count of the values of the column of the table, as the aggregate of a query asks Odoo for it.
         /// </summary>
         internal object[] CountValues(string schemaName, string tableName, string column)
@@ -155,5 +170,23 @@ public class OdooProviderTests
         LoopbackOdooProvider provider = Open(service);
 
         Assert.AreEqual(3L, provider.CountValues("res", "partner", "country_id").Single());
+    }
+
+    /// <summary>
+    /// The translations of a field are read a page at a time: after a full page the next asks for the rows from where
+    /// it ended.
+    /// </summary>
+    [TestMethod]
+    public void TheTranslationsOfAFieldAreReadPageAfterPage()
+    {
+        static string Page(int rows) => """{"jsonrpc":"2.0","id":1,"result":[""" + string.Join(",", Enumerable.Repeat("""[{"lang":"nl_NL","source":"Chair","value":"Stoel"}]""", rows)) + "]}";
+        using var service = new LoopbackService(Server(request => (200, "application/json", Page(request.Body.Contains("\"offset\":0,") ? 500 : 1))));
+        LoopbackOdooProvider provider = Open(service);
+
+        provider.ReadTranslations("res.partner", "name", 3);
+
+        string[] calls = service.Requests.Select(r => r.Body).Where(b => b.Contains("\"get_field_translations\"")).ToArray();
+        Assert.AreEqual(2, calls.Length);
+        StringAssert.Contains(calls[1], "\"offset\":500,");
     }
 }

@@ -210,6 +210,26 @@ public class SqlDatabaseProviderTests
     }
 
     /// <summary>
+    /// PostgreSQL: with notices on and notifications off, a notice the server raises reaches the messages of the
+    /// connection.
+    /// </summary>
+    [TestMethod]
+    public void PostgreSqlNoticeReachesMessagesWhenNoticesAreOn()
+    {
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["PostgreSql"] = typeof(PostgreSql) }));
+        var provider = (PostgreSql)connectionManager.InstantiateProvider(owner, executionOptions, "PostgreSql");
+        provider.ProviderAttributes.Single(a => a.Code == "npgsql-notices").SetValue(owner, executionOptions, null, provider.Manager, true, ProviderAttributeNewValueOrigin.ConnectionString);
+        provider.ProviderAttributes.Single(a => a.Code == "npgsql-notifications").SetValue(owner, executionOptions, null, provider.Manager, false, ProviderAttributeNewValueOrigin.ConnectionString);
+        var (database, dataContainer) = DefineDatabase("PostgreSql", PostgreSqlConnectionString);
+        provider.OpenBehindLicenceCheck(database, dataContainer);
+
+        provider.PassthroughSqlAction(owner, executionOptions, null, "do $$ begin raise notice 'stock is low'; end $$", null, null);
+
+        CollectionAssert.Contains(provider.GetDatabaseMessages(owner, executionOptions).Select(m => m.Payload).ToList(), "stock is low");
+    }
+
+    /// <summary>
     /// PostgreSQL: a table with a boolean column whose default rule is 1 is created, and a row added without the column
     /// takes true.
     /// </summary>

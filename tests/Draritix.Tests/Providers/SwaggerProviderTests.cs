@@ -205,6 +205,8 @@ public class SwaggerHttpProviderTests
 
         protected override bool Login(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, Credentials credentials) => true;
 
+        protected override bool IncludeHttpPatchEndpoints => true;
+
         /// <summary>
         /// The rows of a table as the fetch reads one partition.
         /// </summary>
@@ -247,6 +249,29 @@ public class SwaggerHttpProviderTests
           }
         }
         """;
+
+    /// <summary>
+    /// The provider, registered and opened with the specification and the URL of the API.
+    /// </summary>
+    private static LoopbackSwaggerProvider Open(string folder, string specification, string url)
+    {
+        string specificationPath = Path.Combine(folder, "shop.json");
+        File.WriteAllText(specificationPath, specification);
+
+        var connectionManager = new ConnectionManager(owner, executionOptions);
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["LoopbackSwagger"] = typeof(LoopbackSwaggerProvider) }));
+        var provider = (LoopbackSwaggerProvider)connectionManager.InstantiateProvider(owner, executionOptions, "LoopbackSwagger");
+
+        var attributes = new ConnectionStringAttributes(owner, executionOptions);
+        attributes.AddOrReplace(owner, executionOptions, "swagger-specification-file", specificationPath, nameof(SwaggerHttpProviderTests), nameof(SwaggerHttpProviderTests), false);
+        attributes.AddOrReplace(owner, executionOptions, "api-url", url, nameof(SwaggerHttpProviderTests), nameof(SwaggerHttpProviderTests), false);
+        provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
+        connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
+        provider.OnAfterOpen(owner, executionOptions, null, "log on");
+        provider.SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions, "token-of-the-connection", OAuthTokenType.AccessToken, null, null, null, null, provider));
+
+        return provider;
+    }
 
     /// <summary>
     /// Answers one request on the listener with the JSON body; returns the request line.
@@ -292,20 +317,7 @@ public class SwaggerHttpProviderTests
 
         try
         {
-            string specificationPath = Path.Combine(folder, "shop.json");
-            File.WriteAllText(specificationPath, Specification);
-
-            var connectionManager = new ConnectionManager(owner, executionOptions);
-            connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["LoopbackSwagger"] = typeof(LoopbackSwaggerProvider) }));
-            var provider = (LoopbackSwaggerProvider)connectionManager.InstantiateProvider(owner, executionOptions, "LoopbackSwagger");
-
-            var attributes = new ConnectionStringAttributes(owner, executionOptions);
-            attributes.AddOrReplace(owner, executionOptions, "swagger-specification-file", specificationPath, nameof(SwaggerHttpProviderTests), nameof(SwaggerHttpProviderTests), false);
-            attributes.AddOrReplace(owner, executionOptions, "api-url", $"http://127.0.0.1:{port}", nameof(SwaggerHttpProviderTests), nameof(SwaggerHttpProviderTests), false);
-            provider.ProviderAttributes.MergeSettings(owner, executionOptions, null, connectionManager, attributes, ProviderAttributeNewValueOrigin.ConnectionString, true);
-            connectionManager.RegisterAsActiveConnectionProvider(owner, executionOptions, provider);
-            provider.OnAfterOpen(owner, executionOptions, null, "log on");
-            provider.SetOAuthToken(owner, executionOptions, new OAuthToken(owner, executionOptions, "token-of-the-connection", OAuthTokenType.AccessToken, null, null, null, null, provider));
+            LoopbackSwaggerProvider provider = Open(folder, Specification, $"http://127.0.0.1:{port}");
 
             ObjectDefinition table = provider.GetObjectMetadata(owner, executionOptions, null, "Orders", true).Item2.Values.Single();
             CollectionAssert.IsSubsetOf(new[] { "id", "customer" }, table.GetFields(owner, executionOptions, null).Fields.Select(f => f.Name).ToArray());
@@ -319,6 +331,39 @@ public class SwaggerHttpProviderTests
         finally
         {
             listener.Stop();
+            Directory.Delete(folder, true);
+        }
+    }
+
+    /// <summary>
+    /// A PATCH on the item path of the GET's collection, with no PUT, becomes the update of the table.
+    /// </summary>
+    [TestMethod]
+    public void PatchBecomesUpdateOfTable()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-swagger-http").FullName;
+        using var service = new LoopbackService(request => (200, "application/json", "[]"));
+
+        try
+        {
+            string specification = Specification.Replace("\"paths\": {", """
+                "paths": {
+                  "/orders/{id}": {
+                    "patch": {
+                      "operationId": "UpdateOrder",
+                      "parameters": [ { "name": "id", "in": "path", "required": true, "schema": { "type": "integer" } } ],
+                      "responses": { "204": { "description": "Updated." } }
+                    }
+                  },
+                """);
+
+            var table = (Draritix.Data.Providers.Swagger.SwaggerObjectDefinition)Open(folder, specification, service.Url).GetObjectMetadata(owner, executionOptions, null, "Orders", true).Item2.Values.Single();
+
+            Assert.AreEqual("patch", table.UpdateOperation?.Method);
+            Assert.IsTrue(table.CanUpdate);
+        }
+        finally
+        {
             Directory.Delete(folder, true);
         }
     }

@@ -98,6 +98,22 @@ public class WebflowProviderTests
     }
 
     [TestMethod]
+    public void PublishSiteWithoutASitePublishesTheSelectedSiteOfTheConnection()
+    {
+        using var service = new LoopbackService(request => (200, "application/json", request.Target == "/sites"
+            ? """{"sites":[{"id":"site-1","displayName":"Shop"},{"id":"site-2","displayName":"Blog"}]}"""
+            : """{"customDomains":[]}"""));
+        LoopbackWebflowProvider provider = Open(service);
+        typeof(GenericProvider).GetProperty(nameof(GenericProvider.IsOpened))!.SetValue(provider, true);
+        provider.SelectedPartitionCodes = ["site-2"];
+        provider.GetPartitionsCached(owner, executionOptions, null);
+
+        provider.GetPsqlPackages(owner, executionOptions, null)["webflow"].Functions["publish_site"].FunctionProjection(owner, executionOptions, null, SparseArrayPool.NoPooling, null, new Dictionary<string, object>(), provider, null);
+
+        Assert.AreEqual("POST /sites/site-2/publish HTTP/1.1", service.Requests.Last().RequestLine);
+    }
+
+    [TestMethod]
     public void ARefusedRequestGivesTheProvidersMessageAndASiteWithoutECommerceReadsNoOrders()
     {
         using var service = new LoopbackService(request => request.Target.StartsWith("/sites/site-1/")

@@ -36,6 +36,9 @@ internal static partial class SwaggerSchemaImporter
     {
         // Do the processing.
         //
+        // The package functions of all specifications are gathered in one collection.
+        PredefinedPackages extraPackages = new();
+
         foreach (SwaggerSpecificationBase swaggerSpecification in swaggerSpecifications)
         {
             OpenApiDocument swaggerDocument = swaggerSpecification.SwaggerDocument;
@@ -860,8 +863,6 @@ internal static partial class SwaggerSchemaImporter
                 // Check for functions for operations that could not be turned into tables.
                 //
 
-                PredefinedPackages extraPackages = new();
-
                 // Step: add functions like 'supplier.get-information'.
 
                 if (helper.AddPackageFunctionForTableFunctionDmlActions)
@@ -1223,8 +1224,8 @@ internal static partial class SwaggerSchemaImporter
                     }
                 }
 
-                // The packages are handed over once per specification, after all its tables are
-                // registered.
+                // The packages gathered so far are handed over once per specification, after all its
+                // tables are registered.
                 helper.SetPackagesForSwaggerActions(owner, executionOptions, extraPackages);
             }
             catch (Exception criErr)

@@ -363,12 +363,13 @@ public abstract partial class KoopNlBaseProvider
               
               if (canFilter)
               {
-                // Midnight on day D gives D-1; any later time on day D gives D.
+                // The operator sent is a strict "<": midnight on day D gives D; any later time on
+                // day D gives D+1.
                 string? theValue 
                   = filterGroup.Value switch
                   {  
                     DateTime dateTimePar 
-                      => ToSruDateString(owner, executionOptions, (dateTimePar == dateTimePar.Date ? dateTimePar : dateTimePar.Date.AddDays(1)).AddDays(-1)),
+                      => ToSruDateString(owner, executionOptions, dateTimePar == dateTimePar.Date ? dateTimePar : dateTimePar.Date.AddDays(1)),
                     _ => null,
                   };
 
@@ -404,12 +405,12 @@ public abstract partial class KoopNlBaseProvider
               
               if (canFilter)
               {
-                // Midnight on day D gives D; any later time on day D gives D+1.
+                // The operator sent is a strict "<": any time on day D gives D+1.
                 string? theValue 
                   = filterGroup.Value switch
                   {  
                     DateTime dateTimePar 
-                      => ToSruDateString(owner, executionOptions, dateTimePar == dateTimePar.Date ? dateTimePar : dateTimePar.Date.AddDays(1)),
+                      => ToSruDateString(owner, executionOptions, dateTimePar.Date.AddDays(1)),
                     _ => null,
                   };
 

@@ -169,7 +169,7 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
   {
     // Exact, case-sensitive match on the qualified name. Every other table goes to the base
     // implementation.
-    if (objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) == "Odoo.model.translations")
+    if (objectDefinition.GetFullQualifiedName(owner, executionOptions, sqlExecutionStep) == "model.translations")
     {
       // The parameters are checked in order: model_name, field_name, then id. The first one
       // missing raises its own error. An empty string counts as missing for the names, while id is
@@ -305,7 +305,8 @@ public partial class OdooProvider : JsonProviderFromHttpBase, IFileManagementPro
                 {
                   id,
                   fieldCode
-                }
+                },
+                sortAndLimit
               }
             }
           };

@@ -281,7 +281,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 
 			if (dbConn is NpgsqlConnection pgConn)
 			{
-				if (NoticesEnabled)
+				if (NotificationsEnabled)
 				{
 					DraritixTrace.WriteLine(owner, executionOptions, $"Register PostgreSQL notification handler.", "itgenpsr072");
 					pgConn.Notification += OnNotification;
@@ -291,7 +291,7 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 					DraritixTrace.WriteLine(owner, executionOptions, $"Notification PostgreSQL handler is not used.", "itgenpsr073");
 				}
 
-				if (NotificationsEnabled)
+				if (NoticesEnabled)
 				{
 					DraritixTrace.WriteLine(owner, executionOptions, $"Register PostgreSQL notice handler.", "itgenpsr116");
 					pgConn.Notice += OnNotice;
@@ -450,13 +450,13 @@ public partial class PostgreSqlProvider : AnsiSqlProviderBase
 			// Uses the same flag for each event as the registration at login, so each removal
 			// pairs with the earlier add. If a flag changes between login and close, a handler can
 			// stay attached.
-			if (NoticesEnabled)
+			if (NotificationsEnabled)
 			{
 				DraritixTrace.WriteLine(owner, executionOptions, $"Unregister PostgreSQL notification handler.", "itgenpsr075");
 				dbConn.Notification -= OnNotification;
 			}
 
-			if (NotificationsEnabled)
+			if (NoticesEnabled)
 			{
 				DraritixTrace.WriteLine(owner, executionOptions, $"Unregister PostgreSQL notice handler.", "itgenpsr118");
 				dbConn.Notice -= OnNotice;

@@ -745,13 +745,13 @@ and    rcl.column_id            = fkc.referenced_column_id
         
         foreach ((String schemaName, String tableName) tableKey in tableKeys)
         {
-            // A key that already has a guarantee and references a table in the set is rebuilt with
-            // no guarantee; all others are kept. A null referenced schema falls back to the
+            // A key that already has a guarantee and references a table outside the set is rebuilt
+            // with no guarantee; all others are kept. A null referenced schema falls back to the
             // referencing table's schema.
             foreignKeysPerTable[tableKey]
               = foreignKeysPerTable[tableKey]
                   .Select(
-                    (u) => u.Guarantee == KeyGuarantee.Declared || !filteredTables.Contains((u.ReferencedSchemaName ?? tableKey.schemaName, u.ReferencedTableName))
+                    (u) => u.Guarantee == KeyGuarantee.Declared || filteredTables.Contains((u.ReferencedSchemaName ?? tableKey.schemaName, u.ReferencedTableName))
                              ? u
                              : new ForeignKeyDefinition(
                                  u.Name

@@ -39,6 +39,11 @@ public abstract partial class SwaggerProvider: JsonProviderFromHttpWithOAuthBase
                 )
             );
 
+        // Created once for all specifications, even when package functions are disabled; the
+        // packages then stay empty.
+        _defaultPackages =
+            new PredefinedPackages();
+
         foreach (var swaggerSpecification in swaggerSpecifications)
         {
             var swaggerDocument = swaggerSpecification.SwaggerDocument;
@@ -812,10 +817,6 @@ public abstract partial class SwaggerProvider: JsonProviderFromHttpWithOAuthBase
                         throw;
                     }
                 }
-
-                // Created even when package functions are disabled; the packages then stay empty.
-                _defaultPackages =
-                    new PredefinedPackages();
 
                 if (AddPackageFunctionForTableFunctionDmlActions)
                 {

@@ -1020,10 +1020,11 @@ private static object? PublishSite(
   {
     var provider = AsWebflowProvider(owner, executionOptions, dataProvider);
 
-    // Without site_id, the first listed site is used, because no partition code is passed.
+    // Without site_id, the first selected site of the connection is used, and without a selection
+    // the first listed site.
     var siteId =
       GetOptionalArgument(owner, executionOptions, arguments, "site_id")
-      ?? provider.ResolveSiteId(owner, executionOptions, sqlExecutionStep, null);
+      ?? provider.ResolveSiteId(owner, executionOptions, sqlExecutionStep, provider.GetPartitionsToQuery(owner, executionOptions, sqlExecutionStep, null)?.FirstOrDefault());
 
     var customDomainIds = JsonHelper.SplitList(GetOptionalArgument(owner, executionOptions, arguments, "custom_domain_ids"));
 

@@ -66,9 +66,12 @@ public abstract partial class SwaggerFileProvider : TextProviderFromFileBase
                             ? insertOperation
                             : null,
 
+                        // A PATCH serves as the update when no PUT is included.
                         UpdateOperation = GetIncludeOperationForTable(owner, executionOptions, updateOperation, true)
                             ? updateOperation
-                            : null,
+                            : GetIncludeOperationForTable(owner, executionOptions, exoticOperation, true)
+                                ? exoticOperation
+                                : null,
 
                         DeleteOperation = GetIncludeOperationForTable(owner, executionOptions, deleteOperation, true)
                             ? deleteOperation

@@ -580,9 +580,12 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                         InsertOperation = GetIncludeOperationForTable(owner, executionOptions, insertOperation, true)
                             ? insertOperation
                             : null,
+                        // A PATCH serves as the update when no PUT is included.
                         UpdateOperation = GetIncludeOperationForTable(owner, executionOptions, updateOperation, true)
                             ? updateOperation
-                            : null,
+                            : GetIncludeOperationForTable(owner, executionOptions, patchOperation, true)
+                                ? patchOperation
+                                : null,
                         DeleteOperation = GetIncludeOperationForTable(owner, executionOptions, deleteOperation, true)
                             ? deleteOperation
                             : null,

@@ -528,7 +528,8 @@ public abstract partial class SwaggerHttpProvider : JsonProviderFromHttpWithOAut
                         selectOperation)
                     {
                         InsertOperation = GetIncludeOperationForTable(owner, executionOptions, insertOperation, true) ? insertOperation : null,
-                        UpdateOperation = GetIncludeOperationForTable(owner, executionOptions, updateOperation, true) ? updateOperation : null,
+                        // A PATCH serves as the update when no PUT is included.
+                        UpdateOperation = GetIncludeOperationForTable(owner, executionOptions, updateOperation, true) ? updateOperation : GetIncludeOperationForTable(owner, executionOptions, patchOperation, true) ? patchOperation : null,
                         DeleteOperation = GetIncludeOperationForTable(owner, executionOptions, deleteOperation, true) ? deleteOperation : null
                     };
 
