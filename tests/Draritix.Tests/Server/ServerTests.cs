@@ -428,8 +428,8 @@ public class ServerTests
 
     /// <summary>
     /// Behind the licence checks, a server cursor as ODBC and ADO open it (RPC requests written with the stand-in TdsLib):
-    /// sp_cursoropen gives the cursor's handle, sp_cursorfetch of the next two rows fetches the rows in blocks, and
-    /// sp_cursorclose closes it.
+    /// sp_cursoropen gives the cursor's handle, sp_cursorfetch of the next two rows fetches the rows in blocks, sp_cursor's
+    /// update of a row ends with one row count, and sp_cursorclose closes it.
     /// </summary>
     [TestMethod]
     public Task ServerCursorFetchesRowsInBlocksBehindTheLicenceChecks() => BehindTheLicenceChecks(async () =>
@@ -446,6 +446,9 @@ public class ServerTests
             List<Token> fetch = await Rpc(session, context, SqlProcId.Sp_CursorFetch, Number("@cursor", handle), Number("@fetchtype", 2), Number("@rownum", null), Number("@nrows", 2));
             blocks.Add(string.Join(" ", fetch.OfType<RowToken>().Select(row => row.Data[0])));
         }
+
+        List<Token> update = await Rpc(session, context, SqlProcId.Sp_Cursor, Number("@cursor", handle), Number("@optype", 1), Number("@rownum", 1), Text("@table", "tds_planets"), Number("@id", 1));
+        Assert.AreEqual(1, update.Count(token => token.Type == TokenType.DoneInProc), string.Join(", ", update));
 
         List<Token> close = await Rpc(session, context, SqlProcId.Sp_CursorClose, Number("@cursor", handle));
         Assert.IsFalse(close.Any(token => token.Type == TokenType.Error), string.Join(", ", close));
@@ -545,6 +548,26 @@ public class ServerRuleTests
     }
 
     /// <summary>
+    /// The answer to @@VERSION is the version text a client reads the product and version from, not the host name.
+    /// </summary>
+    [TestMethod]
+    public async Task AtAtVersionAnswersTheVersionText()
+    {
+        ITdsServerHelper helper = new TdsLogon.LocalTdsServer(owner, executionOptions, "localhost", null, null, null);
+        var rows = new List<RowToken>();
+
+        await foreach (Token token in SqlServerPreprocessor.ApplyGlobalVariableAtAtVersionAsync(owner, executionOptions, helper))
+        {
+            if (token is RowToken row)
+            {
+                rows.Add(row);
+            }
+        }
+
+        StringAssert.StartsWith((string)rows.Single().Data[0], "Microsoft SQL Server 2022");
+    }
+
+    /// <summary>
     /// Log-ons from one address are admitted up to the limit of log-ons in progress; an ended log-on frees its place.
     /// </summary>
     [TestMethod]
@@ -610,6 +633,18 @@ public class ServerWebTests
 
         using HttpResponseMessage heartbeat = await client.GetAsync("/heartbeat");
         StringAssert.Contains(await heartbeat.Content.ReadAsStringAsync(), "itgentte019");
+    }
+
+    /// <summary>
+    /// The operating system endpoint answers its JSON with the cache headers of the static resources.
+    /// </summary>
+    [TestMethod]
+    public async Task OperatingSystemEndpointAnswersWithCacheHeaders()
+    {
+        using HttpResponseMessage answer = await client.GetAsync("/api/getOS");
+
+        Assert.AreEqual(TimeSpan.FromDays(1), answer.Headers.CacheControl?.MaxAge);
+        StringAssert.Contains(await answer.Content.ReadAsStringAsync(), "operatingSystem");
     }
 }
 

@@ -433,8 +433,8 @@ public partial class Startup
                 {
                     var owner = GlobalState.FromBootState();
                     var executionOptions = Utility.GetExecutionOptions(owner, context, "getOS endpoint");
-                    await context.Response.WriteAsJsonAsync(new { operatingSystem = OsPlatformUtility.GetClientHintOSPlatformName(owner, executionOptions) });
                     context.AddStaticResourceResponseCacheHeaders(cacheControlMaxAgeSec, cacheControlStaleMaxAgeSec);
+                    await context.Response.WriteAsJsonAsync(new { operatingSystem = OsPlatformUtility.GetClientHintOSPlatformName(owner, executionOptions) });
                 });
 
                 #endregion

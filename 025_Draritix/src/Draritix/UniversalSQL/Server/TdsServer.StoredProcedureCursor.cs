@@ -140,8 +140,6 @@ public partial class TdsServer : IDisposable
           // request fills it while tokens are produced.
           yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 125, (ulong) fetchRequest.RowsAffected);
 
-          yield return new DoneInProcToken(DoneStatus.More | DoneStatus.Count, 125, (ulong) fetchRequest.RowsAffected);
-
           yield return new ReturnStatusToken(0);
         }
         else if (cursorOptionType == (CloudPermissions.WriteExtended | CloudPermissions.DeleteExtended))

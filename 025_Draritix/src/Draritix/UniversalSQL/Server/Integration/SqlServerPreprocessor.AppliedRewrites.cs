@@ -35,14 +35,15 @@ internal static partial class SqlServerPreprocessor
         // client reads column metadata first.
         yield return header;
 
-        // The single "Name" value is the server's host name, not a version string.
+        // The single "Name" value is the fixed version text that the server answers to @@VERSION
+        // (as EmulateServerProperty does), independent of the actual backend.
         RowToken row = new(
             owner,
             executionOptions,
             header,
             new object[]
             {
-                serverHelper.ServerHostName
+                "Microsoft SQL Server 2022 (RTM-CU17) (KB5048038) - 16.0.4175.1 (X64)   Dec 13 2024 09:01:53   Copyright (C) 2022 Microsoft Corporation  Express Edition (64-bit) on Windows Server 2016 Datacenter 10.0 <X64> (Build 14393: ) (Hypervisor)"
             });
 
         yield return row;

@@ -140,9 +140,10 @@ internal static partial class SqlServerPreprocessor
                                Helpers.Translations.GetTranslation(owner, executionOptions, "{res:fenladex_uss_unexpected_type_dot_par1}").FormatSafe(type));
             }
 
-            // Several views may share a name. Ordering by Id gives a stable output, with each
-            // view's columns in turn. When no view matches, only the metadata is sent.
-            foreach (TdsServerView databaseView in (await database.GetViews(owner, executionOptions, serverHelper)).Values.Where(x => x.Name == name).OrderBy(x => x.Id))
+            // The view is looked up among the views of the given schema, since views of other
+            // schemas may share its name. Ordering by Id gives a stable output, with each view's
+            // columns in turn. When no view matches, only the metadata is sent.
+            foreach (TdsServerView databaseView in ((await database.GetViews(owner, executionOptions, sqlExecutionStep, serverHelper)).TryGetValue(schemaName, out TdsServerSchema<TdsServerView>? schema) ? schema.Objects.Values : Enumerable.Empty<TdsServerView>()).Where(x => x.Name == name).OrderBy(x => x.Id))
             {
                 foreach (TdsServerColumn column in (await databaseView.GetColumns(owner, executionOptions, sqlExecutionStep, serverHelper)).Values)
                 {

@@ -396,14 +396,14 @@ namespace Draritix.UniversalSQL.Server.Integration
                         bool value1 = DataUtility.ConvertToBoolean(owner, executionOptions, tableValuedParameters.FirstOrDefault(p => p.ParameterMetadata == "@_msparam_1")?.Value).GetValueOrDefault();
                         bool value2 = DataUtility.ConvertToBoolean(owner, executionOptions, tableValuedParameters.FirstOrDefault(p => p.ParameterMetadata == "@_msparam_2")?.Value).GetValueOrDefault();
                         bool value3 = DataUtility.ConvertToBoolean(owner, executionOptions, tableValuedParameters.FirstOrDefault(p => p.ParameterMetadata == "@_msparam_3")?.Value).GetValueOrDefault();
-                        // Here @_msparam_4 is converted with ConvertToBoolean and passed as a
-                        // bool.
-                        bool value4 = DataUtility.ConvertToBoolean(owner, executionOptions, tableValuedParameters.FirstOrDefault(p => p.ParameterMetadata == "@_msparam_4")?.Value).GetValueOrDefault();
+                        // @_msparam_4 is compared with temporal_type, so it is read as a short and
+                        // narrowed to a byte, as in the two table queries below.
+                        byte value4 = (byte)DataUtility.ConvertToShort(owner, executionOptions, tableValuedParameters.FirstOrDefault(p => p.ParameterMetadata == "@_msparam_4")?.Value).GetValueOrDefault();
                         bool value5 = DataUtility.ConvertToBoolean(owner, executionOptions, tableValuedParameters.FirstOrDefault(p => p.ParameterMetadata == "@_msparam_5")?.Value).GetValueOrDefault();
                         bool value6 = DataUtility.ConvertToBoolean(owner, executionOptions, tableValuedParameters.FirstOrDefault(p => p.ParameterMetadata == "@_msparam_6")?.Value).GetValueOrDefault();
                         bool value7 = DataUtility.ConvertToBoolean(owner, executionOptions, tableValuedParameters.FirstOrDefault(p => p.ParameterMetadata == "@_msparam_7")?.Value).GetValueOrDefault();
 
-                        // The eight values go to the handler in parameter order; seven of them are
+                        // The eight values go to the handler in parameter order; six of them are
                         // bools.
                         asyncEnumerable =
                             RunSsmsRpcQuery14(

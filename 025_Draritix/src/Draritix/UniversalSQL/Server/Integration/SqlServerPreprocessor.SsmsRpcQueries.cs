@@ -384,7 +384,7 @@ namespace Draritix.UniversalSQL.Server.Integration
 
             bool isMemoryOptimized,
 
-            bool isTemporalType,
+            byte temporalType,
             bool isExternal,
 
             bool isNode,

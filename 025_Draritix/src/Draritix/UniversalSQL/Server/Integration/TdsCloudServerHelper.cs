@@ -111,10 +111,10 @@ namespace Draritix.UniversalSQL.Server.Integration
         {
             ServerConfig configFromContext = StaticContext.Config;
 
-            // The token is looked up with the provided user name and password as arguments. It is
-            // kept in a field only after the profile lookup succeeds, so a failed validation
-            // leaves no token behind.
-            string encryptedUserToken = CloudServiceFacade.GetSettingValueWithDefault(
+            // The token is the provided user name and password, encrypted together. It is kept in
+            // a field only after the profile lookup succeeds, so a failed validation leaves no
+            // token behind.
+            string encryptedUserToken = new ApiHelper().EncryptUserToken(
                 owner,
                 executionOptions,
                 usernameProvided,
