@@ -74,8 +74,6 @@ public static class DisplayControlUtility
             case "Microsoft.Crm.Client.Controls.DateTimeUtc.DateTime":
             case "Microsoft.Crm.Client.Controls.DateOnly.Date":
             case "Microsoft.Crm.Client.Controls.DateTimeUtc.Date":
-            case "Microsoft.Crm.Client.Controls.UnknownControl":
-            case "Microsoft.Crm.Client.Controls.ImageWebResourceUrl":
                 result = typeof(DateTime);
                 break;
             case "Microsoft.Crm.Client.Controls.Boolean":
@@ -91,9 +89,11 @@ public static class DisplayControlUtility
                 // including Integer.
                 result = typeof(Decimal);
                 break;
+            case "Microsoft.Crm.Client.Controls.UnknownControl":
+            case "Microsoft.Crm.Client.Controls.ImageWebResourceUrl":
             default:
-                // An unlisted control uses the same fallback as an empty control: the entity
-                // attribute's type, then string.
+                // The unknown and image URL controls, like an unlisted control, use the same
+                // fallback as an empty control: the entity attribute's type, then string.
                 if (entityField != null && !string.IsNullOrEmpty(entityField.DotnetDataType))
                 {
                     result = TypeUtility.GetType(owner, executionOptions, entityField.DotnetDataType, true);

@@ -22,7 +22,7 @@ namespace Draritix.Data.Windows.Check
     /// system's user; the Outlook provider lists the stores of the Outlook session made here in the Office stand-in, as
     /// the Outlook add-in hands it the host's application; the WMI provider's fetch reaches System.Management, which Mono
     /// does not serve; the LDAP provider's fetch stops at the licence check of a SELECT, and its log-on reaches
-    /// System.DirectoryServices, which Mono does not serve. Prints each check and "N passed, N failed".
+    /// System.DirectoryServices, which Mono does not serve; a display control types its field. Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
@@ -65,6 +65,7 @@ namespace Draritix.Data.Windows.Check
                 RegistrationNamesTheProviders(connectionManager);
                 WmiReachesSystemManagement(connectionManager);
                 LdapStopsAtTheLicenceAndTheDirectory(connectionManager);
+                DisplayControlTypesTheField();
             }
             catch (Exception exception)
             {
@@ -186,6 +187,16 @@ namespace Draritix.Data.Windows.Check
             Exception bind = Catch(() => provider.ExecuteAction(owner, executionOptions, null, "RestrictedAccessLogOn", logOn));
             Console.WriteLine("LDAP's log-on stops at: " + Innermost(bind)?.GetType().Name + ": " + Innermost(bind)?.Message);
             Check(bind != null && bind.ToString().Contains("System.DirectoryServices.DirectoryEntry"), "the LDAP provider's log-on reaches the directory entry (System.DirectoryServices), which Mono does not serve");
+        }
+
+        /// <summary>
+        /// The type of a field shown by the image URL or the unknown display control is the attribute's, then string.
+        /// </summary>
+        private static void DisplayControlTypesTheField()
+        {
+            Type image = DisplayControlUtility.DetermineFieldType(owner, executionOptions, null, "Microsoft.Crm.Client.Controls.ImageWebResourceUrl");
+            Type unknown = DisplayControlUtility.DetermineFieldType(owner, executionOptions, null, "Microsoft.Crm.Client.Controls.UnknownControl");
+            Check(image == typeof(string) && unknown == typeof(string), $"the image URL and unknown display controls type a field without a type as string: {image}, {unknown}");
         }
 
         private static ResultSet Fetch(ConnectionManager connectionManager, string alias, string tableName, ParameterList parameters)
