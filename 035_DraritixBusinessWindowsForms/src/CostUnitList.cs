@@ -130,8 +130,10 @@ namespace Draritix.Business.Windows.Forms
           return null;
         }
 
-        // The query object returned here carries no conditions of its own.
+        // The query object returned here keeps the cost units of this partition alone.
         QueryObject returnValue = new QueryObject();
+
+        returnValue.AddFilter(owner, executionOptions, BusCostUnitsRFields.Current.cut_partition, CompareOperator.Equals, source.ptn_code);
 
         return returnValue;
       }

@@ -119,9 +119,10 @@ namespace Draritix.Business.Windows.Forms
           return null;
         }
 
-        // The query carries no criteria taken from the partition; only the null checks depend on
-        // the source.
+        // The query keeps the accounts of this partition alone.
         Draritix.Data.QueryObject result = new Draritix.Data.QueryObject();
+
+        result.AddFilter(owner, executionOptions, BusGlAccountsRFields.Current.gat_partition, CompareOperator.Equals, source.ptn_code);
 
         return result;
       }

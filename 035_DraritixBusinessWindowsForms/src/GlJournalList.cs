@@ -88,8 +88,8 @@ namespace Draritix.Business.Windows.Forms
     {
       try
       {
-        // A null partition, or one without an id, gives a null query. Otherwise the query is empty
-        // of criteria.
+        // A null partition, or one without an id, gives a null query. Otherwise the query keeps the
+        // journals of this partition alone.
         if (source == null)
         {
           return null;
@@ -100,7 +100,11 @@ namespace Draritix.Business.Windows.Forms
           return null;
         }
 
-        return new Draritix.Data.QueryObject();
+        var result = new Draritix.Data.QueryObject();
+
+        result.AddFilter(owner, executionOptions, BusGlJournalsRFields.Current.gjl_partition, CompareOperator.Equals, source.ptn_code);
+
+        return result;
       }
       catch (Exception e)
       {

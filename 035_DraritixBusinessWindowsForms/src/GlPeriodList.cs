@@ -108,7 +108,7 @@ namespace Draritix.Business.Windows.Forms {
 
         /// <summary>
         /// Returns null for a null partition or one without an id, and also after an exception has
-        /// been reported. Otherwise the query carries no filter or sort.
+        /// been reported. Otherwise the query keeps the periods of this partition alone, with no sort.
         /// </summary>
         public QueryObject Convert(BusPartitionsREntity source) {
             try {
@@ -120,7 +120,10 @@ namespace Draritix.Business.Windows.Forms {
                     return null;
                 }
 
-                return new QueryObject();
+                QueryObject result = new QueryObject();
+                result.AddFilter(owner, executionOptions, BusGlPeriodsRFields.Current.gpd_partition, CompareOperator.Equals, source.ptn_code);
+
+                return result;
             } catch (Exception ex) {
                 ApplicationErrorHelper.HandleUnexpectedException(
                     owner,

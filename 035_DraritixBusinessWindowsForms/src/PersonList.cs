@@ -88,7 +88,7 @@ namespace Draritix.Business.Windows.Forms
 
 		/// <summary>
 		/// Returns null when the partition or its id is null, or when an exception occurs.
-		/// Otherwise it returns a new query object with no sort added.
+		/// Otherwise it returns a query object that keeps the persons of this partition alone, with no sort added.
 		/// </summary>
 		public QueryObject Convert(BusPartitionsREntity source)
 		{
@@ -96,7 +96,9 @@ namespace Draritix.Business.Windows.Forms
 			{
 				if (source == null) return null;
 				if (source.id == null) return null;
-				return new QueryObject();
+				QueryObject queryObject = new QueryObject();
+				queryObject.AddFilter(owner, executionOptions, BusPersonsRFields.Current.psn_partition, CompareOperator.Equals, source.ptn_code);
+				return queryObject;
 			}
 			catch (Exception ex)
 			{

@@ -24,8 +24,8 @@ namespace Draritix.Business.Check
     /// hands it to the view's factory (its field definitions and values), is read through the entity's typed properties;
     /// the view's primary key (by which the factory reads an inserted or updated row back) and natural key are those its
     /// generated fields name; the Office add-in library hides the ribbon's containers that have nothing left to click; the
-    /// explorer's search finds a view's rows; the Outlook add-in starts in the Office stand-in to where its utility stops.
-    /// Prints each check and "N passed, N failed".
+    /// cost centres' list of a partition keeps that partition's; the explorer's search finds a view's rows; the Outlook
+    /// add-in starts in the Office stand-in to where its utility stops. Prints each check and "N passed, N failed".
     /// </summary>
     public static class Program
     {
@@ -89,6 +89,7 @@ namespace Draritix.Business.Check
             Check(splitButton.Visible && dynamicMenu.Visible && visible == 2,
                   $"an enabled split button lead and a dynamic menu count: {splitButton.Visible}, {dynamicMenu.Visible}, {visible}");
 
+            PartitionsCostCentresAreItsOwn();
             SearchFindsTheViewsRows();
             AddInStartsInTheHost();
 
@@ -118,6 +119,21 @@ namespace Draritix.Business.Check
             Check(results[0].ReferenceTableShortKey == "vce" && (string)results[0].ReferenceKey == "vce-H21" && results[0].FunctionCode == "bus_ola_vce_list" && results[0].Explanation == "VAT codes",
                   $"a result names its row and the view's node: {results[0].ReferenceTableShortKey}, {results[0].ReferenceKey}, {results[0].FunctionCode}, {results[0].Explanation}");
             Check(Draritix.Business.Windows.Forms.Utility.Find(owner, null, new[] { vatCodes }, "B6").Count == 0, "a text that no code holds finds nothing");
+        }
+
+        /// <summary>
+        /// The partition's summary hands its partition to the cost centres' list (035), whose query keeps that partition's
+        /// cost centres.
+        /// </summary>
+        private static void PartitionsCostCentresAreItsOwn()
+        {
+            var fields = new List<FieldDefinition> { new FieldDefinition("ptn_code", "string", "varchar2"), new FieldDefinition("id", "string", "varchar2") };
+            var partition = DataContext.Current.BusPartitionsRFactory.CreateEntity(null, fields, new List<object> { "P1", "ptn-P1" });
+
+            QueryObject query = new Draritix.Business.Windows.Forms.CostCentreList().Convert(partition);
+
+            string[] filters = query?.FilterGroups?.SelectMany(filterGroup => filterGroup.SimpleFilters).Select(filter => filter.Field.Name + "=" + filter.Value).ToArray() ?? new string[0];
+            Check(filters.SequenceEqual(new[] { "CCE_PARTITION=P1" }), "the cost centres' list of a partition keeps that partition's: " + string.Join(", ", filters));
         }
 
         /// <summary>
