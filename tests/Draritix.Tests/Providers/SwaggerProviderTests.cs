@@ -191,7 +191,7 @@ public class SwaggerHttpProviderTests
     private static readonly GlobalState owner = GlobalState.ForMethod(nameof(SwaggerHttpProviderTests));
     private static readonly ExecutionOptions executionOptions = ExecutionOptions.GetDefaultExecutionOptions(owner, null, null, true, nameof(SwaggerHttpProviderTests));
 
-    public sealed class LoopbackSwaggerProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+    public class LoopbackSwaggerProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
         : Draritix.Data.Providers.Swagger.Http.SwaggerHttpProvider(owner, executionOptions, sqlExecutionStep)
     {
         public override Guid DiscoveryGroupId => Guid.Empty;
@@ -220,6 +220,24 @@ public class SwaggerHttpProviderTests
             return FetchDataOnePartition(owner, executionOptions, null, "DEFAULT", ((Draritix.Data.Providers.OData.ODataObjectDefinition)table).BasePath, walkInfos,
                 table, fields, new QueryObject(), new ParameterList(), null, null, null, NamedArrayPool.NoPooling).ToList();
         }
+    }
+
+    /// <summary>
+    /// The provider of a connection with two specifications, that of the file and one with the POST bill_order, whose
+    /// POSTs that no table takes become package functions.
+    /// </summary>
+    public sealed class TwoSpecificationsProvider(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep)
+        : LoopbackSwaggerProvider(owner, executionOptions, sqlExecutionStep)
+    {
+        private const string Second = """{ "openapi": "3.0.1", "info": { "title": "Billing", "version": "1.0" }, "paths": { "/invoices": { "post": { "operationId": "bill_order", "tags": [ "billing" ], "responses": { "204": { "description": "Billed." } } } } } }""";
+
+        protected override bool AddPackageFunctionForTableFunctionDmlActions => true;
+
+        protected override bool IncludeHttpPostEndpointsAsPackageFunction => true;
+
+        protected override Draritix.Data.Providers.Swagger.Http.SwaggerSpecification[] GetSwaggerSpecificationOverride(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, ConnectionStringAttributes connectionAttributes)
+            => [.. base.GetSwaggerSpecificationOverride(owner, executionOptions, sqlExecutionStep, connectionAttributes)!,
+                new("second", null, Second, App.Discretion.SwaggerSchemaImporter.LoadDocumentWithVersion(owner, executionOptions, this, null, Second).Item1, null)];
     }
 
     private const string Specification = """
@@ -253,13 +271,13 @@ public class SwaggerHttpProviderTests
     /// <summary>
     /// The provider, registered and opened with the specification and the URL of the API.
     /// </summary>
-    private static LoopbackSwaggerProvider Open(string folder, string specification, string url)
+    private static LoopbackSwaggerProvider Open(string folder, string specification, string url, Type? providerType = null)
     {
         string specificationPath = Path.Combine(folder, "shop.json");
         File.WriteAllText(specificationPath, specification);
 
         var connectionManager = new ConnectionManager(owner, executionOptions);
-        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["LoopbackSwagger"] = typeof(LoopbackSwaggerProvider) }));
+        connectionManager.RegisterProviders(owner, executionOptions, null, connectionManager.GetProviderRegistrations(owner, executionOptions, new Dictionary<string, Type> { ["LoopbackSwagger"] = providerType ?? typeof(LoopbackSwaggerProvider) }));
         var provider = (LoopbackSwaggerProvider)connectionManager.InstantiateProvider(owner, executionOptions, "LoopbackSwagger");
 
         var attributes = new ConnectionStringAttributes(owner, executionOptions);
@@ -361,6 +379,35 @@ public class SwaggerHttpProviderTests
 
             Assert.AreEqual("patch", table.UpdateOperation?.Method);
             Assert.IsTrue(table.CanUpdate);
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    /// <summary>
+    /// With two specifications the package functions of both are kept: the POST of the first with those of the second.
+    /// </summary>
+    [TestMethod]
+    public void PackageFunctionsOfEverySpecificationAreKept()
+    {
+        string folder = Directory.CreateTempSubdirectory("draritix-swagger-http").FullName;
+        using var service = new LoopbackService(request => (200, "application/json", "[]"));
+
+        try
+        {
+            string specification = Specification.Replace("\"paths\": {", """
+                "paths": {
+                  "/shipments": { "post": { "operationId": "ship_order", "tags": [ "shipping" ], "responses": { "204": { "description": "Shipped." } } } },
+                """);
+
+            LoopbackSwaggerProvider provider = Open(folder, specification, service.Url, typeof(TwoSpecificationsProvider));
+            provider.GetDataContainerMetadata(owner, executionOptions, null);
+
+            string[] functions = provider.GetPsqlPackages(owner, executionOptions, null).Values.SelectMany(p => p.Functions.Keys).ToArray();
+
+            CollectionAssert.IsSubsetOf(new[] { "ship_order", "bill_order" }, functions);
         }
         finally
         {
