@@ -43,7 +43,7 @@ internal static partial class SqlServerPreprocessor
             header,
             new object[]
             {
-                "Microsoft SQL Server 2022 (RTM-CU17) (KB5048038) - 16.0.4175.1 (X64)   Dec 13 2024 09:01:53   Copyright (C) 2022 Microsoft Corporation  Express Edition (64-bit) on Windows Server 2016 Datacenter 10.0 <X64> (Build 14393: ) (Hypervisor)"
+                VersionText
             });
 
         yield return row;

@@ -82,6 +82,11 @@ internal static partial class SqlServerPreprocessor
   }
 
   /// <summary>
+  /// The version text the server answers, for the server properties and for @@VERSION.
+  /// </summary>
+  private const string VersionText = "Microsoft SQL Server 2022 (RTM-CU17) (KB5048038) - 16.0.4175.1 (X64)   Dec 13 2024 09:01:53   Copyright (C) 2022 Microsoft Corporation  Express Edition (64-bit) on Windows Server 2016 Datacenter 10.0 <X64> (Build 14393: ) (Hypervisor)";
+
+  /// <summary>
   /// Emulation of the server properties.
   /// </summary>
   internal static async IAsyncEnumerable<Token> EmulateServerProperty(GlobalState owner, ExecutionOptions executionOptions)
@@ -97,7 +102,7 @@ internal static partial class SqlServerPreprocessor
       yield return colMetadataToken;
       // Fixed version text, independent of the actual backend.
       yield return new RowToken(owner, executionOptions, colMetadataToken,
-        "Microsoft SQL Server 2022 (RTM-CU17) (KB5048038) - 16.0.4175.1 (X64)   Dec 13 2024 09:01:53   Copyright (C) 2022 Microsoft Corporation  Express Edition (64-bit) on Windows Server 2016 Datacenter 10.0 <X64> (Build 14393: ) (Hypervisor)");
+        VersionText);
 
       colMetadataToken =
         new ColMetadataToken(
