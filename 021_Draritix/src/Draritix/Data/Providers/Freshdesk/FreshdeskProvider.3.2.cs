@@ -923,11 +923,11 @@ To get an impression of how Draritix SQL translates into API calls, please query
         )
         {
             // # Basic authentication
-            string login = string.IsNullOrEmpty(logOnCode) ? $"{this.Password}:X" : $"{logOnCode}:{this.Password}";
             // With a log on code, the log on code and password are sent as they are. Without one,
             // Password carries the API key, which is sent as the Basic user name. ":X" fills the
             // password half. Key "abc" gives "abc:X", which encodes to "Basic YWJjOlg=". A null
             // Password yields ":X".
+            string login = string.IsNullOrEmpty(logOnCode) ? $"{this.Password}:X" : $"{logOnCode}:{this.Password}";
             string token = Draritix.Basics.Encryption.ToBase64String(Encoding.UTF8.GetBytes(login));
             // Headers.Add is called on each request passed in. This relies on every request object
             // being new, since a repeated call on the same request would add a second
