@@ -310,8 +310,8 @@ namespace Draritix.Authenticator
 
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
-            // Runs together with the Escape key binding; the main window is never closed by
-            // Escape.
+            // Runs together with the Escape key binding, which a handled key skips; the main window
+            // is never closed by Escape.
             base.OnPreviewKeyDown(e);
 
             if (e.Key == Key.Escape)
@@ -328,6 +328,7 @@ namespace Draritix.Authenticator
                 else
                 {
                     DraritixTrace.WriteLine(owner, executionOptions, $"Ignore ESC key on the window '{Name}' ({GetType().Name}).", "itgenrwe003", null, null, null, null, LoggingLevel.Debug);
+                    e.Handled = true;
                 }
             }
         }

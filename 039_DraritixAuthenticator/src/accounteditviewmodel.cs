@@ -87,7 +87,7 @@ namespace Draritix.Authenticator {
                 if (string.IsNullOrEmpty(Id)) {
                     title = global::WindowInterop.ApplicationIntegration.GetTranslation(globalState, options, "fenladex_auth_add_account");
                 } else {
-                    title = Draritix.Basics.StringifyFormat.FormatSafe(global::WindowInterop.ApplicationIntegration.GetTranslation(globalState, options, "fenladex_auth_add_account"), Username, Issuer);
+                    title = Draritix.Basics.StringifyFormat.FormatSafe(global::WindowInterop.ApplicationIntegration.GetTranslation(globalState, options, "fenladex_auth_edit_account_par2"), Username, Issuer);
                 }
                 return title + " - " + application.ApplicationName;
             }
