@@ -138,13 +138,13 @@ public static partial class CustomerServiceUtility
             null, null
         );
 
-        // Identity ID, message code, message text, moment, IP address and the three flags are
-        // declared with false in the fifth argument. All columns documented as optional use true
-        // in that position instead.
+        // Message code, message text, moment, IP address and the three flags are declared with
+        // false in the fifth argument. The identity ID, empty when only user_email_address is
+        // known, and all columns documented as optional use true in that position instead.
         AddColumn(
             owner, executionOptions,
             csPatResult, "piy_id", "decimal", null, 15, 0,
-            false, null, null, null, null,
+            true, null, null, null, null,
             "ID of the pool identity to which the event is associated.",
             null, null
         );

@@ -249,6 +249,24 @@ public class SqlDatabaseProviderTests
     }
 
     /// <summary>
+    /// PostgreSQL: the Customer Service's table of pool identity audit events is created from its specification, and an
+    /// event of a user known only by email address, with no pool identity, is stored.
+    /// </summary>
+    [TestMethod]
+    public void PostgreSqlStoresAuditEventWithoutPoolIdentity()
+    {
+        RunOnPostgreSql("drop table if exists cs_piy_audit_events");
+
+        PostgreSql provider = OpenBehindLicenceCheck<PostgreSql>("PostgreSql", PostgreSqlConnectionString);
+        ActionResultStatus status = provider.EnsureTableExists(owner, executionOptions, null, null, CustomerServiceUtility.GetCsPoolIdentityAuditEventsTableSpecificationV9(owner, executionOptions, null), 10);
+        provider.PassthroughSqlAction(owner, executionOptions, null, "insert into cs_piy_audit_events (id, uid, message_code, message_text, date_occurred, ip_address, successful_flag, send_mail_flag, require_approval_flag, user_email_address, session_created, session_modified) values (1, gen_random_uuid(), 'SIGN_IN_FAILED', 'Sign-in failed.', now(), '127.0.0.1', false, false, false, 'ann@example.com', 's1', 's1')", null, null);
+        var (_, resultSet) = provider.PassthroughSqlActionTable(owner, executionOptions, null, "select user_email_address, piy_id from cs_piy_audit_events", null);
+
+        Assert.AreEqual(ActionResultStatus.Successful, status);
+        CollectionAssert.AreEqual(new object[] { "ann@example.com", null }, resultSet.Data.Single().Select(value => value is DBNull ? null : value).ToArray());
+    }
+
+    /// <summary>
     /// The PostgreSQL password file found on the workstation gives a connection per line with a host; a backslash escapes
     /// a colon, '*' stands for any database, and comments and lines for any host give none.
     /// </summary>
