@@ -88,12 +88,32 @@ internal sealed class BinaryComparison : BooleanExpression
         Type resultType = typeof(bool?);
         var valueComparer = SqlUtility.ValueComparer;
 
+        // The stored operator tests the compare result against 0; with the column on the right
+        // the filter takes the mirrored operator, so "5 < col" filters as "col > 5".
+        ExpressionType comparisonType = Operator switch
+        {
+            CompareOperator.NotEqual => ExpressionType.NotEqual,
+            CompareOperator.MoreThan => ExpressionType.GreaterThan,
+            CompareOperator.MoreThanOrEqual => ExpressionType.GreaterThanOrEqual,
+            CompareOperator.LessThan => ExpressionType.LessThan,
+            CompareOperator.LessThanOrEqual => ExpressionType.LessThanOrEqual,
+            _ => ExpressionType.Equal,
+        };
+        CompareOperator mirroredOperator = Operator switch
+        {
+            CompareOperator.MoreThan => CompareOperator.LessThan,
+            CompareOperator.MoreThanOrEqual => CompareOperator.LessThanOrEqual,
+            CompareOperator.LessThan => CompareOperator.MoreThan,
+            CompareOperator.LessThanOrEqual => CompareOperator.MoreThanOrEqual,
+            _ => Operator,
+        };
+
         Expression Comparison(ParameterExpression p1, ParameterExpression p2)
         {
             // Both operands are boxed to object and passed to the shared value comparer, so values
             // of different CLR types compare by the comparer's rules. A compare result of 0 means
             // equal.
-            return Expression.Equal(Expression.Call(Expression.Constant(valueComparer), ComparisonBuilder.valueComparerCompareMethodInfo, Coerce.Convert(owner, options, p1, typeof(object)), Coerce.Convert(owner, options, p2, typeof(object))), Expression.Constant(0));
+            return Expression.MakeBinary(comparisonType, Expression.Call(Expression.Constant(valueComparer), ComparisonBuilder.valueComparerCompareMethodInfo, Coerce.Convert(owner, options, p1, typeof(object)), Coerce.Convert(owner, options, p2, typeof(object))), Expression.Constant(0));
         }
 
         //
@@ -108,7 +128,7 @@ internal sealed class BinaryComparison : BooleanExpression
             bool? result;
             bool evaluatesToNull;
 
-            // Equality with a null operand is unknown rather than false, so the folded result is a
+            // A comparison with a null operand is unknown rather than false, so the folded result is a
             // null bool? and is flagged as evaluating to null.
             if (leftValue == null || rightValue == null)
             {
@@ -119,7 +139,16 @@ internal sealed class BinaryComparison : BooleanExpression
             {
                 // This uses the same comparer as the runtime expression, so a folded constant
                 // agrees with what evaluation at run time would give.
-                result = valueComparer.Compare(leftValue, rightValue) == 0;
+                int comparison = valueComparer.Compare(leftValue, rightValue);
+                result = comparisonType switch
+                {
+                    ExpressionType.NotEqual => comparison != 0,
+                    ExpressionType.GreaterThan => comparison > 0,
+                    ExpressionType.GreaterThanOrEqual => comparison >= 0,
+                    ExpressionType.LessThan => comparison < 0,
+                    ExpressionType.LessThanOrEqual => comparison <= 0,
+                    _ => comparison == 0,
+                };
                 evaluatesToNull = false;
             }
 
@@ -144,7 +173,7 @@ internal sealed class BinaryComparison : BooleanExpression
                 return new ExpressionMeta(owner, options, Expression.Constant(null, resultType), null, false, true, true, null);
             }
 
-            filter = new SimpleFilter(owner, options, leftColumn, CompareOperator.Equal, value, null, LogicalOperator.None, null, EquationOperation.None, null);
+            filter = new SimpleFilter(owner, options, leftColumn, Operator, value, null, LogicalOperator.None, null, EquationOperation.None, null);
         }
         else if (rightExpressionMeta?.Data is DatabaseColumn rightColumn
             && leftExpressionMeta?.Expression is ConstantExpression leftValueConstant)
@@ -159,7 +188,7 @@ internal sealed class BinaryComparison : BooleanExpression
 
             // The filter always puts the column first, so "5 = col" produces the same filter as
             // "col = 5".
-            filter = new SimpleFilter(owner, options, rightColumn, CompareOperator.Equal, value, null, LogicalOperator.None, null, EquationOperation.None, null);
+            filter = new SimpleFilter(owner, options, rightColumn, mirroredOperator, value, null, LogicalOperator.None, null, EquationOperation.None, null);
         }
         else if (leftExpressionMeta?.Data is DatabaseColumn leftField
             && rightExpressionMeta?.Data is DatabaseColumn rightField)
@@ -167,7 +196,8 @@ internal sealed class BinaryComparison : BooleanExpression
             //
             // A column that can not be null always equals itself.
             //
-            if (ReferenceEquals(leftField, rightField)
+            if (Operator == CompareOperator.Equals
+                && ReferenceEquals(leftField, rightField)
                 && !leftField.Nullable.GetValueOrDefault(true)
                 && !rightField.Nullable.GetValueOrDefault(true))
             {
@@ -181,21 +211,21 @@ internal sealed class BinaryComparison : BooleanExpression
                 return new ExpressionMeta(owner, options, Expression.Constant(alwaysTrue, typeof(bool)), alwaysTrue, false, false, false, null);
             }
 
-            filter = new SimpleFilter(owner, options, leftField, CompareOperator.Equal, rightField, null, LogicalOperator.None, null, EquationOperation.None, null);
+            filter = new SimpleFilter(owner, options, leftField, Operator, rightField, null, LogicalOperator.None, null, EquationOperation.None, null);
 
             // A column-to-column equality is also recorded as a join condition, so the data
             // sources can use it to pair rows from two tables.
-            fieldEqualityComparisons = new FieldEqualityComparisons(new FieldEqualityComparison[] { new FieldEqualityComparison() { LeftField = leftField, RightField = rightField } }, true);
+            fieldEqualityComparisons = Operator != CompareOperator.Equals ? null : new FieldEqualityComparisons(new FieldEqualityComparison[] { new FieldEqualityComparison() { LeftField = leftField, RightField = rightField } }, true);
         }
         else if (leftExpressionMeta?.Data is DatabaseColumn leftProjectedColumn
             && rightExpressionMeta?.Data is ProjectionMeta)
         {
-            filter = new SimpleFilter(owner, options, leftProjectedColumn, CompareOperator.Equal, rightExpressionMeta.Data, null, LogicalOperator.None, null, EquationOperation.None, null);
+            filter = new SimpleFilter(owner, options, leftProjectedColumn, Operator, rightExpressionMeta.Data, null, LogicalOperator.None, null, EquationOperation.None, null);
         }
         else if (rightExpressionMeta?.Data is DatabaseColumn rightProjectedColumn
             && leftExpressionMeta?.Data is ProjectionMeta)
         {
-            filter = new SimpleFilter(owner, options, rightProjectedColumn, CompareOperator.Equal, leftExpressionMeta.Data, null, LogicalOperator.None, null, EquationOperation.None, null);
+            filter = new SimpleFilter(owner, options, rightProjectedColumn, mirroredOperator, leftExpressionMeta.Data, null, LogicalOperator.None, null, EquationOperation.None, null);
         }
         else
         {
@@ -211,7 +241,7 @@ internal sealed class BinaryComparison : BooleanExpression
                 leftExpressionMeta?.Expression,
                 rightExpressionMeta?.Expression,
                 Expression.Constant(false, typeof(bool)),
-                // left == right
+                // left <operator> right
                 Comparison,
                 leftExpressionMeta?.ExpressionEvaluatesToNull,
                 rightExpressionMeta?.ExpressionEvaluatesToNull);

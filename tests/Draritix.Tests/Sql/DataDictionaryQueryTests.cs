@@ -52,4 +52,29 @@ public class DataDictionaryQueryTests
         Assert.AreEqual("A", resultSet.Data[0][0]);
         Assert.AreEqual(25, resultSet.Data[0][2]);
     }
+
+    /// <summary>
+    /// CALENDAR generates the days that the bounds of the query leave: an upper bound on the day number inside the
+    /// year asked ends the days there, and an equal day number or day date gives its one day.
+    /// </summary>
+    [TestMethod]
+    public void CalendarGeneratesTheDaysOfItsBounds()
+    {
+        Assert.AreEqual("2020-01-01 43830;2020-01-11 43840", CalendarDays(("YEAR_NUMBER", CompareOperator.Equals, 2020), ("DAY_SINCE_19000101_NUMBER", CompareOperator.LessThanOrEqual, 43840L)));
+        Assert.AreEqual("2020-01-11 43840;2020-01-11 43840", CalendarDays(("DAY_SINCE_19000101_NUMBER", CompareOperator.Equals, 43840L)));
+        Assert.AreEqual("2020-01-05 43834;2020-01-05 43834", CalendarDays(("DAY_DATE", CompareOperator.Equals, new DateTime(2020, 1, 5))));
+    }
+
+    private static string CalendarDays(params (string Column, CompareOperator Operator, object Value)[] conditions)
+    {
+        IDataProvider provider = new ConnectionManager(owner, executionOptions).GetActiveProviderByConnectionAlias(owner, executionOptions, null, "DataDictionary", true);
+        ObjectDefinition calendar = provider.GetDataContainerMetadata(owner, executionOptions, null).GetObjectDefinitionByName(owner, executionOptions, null, "CALENDAR");
+        DatabaseColumnDefinitionCollection fields = calendar.GetFields(owner, executionOptions, null);
+        var query = new QueryObject(owner, executionOptions, conditions.Select(c => new SimpleFilter(owner, executionOptions, fields.GetDatabaseColumnDefinitionByColumnNameUnsafe(owner, executionOptions, c.Column, true), c.Operator, c.Value)).ToArray());
+
+        (_, YieldedResultSet rows) = provider.FetchYieldUnfiltered(owner, executionOptions, null, new DynamicEntityFieldCollection(owner, executionOptions, null, calendar), query, null, false, false, 0, false);
+        var days = rows.Data.SelectMany(partition => partition.Data.ToBlockingEnumerable()).Select(row => $"{(DateTime)row[1]:yyyy-MM-dd} {row[14]}").ToList();
+
+        return days.Count == 0 ? "" : $"{days[0]};{days[^1]}";
+    }
 }

@@ -164,6 +164,25 @@ public class SqlEngineDmlTests
     }
 
     /// <summary>
+    /// An update with a limit and no where clause changes no more rows than its limit, whether it sets a constant or an
+    /// expression of the row.
+    /// </summary>
+    [TestMethod]
+    public void UpdateWithLimitAndNoWhereClauseChangesAtMostTheLimit()
+    {
+        using var licence = StubLicence.Install(owner, executionOptions);
+        SqlDatabaseProviderTests.RunOnPostgreSql("drop table if exists engine_orders; create table engine_orders (id integer primary key, customer text not null, amount numeric(10, 2) not null); insert into engine_orders values (1, 'b', 20), (2, 'a', 5), (3, 'c', 7.5)");
+        var connectionManager = OpenPostgreSql();
+
+        long constant = RowsAffected(connectionManager, "update engine_orders@db set amount = 0 limit 2");
+        long expression = RowsAffected(connectionManager, "update engine_orders@db set customer = customer || 'x' limit 1");
+
+        Assert.AreEqual("2 1", $"{constant} {expression}");
+        Assert.AreEqual(2, ReadBack().Split(';').Count(row => row.EndsWith(" 0.00")));
+        Assert.AreEqual(1, ReadBack().Split(';').Count(row => row.Split(' ')[1].EndsWith("x")));
+    }
+
+    /// <summary>
     /// The statements of a PSQL block are handed to the trees of their kinds: an insert in a loop takes its values from
     /// the block's variable and the loop's index, and a delete after the loop removes the rows its where clause picks.
     /// </summary>

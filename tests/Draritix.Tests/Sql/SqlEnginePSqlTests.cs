@@ -40,7 +40,8 @@ public class SqlEnginePSqlTests
     }
 
     /// <summary>
-    /// A block declares a variable, adds the squares of a numeric loop's index to it, and returns it.
+    /// A block declares a variable, adds the squares of a numeric loop's index to it, and returns it; a continue
+    /// statement ends only its iteration, after which the index still steps on, and REVERSE counts the index down.
     /// </summary>
     [TestMethod]
     public void BlockWithVariableAndLoopReturnsItsValue()
@@ -48,6 +49,14 @@ public class SqlEnginePSqlTests
         object value = Run(new ConnectionManager(owner, executionOptions), "declare total int := 0; begin for i in 1..4 loop total := total + i * i; end loop; return total; end;");
 
         Assert.AreEqual(30L, Convert.ToInt64(value));
+
+        object continued = Run(new ConnectionManager(owner, executionOptions), "declare total int := 0; n int := 0; begin for i in 1..5 loop n := n + 1; exit when n > 10; continue when i = 2 or i = 4; total := total + i; end loop; return total || ':' || n; end;");
+
+        Assert.AreEqual("9:5", continued);
+
+        object reversed = Run(new ConnectionManager(owner, executionOptions), "declare n int := 0; begin for i in reverse 1..3 loop n := n * 10 + i; end loop; return n; end;");
+
+        Assert.AreEqual(321L, Convert.ToInt64(reversed));
     }
 
     /// <summary>
@@ -105,6 +114,20 @@ public class SqlEnginePSqlTests
 
         var wrongCount = Assert.Throws<ValidationException>(() => Run(connectionManager, "begin block_report(7); end;"));
         Assert.AreEqual("itgenpse029", wrongCount.MessageCode);
+    }
+
+    /// <summary>
+    /// The excel package fills a worksheet with the rows of a query, below a header row, in the query's order.
+    /// </summary>
+    [TestMethod]
+    public void ExcelWorksheetIsFilledInTheQuerysRowOrder()
+    {
+        using var licence = StubLicence.Install(owner, executionOptions);
+        var xlsx = (byte[])Run(new ConnectionManager(owner, executionOptions), "declare wb excel_workbook; ws excel_worksheet; begin wb := excel.new(); ws := excel.add_worksheet(wb, 'days'); excel.fill_using_query(ws, 'select day from weekdays@datadictionary order by day desc'); return excel.export_to_xlsx(wb); end;");
+
+        using var package = new OfficeOpenXml.ExcelPackage(new MemoryStream(xlsx));
+        var sheet = package.Workbook.Worksheets["days"];
+        Assert.AreEqual("7 6 5 4 3 2 1", string.Join(" ", Enumerable.Range(2, 7).Select(row => Convert.ToInt64(sheet.Cells[row, 1].Value))));
     }
 
     /// <summary>

@@ -127,7 +127,9 @@ public class SqlEngineSelectTests
 
     /// <summary>
     /// An inner join of the orders of one data container and the customers of the other keeps the orders with a
-    /// customer; a left outer join keeps every order, with nulls where no customer matches.
+    /// customer; a left outer join keeps every order, with nulls where no customer matches. A join on an expression
+    /// leaves out the order whose key no customer has; a full outer join, read unsorted, also keeps the customer
+    /// without orders.
     /// </summary>
     [TestMethod]
     public void InnerAndOuterJoinMatchRows()
@@ -137,6 +139,12 @@ public class SqlEngineSelectTests
 
         Assert.AreEqual("1 Ann;2 Bob;3 Ann;5 Bob", Rows(inner));
         Assert.AreEqual("1 Ann;2 Bob;3 Ann;4 ;5 Bob", Rows(outer));
+
+        var (_, onExpression) = Select("select o.id, c.name from engine_orders@pa o join engine_customers@pb c on c.id + 0 = o.customer_id order by o.id");
+        Assert.AreEqual("1 Ann;2 Bob;3 Ann;5 Bob", Rows(onExpression));
+
+        var (_, full) = Select("select o.id, c.name from engine_orders@pa o full outer join engine_customers@pb c on c.id = o.customer_id");
+        CollectionAssert.AreEquivalent(new[] { "1 Ann", "2 Bob", "3 Ann", "4 ", "5 Bob", " Cy" }, full.Select(r => Rows([r])).ToArray());
     }
 
     /// <summary>
@@ -164,7 +172,8 @@ public class SqlEngineSelectTests
     }
 
     /// <summary>
-    /// A union gives each row of both terms once; a distinct gives each value once.
+    /// A union gives each row of both terms once; a distinct gives each value once, its own top counts distinct
+    /// values, and its step counts each row read once.
     /// </summary>
     [TestMethod]
     public void UnionAndDistinctGiveEachRowOnce()
@@ -174,6 +183,15 @@ public class SqlEngineSelectTests
 
         var (_, distinct) = Select("select distinct customer_id from engine_orders@pa");
         CollectionAssert.AreEquivalent(new[] { 1L, 2L, 9L }, distinct.Select(r => Convert.ToInt64(r[0])).ToArray());
+
+        var (_, distinctTop) = Select("select distinct top 3 customer_id from engine_orders@pa");
+        CollectionAssert.AreEquivalent(new[] { 1L, 2L, 9L }, distinctTop.Select(r => Convert.ToInt64(r[0])).ToArray());
+
+        var step = new SqlExecutionStep(owner, executionOptions, "Execute", "distinct");
+        connectionManager.ExecuteSqlStatementUsingSqlEngine(owner, executionOptions, step, "select distinct customer_id from engine_orders@pa", null, null, null).ToResultSet(owner, executionOptions, null, null);
+        static IEnumerable<SqlExecutionStep> Steps(SqlExecutionStep s) => s.Children.SelectMany(Steps).Prepend(s);
+        SqlExecutionStep distinctStep = Steps(step).Single(s => s.Kind == SqlExecutionStepKind.Distinct && s.RowsOut != null);
+        Assert.AreEqual("5 3", $"{distinctStep.RowsIn} {distinctStep.RowsOut}");
     }
 
     /// <summary>
@@ -324,5 +342,23 @@ public class SqlEngineSelectTests
     public void NumberToDutchSpeechOfHundredsThousandsAndRoundTens()
     {
         Assert.AreEqual("honderdeneenduizend twintig", $"{Value("number_to_speech(101000, 'nl')")} {Value("number_to_speech(20, 'nl')")}");
+    }
+
+    /// <summary>
+    /// translate maps every character at once: a character produced by one pair is not mapped again by a later pair.
+    /// </summary>
+    [TestMethod]
+    public void TranslateAppliesAllPairsAtOnce()
+    {
+        Assert.AreEqual("bcc", Value("translate('abc', 'ab', 'bc')"));
+    }
+
+    /// <summary>
+    /// sql_variant of a column's null value gives the column's type.
+    /// </summary>
+    [TestMethod]
+    public void SqlVariantOfNullColumnGivesItsType()
+    {
+        Assert.AreEqual("int32", Rows(Select("select sql_variant(c.id, 'DotnetDataType') as v from engine_orders@pa o left outer join engine_customers@pb c on c.id = o.customer_id where o.id = 4").Rows));
     }
 }

@@ -96,15 +96,17 @@ public partial class DataDictionaryProvider : GenericServiceDataProvider
     }
     if (highestDayDate < to)
     {
-      to = highestDayDate.Value;
+      // to is exclusive, so it is the day after the highest DAY_DATE.
+      to = highestDayDate.Value.AddDays(1.0);
     }
-    // Day numbers count from baseDate, 1 January 1900, so day 0 is that date and day 365 is 1
-    // January 1901.
-    if (lowestDayNumber.HasValue && baseDate.AddDays(lowestDayNumber.Value) > from)
+    // A row's day number is one more than its days from baseDate, 1 January 1900 (see below), so
+    // day 1 is that date and day 366 is 1 January 1901; to, exclusive, is the day after the
+    // highest day.
+    if (lowestDayNumber.HasValue && baseDate.AddDays(lowestDayNumber.Value - 1) > from)
     {
-      from = baseDate.AddDays(lowestDayNumber.Value);
+      from = baseDate.AddDays(lowestDayNumber.Value - 1);
     }
-    if (highestDayNumber.HasValue && baseDate.AddDays(highestDayNumber.Value) > to)
+    if (highestDayNumber.HasValue && baseDate.AddDays(highestDayNumber.Value) < to)
     {
       to = baseDate.AddDays(highestDayNumber.Value);
     }

@@ -138,7 +138,7 @@ public static class ObjectColumnsLookup
             {
                 // Only the first metadata entry is used, and the result may still be null or empty
                 // when that lookup fails or finds nothing.
-                columns = objectMetadataResult.Item2.FirstOrDefault().Value.GetFields(owner, executionOptions, sqlExecutionStep);
+                columns = objectMetadataResult.Item2.FirstOrDefault().Value?.GetFields(owner, executionOptions, sqlExecutionStep);
             }
         }
 

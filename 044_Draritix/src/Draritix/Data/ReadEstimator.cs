@@ -785,8 +785,8 @@ namespace Draritix.Data
       using var timeoutSource = CancellationTokenSource.CreateLinkedTokenSource(executionOptions.CancellationToken);
 
       // The timeout applies to both the token and the driver. The driver's value is whole seconds
-      // rounded up, at least 1; for example, 2,500 ms gives 3 s.
-      if (cost == RowCountCost.Statement || cost == RowCountCost.None)
+      // rounded up, at least 1; for example, 2,500 ms gives 3 s. A timeout of zero or less sets none.
+      if ((cost == RowCountCost.Statement || cost == RowCountCost.None) && settings.CountTimeoutMs > 0)
       {
         timeoutSource.CancelAfter(settings.CountTimeoutMs);
         countOptions.TimeoutSec = Math.Max(1, (int)Math.Ceiling(settings.CountTimeoutMs / 1000.0));

@@ -130,9 +130,19 @@ public static class SystemUtility
     // Microsoft Corporation. 2018. "How to: Determine Which .NET Framework Version Is Installed""
     // https://learn.microsoft.com/en-us/dotnet/framework/migration-guide/how-to-determine-which-versions-are-installed
 
-    if (releaseKey >= 460798)
+    if (releaseKey >= 461808)
     {
       return 4007002;
+    }
+
+    if (releaseKey >= 461308)
+    {
+      return 4007001;
+    }
+
+    if (releaseKey >= 460798)
+    {
+      return 4007000;
     }
 
     if (releaseKey >= 394747)

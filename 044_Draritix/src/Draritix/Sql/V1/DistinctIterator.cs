@@ -163,10 +163,6 @@ public class DistinctIterator: FirehoseResultSet
                 // enumerator itself does not observe the token.
                 executionOptions.CancellationToken.ThrowIfCancellationRequested();
 
-                // This adds to the per-input count from the select above, so rowsIn ends as input
-                // rows plus output rows; with 10 input rows and 4 distinct rows it reaches 14.
-                rowsIn++;
-
                 quantity++;
                 bytesOut.Add(owner, executionOptions, row, -1);
 

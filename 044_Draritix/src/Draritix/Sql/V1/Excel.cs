@@ -1535,7 +1535,7 @@ namespace Draritix.Sql.V1
 
                 // Rows are written in the order this enumeration produces them; rowIndex advances
                 // once per row, including null rows, which leave an empty styled line.
-                foreach (ISparseArray row in resultSet.SelectManyParallel(owner, executionOptions, sqlExecutionStep, YieldedResultSet.Shuffle, "WriteResultSet", null, null))
+                foreach (ISparseArray row in resultSet.SelectManyParallel(owner, executionOptions, sqlExecutionStep, false, "WriteResultSet", null, null))
                 {
                     for (int iC = 0; iC < maxColumns; iC++)
                     {

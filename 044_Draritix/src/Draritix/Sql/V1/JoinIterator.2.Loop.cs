@@ -521,6 +521,17 @@ internal partial class JoinIterator : FirehoseResultSet
 
                 if (matched)
                 {
+                    // Remember for the right outer rows which matched, on each branch below.
+                    if (rightIsOuter)
+                    {
+                        if (!matchedRightOuterRows.ContainsKey(innerRowNumber))
+                        {
+                            matchedRightOuterRows.Add(innerRowNumber, 0L);
+                        }
+
+                        matchedRightOuterRows[innerRowNumber]++;
+                    }
+
                     // innerRowInLastJoin is only assigned in the left-outer branch, so this path
                     // applies only to left and full outer joins.
                     if (innerRowInLastJoin != null)
@@ -570,17 +581,6 @@ internal partial class JoinIterator : FirehoseResultSet
                     }
                     else
                     {
-                        // Remember for the right outer rows which matched.
-                        if (rightIsOuter)
-                        {
-                            if (!matchedRightOuterRows.ContainsKey(innerRowNumber))
-                            {
-                                matchedRightOuterRows.Add(innerRowNumber, 0L);
-                            }
-
-                            matchedRightOuterRows[innerRowNumber]++;
-                        }
-
                         var commonRow =
                             sparseArrayPool.Create(
                                 leftFirehoseResultSet.Fields.Count

@@ -296,11 +296,13 @@ namespace Draritix.Sql.V1
                     sourceTriggerFields,
                     sourceTriggerRow);
 
-            // Hoisted: only inner rows matching the inner only terms are retained.
+            // Hoisted: only inner rows matching the inner only terms are retained; a full outer join
+            // still pads each inner row that matched nothing after the loop, retained or not.
+            IReadOnlyList<ISparseArray> allInnerRows = await evaluator.Materialize(innerFirehoseResultSet);
             IReadOnlyList<ISparseArray> innerRows =
                 plan is not null
-                    ? FilterInnerRowsByHoistedTerms(plan, evaluator, owner, executionOptions, await evaluator.Materialize(innerFirehoseResultSet))
-                    : await evaluator.Materialize(innerFirehoseResultSet);
+                    ? FilterInnerRowsByHoistedTerms(plan, evaluator, owner, executionOptions, allInnerRows)
+                    : allInnerRows;
 
             // The inner side is counted once after materialization; the outer side is counted per
             // row inside the loop.
@@ -326,6 +328,9 @@ namespace Draritix.Sql.V1
             // a fresh row before evaluation.
             PairRow? pairRow = TryCreatePairRow(owner, executionOptions);
 
+            // Inner rows which matched an outer row; a full outer join pads the others after the loop.
+            HashSet<ISparseArray> matchedInnerRows = new HashSet<ISparseArray>();
+
             foreach (ISparseArray outerRow in await evaluator.Materialize(outerFirehoseResultSet))
             {
                 cancellationToken.ThrowIfCancellationRequested();
@@ -348,7 +353,7 @@ namespace Draritix.Sql.V1
                     // With a key index only the key candidates of the outer row are evaluated, in inner row order.
                     IEnumerable<ISparseArray> candidateRows =
                         expressionKeyIndex is not null
-                            ? expressionKeyIndex.GetMatchingInnerRows(owner, executionOptions, outerRow)
+                            ? expressionKeyIndex.GetMatchingInnerRows(owner, executionOptions, outerRow) ?? Array.Empty<ISparseArray>()
                             : innerRows;
 
                     foreach (ISparseArray innerRow in candidateRows)
@@ -371,6 +376,7 @@ namespace Draritix.Sql.V1
                         if (matching)
                         {
                             outerRowHasMatch = true;
+                            matchedInnerRows.Add(innerRow);
 
                             joinStatistics.innerRowsYielded++;
 
@@ -390,8 +396,8 @@ namespace Draritix.Sql.V1
                     }
                 }
 
-                // Only the outer side is padded: a full outer join yields unmatched left rows
-                // here, but an inner row that never matched is not yielded by this loop.
+                // Only the outer side is padded here: a full outer join yields unmatched left rows
+                // here, and the inner rows that never matched after this loop.
                 if (!outerRowHasMatch && joinType != JoinType.Inner)
                 {
                     // Counted apart so the analysis step can tell right outer padding from left
@@ -408,6 +414,24 @@ namespace Draritix.Sql.V1
                     joinStatistics.rowsOut++;
 
                     yield return JoinedRow(owner, executionOptions, outerRow, emptyInnerRow);
+                }
+            }
+
+            // A full outer join also yields every inner row that matched no outer row, padded with an
+            // empty outer part.
+            if (joinType == JoinType.FullOuter)
+            {
+                ISparseArray emptyOuterRow = SparseArray.CreateWithPooling(owner, executionOptions, 0, outerFirehoseResultSet.Fields.Count, null);
+
+                foreach (ISparseArray innerRow in allInnerRows)
+                {
+                    if (!matchedInnerRows.Contains(innerRow))
+                    {
+                        joinStatistics.rightOuterRowsYielded++;
+                        joinStatistics.rowsOut++;
+
+                        yield return JoinedRow(owner, executionOptions, emptyOuterRow, innerRow);
+                    }
                 }
             }
         }
@@ -491,13 +515,14 @@ namespace Draritix.Sql.V1
             ISparseArray innerRow)
         {
             // Keeps the joined column order left then right for every join type, though the loop
-            // walks the right side first for a right outer join.
+            // walks the right side first for a right outer join. The rows are kept for the next
+            // pairs, so the joined row does not hand them back to the pool.
             if (join.JoinType != JoinType.RightOuter)
             {
-                return MultiSparseArray.ConcatRows(owner, executionOptions, outerRow, innerRow);
+                return MultiSparseArray.ConcatOwnedRows(owner, executionOptions, false, outerRow, innerRow);
             }
 
-            return MultiSparseArray.ConcatRows(owner, executionOptions, innerRow, outerRow);
+            return MultiSparseArray.ConcatOwnedRows(owner, executionOptions, false, innerRow, outerRow);
         }
 
         /// <summary>

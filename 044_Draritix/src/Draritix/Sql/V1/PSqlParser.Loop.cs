@@ -96,9 +96,9 @@ static partial class PSqlParser
         }
         else
         {
-          // Without an explicit step the loop counts up by one. For example, from 1 to 3 runs the
-          // body with 1, 2 and 3, and leaves the variable at 4 afterwards. If from is already
-          // greater than to, the body never runs.
+          // Without an explicit step the loop counts up by one (down with REVERSE). For example,
+          // from 1 to 3 runs the body with 1, 2 and 3, and leaves the variable at 4 afterwards. If
+          // from is already greater than to, the body never runs.
           step = Expression.Constant(1M);
         }
 
@@ -147,15 +147,16 @@ static partial class PSqlParser
             subScope.Manager,
             loopVariable.GetExpression, false, pSqlForNumberLoopStatementContext.index);
 
+          var reverse = pSqlForNumberLoopStatementContext.REVERSE() != null;
+
           /*
-           * for (x = from; x <= to; x = x + step)
+           * for (x = from; x <= to; x = x + step), or with REVERSE for (x = to; x >= from; x = x - step)
            */
           result =
             Expression.Block(
-              loopVariable.SetExpression(owner, executionOptions, sqlExecutionStep, from!),
+              loopVariable.SetExpression(owner, executionOptions, sqlExecutionStep, reverse ? to! : from!),
               Expression.Loop(
                 Expression.Block(
-                  Expression.Label(continueLoopLabelTarget),
                   Expression.Call(
                     PSqlMethodInfos.checkCancellationMethodInfo,
                     TransformToExpression.OwnerParameterExpression,
@@ -163,10 +164,11 @@ static partial class PSqlParser
                     TransformToExpression.SqlExecutionStepParameterExpression
                     ),
                   Expression.IfThenElse(
-                    Expression.LessThanOrEqual(loopVariableExpression, to!),
+                    reverse ? Expression.GreaterThanOrEqual(loopVariableExpression, from!) : Expression.LessThanOrEqual(loopVariableExpression, to!),
                     Expression.Block(
                       ParseLoopBodyWithMemoResets(owner, executionOptions, sqlExecutionStep, pSqlForNumberLoopStatementContext.pSqlBlockOrStatements(), subScope, queryPlanState),
-                      loopVariable.SetExpression(owner, executionOptions, sqlExecutionStep, Expression.Add(loopVariableExpression, step!))
+                      Expression.Label(continueLoopLabelTarget),
+                      loopVariable.SetExpression(owner, executionOptions, sqlExecutionStep, reverse ? Expression.Subtract(loopVariableExpression, step!) : Expression.Add(loopVariableExpression, step!))
                     ),
                     Expression.Break(exitLoopLabelTarget)
                   )

@@ -1602,24 +1602,6 @@ namespace Draritix.Sql.V1
           }
         }
 
-        // A term's own limit is applied before DISTINCT, so DISTINCT works on the limited rows.
-        if (maximumNumberOfRecords.HasValue)
-        {
-          previous.ExtendMaximumNumberOfRows(
-            owner,
-            executionOptions,
-            maximumNumberOfRecords.Value);
-
-          previous = new TopIterator(
-            owner,
-            executionOptions,
-            Manager,
-            previous,
-            maximumNumberOfRecords.Value);
-
-          inferAggregateOperators = false;
-        }
-
         if (select.IsDistinct
             && !CanLeaveOutDistinct(
               owner,
@@ -1633,6 +1615,24 @@ namespace Draritix.Sql.V1
             executionOptions,
             Manager,
             previous);
+
+          inferAggregateOperators = false;
+        }
+
+        // A term's own limit is applied after DISTINCT, so it counts distinct rows.
+        if (maximumNumberOfRecords.HasValue)
+        {
+          previous.ExtendMaximumNumberOfRows(
+            owner,
+            executionOptions,
+            maximumNumberOfRecords.Value);
+
+          previous = new TopIterator(
+            owner,
+            executionOptions,
+            Manager,
+            previous,
+            maximumNumberOfRecords.Value);
 
           inferAggregateOperators = false;
         }

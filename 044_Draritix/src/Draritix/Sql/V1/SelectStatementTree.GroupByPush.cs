@@ -65,10 +65,15 @@ internal partial class SelectStatementTree : StatementTree<DraritixSQL.SelectSta
           {
             case CompareOperator.Equals:
             case CompareOperator.Like:
+              // Equality and pattern comparisons of a column with itself hold for every row with a
+              // value, so they become an IsNull filter with the value false.
+              simpleFilter.CompareOperator = CompareOperator.IsNull;
+              simpleFilter.Value = false;
+              break;
+
             case CompareOperator.NotEqual:
             case CompareOperator.NotLike:
-              // Equality and pattern comparisons of a column with itself become an Always filter
-              // with the value false.
+              // Their negations of a column with itself become an Always filter with the value false.
               simpleFilter.CompareOperator = CompareOperator.Always;
               simpleFilter.Value = false;
               break;

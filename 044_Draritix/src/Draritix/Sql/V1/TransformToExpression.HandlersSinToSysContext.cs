@@ -199,7 +199,7 @@ namespace Draritix.Sql.V1
                 // argument as constants, because the value is boxed to object and would otherwise
                 // lose its original type.
                 result = Coerce.Convert(owner, executionOptions, sqlExecutionStep, queryState.Manager,
-                    Expression.Call(sqlVariantMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.Manager), expression1, Expression.Constant(expression1.Type), expression2),
+                    Expression.Call(sqlVariantMethodInfo, OwnerParameterExpression, ExecutionOptionsParameterExpression, SqlExecutionStepParameterExpression, Expression.Constant(queryState.Manager), expression1, Expression.Constant(expressions[0].Type), expression2),
                     constantType);
             }
 

@@ -173,27 +173,31 @@ namespace Draritix.Sql.V1
                 return null;
             }
 
-            // Characters are replaced one after another, so a later pair can change characters
-            // produced by an earlier one; for example from "ab" and to "bc" turns "a" into "c".
-            for (int i = 0; i < from_string!.Length; i++)
+            // All pairs apply at once: each character of the input is mapped by the first pair
+            // that names it, so a later pair does not change characters produced by an earlier
+            // one; for example from "ab" and to "bc" turns "ab" into "bc".
+            var output = new System.Text.StringBuilder(input!.Length);
+
+            foreach (char character in input)
             {
-                // Cancellation is checked once per mapped character, since each pass scans the
-                // whole input.
+                // Cancellation is checked once per character of the input.
                 executionOptions.CancellationToken.ThrowIfCancellationRequested();
 
-                if (to_string.Length > i)
-                {
-                    input = input.Replace(from_string[i], to_string[i]);
-                }
-                else
-                {
-                    // A from character with no counterpart in to_string is removed.
-                    input = input.Replace(from_string[i].ToString(), "");
+                int i = from_string!.IndexOf(character);
 
+                if (i < 0)
+                {
+                    output.Append(character);
                 }
+                else if (to_string.Length > i)
+                {
+                    output.Append(to_string[i]);
+                }
+
+                // A from character with no counterpart in to_string is removed: nothing is appended.
             }
 
-            return input;
+            return output.ToString();
         }
 
         public static string? TranslateResources(GlobalState owner, ExecutionOptions executionOptions, SqlExecutionStep sqlExecutionStep, IProviderManager manager, string?txt, string?languageCode)

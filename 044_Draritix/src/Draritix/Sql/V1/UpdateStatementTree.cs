@@ -445,6 +445,15 @@ namespace Draritix.Sql.V1
           "itgendid262",
           LoggingLevel.Debug);
 
+        if (limit.HasValue)
+        {
+          rowsToUpdate =
+            new TopIterator(owner, executionOptions, Manager, rowsToUpdate, limit.Value);
+
+          // The set-based update would ignore the top, so the rows are updated one by one.
+          allConstantsOrFields = false;
+        }
+
         if (providerForMetadata.SupportsSimpleFilterUpdate)
         {
           DraritixTrace.WriteLine(

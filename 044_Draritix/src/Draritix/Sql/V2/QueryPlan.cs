@@ -30,7 +30,7 @@ public class QueryPlan : IQueryPlan
     private readonly IProviderManager _manager;
 
     /// <summary>
-    /// The query state per execution.
+    /// The query state per execution. None is handed in, so each conversion to a result set makes its own.
     /// </summary>
     private readonly IQueryStatePerExecution _queryStatePerExecution;
 
@@ -430,7 +430,7 @@ public class QueryPlan : IQueryPlan
                         owner,
                         executionOptions,
                         sqlExecutionStep,
-                        _queryStatePerExecution,
+                        _queryStatePerExecution ?? new V1.QueryStatePerExecutionFixedDate(owner, executionOptions, _manager),
                         sparseArrayPool,
                         null,
                         null,
@@ -471,7 +471,7 @@ public class QueryPlan : IQueryPlan
                     owner,
                     executionOptions,
                     sqlExecutionStep,
-                    _queryStatePerExecution,
+                    _queryStatePerExecution ?? new V1.QueryStatePerExecutionFixedDate(owner, executionOptions, _manager),
                     sparseArrayPool,
                     null,
                     null,
