@@ -99,14 +99,7 @@ internal sealed class BinaryComparison : BooleanExpression
             CompareOperator.LessThanOrEqual => ExpressionType.LessThanOrEqual,
             _ => ExpressionType.Equal,
         };
-        CompareOperator mirroredOperator = Operator switch
-        {
-            CompareOperator.MoreThan => CompareOperator.LessThan,
-            CompareOperator.MoreThanOrEqual => CompareOperator.LessThanOrEqual,
-            CompareOperator.LessThan => CompareOperator.MoreThan,
-            CompareOperator.LessThanOrEqual => CompareOperator.MoreThanOrEqual,
-            _ => Operator,
-        };
+        CompareOperator mirroredOperator = Draritix.Sql.V1.TransformToExpression.Mirror(Operator);
 
         Expression Comparison(ParameterExpression p1, ParameterExpression p2)
         {

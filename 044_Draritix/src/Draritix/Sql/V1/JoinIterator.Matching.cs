@@ -329,7 +329,7 @@ namespace Draritix.Sql.V1
             PairRow? pairRow = TryCreatePairRow(owner, executionOptions);
 
             // Inner rows which matched an outer row; a full outer join pads the others after the loop.
-            HashSet<ISparseArray> matchedInnerRows = new HashSet<ISparseArray>();
+            HashSet<ISparseArray> matchedInnerRows = new HashSet<ISparseArray>(ReferenceEqualityComparer.Instance);
 
             foreach (ISparseArray outerRow in await evaluator.Materialize(outerFirehoseResultSet))
             {

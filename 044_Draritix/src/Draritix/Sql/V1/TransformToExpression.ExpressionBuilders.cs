@@ -340,7 +340,7 @@ partial class TransformToExpression : DraritixSQLBaseVisitor<ExpressionAndFilter
     /// Not applicable to <see cref="CompareOperator.Equals"/> and <see cref="CompareOperator.NotEqual"/> which are symmetric.
     /// </para>
     /// </summary>
-    private static CompareOperator Mirror(CompareOperator compareOperator)
+    internal static CompareOperator Mirror(CompareOperator compareOperator)
     {
         return compareOperator switch
         {
